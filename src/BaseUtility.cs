@@ -1,0 +1,46 @@
+using UnityEngine;
+using Skill.Framework;
+
+/// <summary>
+/// Low-health boost, applied once when current health drops to MaxHealth * HealthPercent or below.
+/// For example, 100 max at 0.25 triggers at 25.
+/// </summary>
+public abstract class BaseUtility : MonoBehaviour
+{
+    private bool _Applied;
+
+    public float Duration = 5;
+
+    protected BaseUtility()
+		: base()
+    { }
+
+    void Start()
+    {
+        // When not owned, Update stops running, so Apply never happens.
+        if (!Database.GetUtilities()[Index])
+            enabled = false;
+    }
+
+    void Update()
+    {
+        if (!_Applied)
+            if (ActorManager.Player != null)
+            {
+                float value = ActorManager.Player.Health.MaxHealth * HealthPercent;
+
+                if (ActorManager.Player.Health.CurrentHealth <= value)
+                {
+                    Apply();
+                    _Applied = true;
+                    enabled = true;
+                }
+            }
+    }
+
+    protected abstract float HealthPercent { get; }
+    protected abstract int Index { get; }
+
+    protected abstract void Apply();
+    protected abstract void End();
+}

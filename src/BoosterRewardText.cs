@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Skill.Framework;
+
+/// <summary>
+/// Fills its Text with the reward message for the booster the current game grants, followed by that
+/// booster's description in quotes.
+/// </summary>
+public class BoosterRewardText : MonoBehaviour {
+
+    void Start() {
+        if (GameController.Instance.BoosterItem != null) {
+            var text = GetComponent<Text>();
+            if (text != null) {
+                var m = Localization.Instance.GetText("BoosterReward");
+                var b = Database.GetBooster(GameController.Instance.BoosterItem.BoosterType);
+                var msg = string.Format(m, TextManager.GetText(b.KeyName));
+                text.text = msg + "\n\n«" + Localization.Instance.GetText(b.KeyDesc) + "»";
+            }
+        }
+    }
+}

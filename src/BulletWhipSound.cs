@@ -1,0 +1,31 @@
+using Skill.Framework;
+using UnityEngine;
+
+[RequireComponent(typeof(AudioSource))]
+public class BulletWhipSound : MonoBehaviour
+{
+    public AudioClip[] Clips;
+    public float MaxDistance = 0.2f;
+
+    private Transform _CameraTransform;
+    private AudioSource _Audio;
+
+    void OnEnable()
+    {
+        _CameraTransform = Camera.main.transform;
+        _Audio = GetComponent<AudioSource>();
+    }
+
+    void Update()
+    {
+        if (_CameraTransform != null)
+            if (Vector3.SqrMagnitude(_CameraTransform.position - transform.position) < MaxDistance)
+            {
+                // Routed through Global when present so the FX sound category applies.
+                if (Global.Instance != null)
+                    Global.Instance.PlayOneShot(_Audio, Clips[Random.Range(0, Clips.Length)], Audio.SoundCategory.FX);
+                else
+                    _Audio.PlayOneShot(Clips[Random.Range(0, Clips.Length)]);
+            }
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class DP : ScriptableObject 
+{
+	public int I;
+	public string[] P;
+}

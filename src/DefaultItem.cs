@@ -1,0 +1,9 @@
+/// <summary>
+/// Item with no effect. It only recharges.
+/// </summary>
+public class DefaultItem : Item
+{
+    protected override void Apply()
+    {
+    }
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Dialog : MenuPage
+{
+    public Text Title, Description;
+
+    private AcceptDialogHandler _AcceptHandler;
+    public void Accept()
+    {
+        // The dialog closes before the handler runs, so the handler can open another page.
+        Menu.Back();
+        if (_AcceptHandler != null)
+        {
+            _AcceptHandler();
+        }
+        // Cleared so that a later Accept cannot run a stale handler again.
+        _AcceptHandler = null;
+    }
+
+    public void Cancel()
+    {
+        Menu.Back();
+    }
+
+    public void Show(AcceptDialogHandler acceptHandler, string title, string description)
+    {
+        _AcceptHandler = acceptHandler;
+        if (Description != null)
+        {
+            Description.text = description;
+        }
+        if (Title != null)
+        {
+            Title.text = title;
+        }
+        Menu.ShowDialog(this);
+    }
+    public delegate void AcceptDialogHandler();
+}
