@@ -23,7 +23,7 @@ public class BulletWhipSound : MonoBehaviour
             {
                 // Routed through Global when present so the FX sound category applies.
                 if (Global.Instance != null)
-                    Global.Instance.PlayOneShot(_Audio, Clips[Random.Range(0, Clips.Length)], Audio.SoundCategory.FX);
+                    Global.Instance.PlayOneShot(_Audio, Clips[Random.Range(0, Clips.Length)], Skill.Framework.Audio.SoundCategory.FX);
                 else
                     _Audio.PlayOneShot(Clips[Random.Range(0, Clips.Length)]);
             }

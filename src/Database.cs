@@ -7,6 +7,7 @@ using System.Linq;
 using UnityEngine;
 using Skill.Framework;
 using Skill.Framework.IO;
+using Utility = Skill.Framework.Utility;
 #pragma warning disable 252, 253
 /// <summary>
 /// نگهدارنده کلیه اطلاعات مورد نیاز بازی

@@ -36,7 +36,7 @@ public class EnemyDialogPerson : MonoBehaviour {
 				if (item != null) {
 					if (Clips != null && Clips.Length > 0) {
 						var clip = Clips[Random.Range(0, Clips.Length)];
-						Global.Instance.PlayOneShot(item, clip,
+						Skill.Framework.Global.Instance.PlayOneShot(item, clip,
 							SoundCategory.Voice);
 						return clip.length;
 					}

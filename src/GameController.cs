@@ -155,7 +155,7 @@ public class GameController : DynamicBehaviour {
         // is given if that item is still locked.
         if(!Database.IsRewardedBefore(_Stage.Id)) {
             //Booster
-            if(selectedBooster == null && _Stage.Booster != LocateBooster.None) {
+            if(selectedBooster == null && _Stage.Booster != BoosterType.None) {
                 selectedBooster = Database.GetBooster(_Stage.Booster);
                 if(selectedBooster != null) {
                     Tutorials.Instance.ShowBoosterReward();

@@ -30,7 +30,7 @@ public class GameScoreboardPage : ScoreboardPage
 
     protected override void ShowError(string error)
     {
-        Info.Show(Localization.Instance.GetText("InteretError"));
+        Info.Show(Localization.Instance.GetText("InternetError"));
         
         MyScore.Name.text = GlobalSettings.MyInstance.SavedName;
         MyScore.Degree.text = "---";

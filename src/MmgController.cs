@@ -1,5 +1,5 @@
 using Skill.Framework;
-using Skill.Framework.Utility;
+using System;
 using UnityEngine;
 
 public class MmgController : EnemyController

@@ -1217,7 +1217,7 @@ public class PlayerController : Controller, IActor
     {
         GameEvents.RaisePlayerDamaged(sender, args);
 
-        if (args.DamageType == DamageType.Light)
+        if (args.DamageType == DamageTypes.Light)
         {
             _Dialog.Play(PlayerDialogType.PainSmall);
         }

@@ -444,7 +444,7 @@ public class SelectCharacterPage : MenuPage
                 {
                     // The argument order differs between the Persian and other layouts so that the
                     // price, label and name read correctly in each.
-                    if (Localization.Instance.Persian)
+                    if (TextManager.MyInstance.Persian)
                         Menu.DefaultDialog.Show(ConfirmBuy, TextManager.GetText("AYS"), string.Format("{0} : {1}    {2}", TextManager.GetText(price), TextManager.GetText("Price"), TextManager.GetText(_CurrentCharacter.KeyName)));
                     else
                         Menu.DefaultDialog.Show(ConfirmBuy, TextManager.GetText("AYS"), string.Format("{0} : {1}    {2}", price, Localization.Instance.GetText(_CurrentCharacter.KeyName), TextManager.GetText("Price")));

@@ -106,7 +106,7 @@ public class SettingPage : MenuPage
 
         UpdateBloom();
         // The argument is true only when the MainMenu scene is active.
-        Global.Instance.Settings.Quality.AcceptChanges(SceneManager.GetActiveScene().name == "MainMenu");
+        Global.Instance.Settings.Quality.ApplyChanges(SceneManager.GetActiveScene().name == "MainMenu");
         GlobalSettings.MyInstance.SaveSettings();
     }
 

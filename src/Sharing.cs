@@ -23,7 +23,7 @@ public class Sharing : MonoBehaviour
         if (_NativeShare == null)
             _NativeShare = GetComponent<NativeShare>();
 
-        if (Localization.Instance.Persian)
+        if (TextManager.MyInstance.Persian)
             _NativeShare.ShareTexture(false, png, TextureFa, Filename, TextManager.GetText(TextKey), TextManager.GetText(UrlKey), TextManager.GetText(SubjectKey));
         else
             _NativeShare.ShareTexture(false, png, TextureEn, Filename, TextManager.GetText(TextKey), TextManager.GetText(UrlKey), TextManager.GetText(SubjectKey));

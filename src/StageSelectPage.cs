@@ -289,7 +289,7 @@ public class StageSelectPage : MenuPage
         {
             _ShowScoreTW.End();
 
-            SeeScoreboardDialog.Show(ShowScoreboard);
+            SeeScoreboardDialog.Show(ShowScoreboard, SeeScoreboardDialog.Title.text, SeeScoreboardDialog.Description.text);
         }
 
         base.Update();

@@ -1,0 +1,183 @@
+using Skill.Framework;
+using Skill.Framework.Weapons;
+using UnityEngine;
+
+/// <summary>
+/// The prefabs the code instantiates (characters, enemies, level items, boosters, missions and the
+/// menu's list items) and the Resources it loads by name. Built once: prefabs outlive scenes.
+/// </summary>
+public static class Prefabs
+{
+    public static GameObject[] Boosters;
+    public static GameObject Mission, MortarItem, GrenadeItem, ArmorItem, ChangeCharItem, Mortar, Barrier;
+    public static GameObject AreaButton, StageItem, BoosterItem, CreditsPackage, ScoreItem, CharacterItem, Circle, NotificationItem, AdManager, Music;
+    public static EnemyHost.EnemyInfo[] Enemies;
+
+    public static void Register()
+    {
+        foreach (var id in new[] { 1001, 1002, 1003, 10010 })
+        {
+            EngineHost.RegisterResource("Characters/Player" + id, Player(id));
+            EngineHost.RegisterResource("Characters/Menu" + id, MenuCharacter(id));
+            EngineHost.RegisterResource("Characters/Image" + id, B.Sprite());
+        }
+        foreach (var path in new[] { "Weapons/Rifle", "Weapons/MachineGun", "Weapons/Shotgun", "Weapons/AssaultRifle" })
+        {
+            EngineHost.RegisterResource(path, B.Sprite());
+        }
+        for (int area = 1; area <= 3; area++)
+        {
+            for (int i = 1; i <= 5; i++)
+            {
+                EngineHost.RegisterResource("Areas/Area" + area + "_" + i, B.Sprite());
+            }
+        }
+        for (int id = 2001; id <= 2005; id++)
+        {
+            EngineHost.RegisterResource("Boosters/Booster" + id, B.Sprite());
+        }
+
+        Barrier = Make<BlockPart>("Barrier").gameObject;
+        Barrier.AddComponent<Rigidbody>();
+        Barrier.AddComponent<BoxCollider>();
+        Music = Make<AudioSource>("Music").gameObject;
+        Music.AddComponent<Skill.Framework.Audio.AudioController>();
+        AdManager = Make<Skill.Ads.AdvertisementManager>("AdManager").gameObject;
+        Mortar = Make<Mortar>("Mortar").gameObject;
+        Boosters = new[]
+        {
+            Make<SlowMotionBooster>("SlowMotionBooster").gameObject, Make<RechargeLifeBooster>("RechargeLifeBooster").gameObject,
+            Make<PlayerSpeedBooster>("PlayerSpeedBooster").gameObject, Make<ExplosionBlockBooster>("ExplosionBlockBooster").gameObject,
+            Make<FakeEnemiesBooster>("FakeEnemiesBooster").gameObject,
+        };
+        Boosters[3].GetComponent<ExplosionBlockBooster>().BarrierPrefab = Barrier;
+        Mission = Make<EnemyCounterMission>("Mission").gameObject;
+        MortarItem = Make<MortarItem>("MortarItem").gameObject;
+        GrenadeItem = Make<GrenadeItem>("GrenadeItem").gameObject;
+        ArmorItem = Make<ArmorItem>("ArmorItem").gameObject;
+        ChangeCharItem = Make<ChangeCharItem>("ChangeCharItem").gameObject;
+        Enemies = new[]
+        {
+            Enemy<SoldierController, SoldierAnimatorManager>(EnemyType.Soldier),
+            Enemy<GrenadeController, GrenadeAnimatorManager>(EnemyType.GrenadeMan),
+            Enemy<RpgController, RpgAnimatorManager>(EnemyType.RpgMan),
+            Enemy<MmgController, MmgAnimatorManager>(EnemyType.MmgMan),
+            Enemy<ShotGunController, SoldierAnimatorManager>(EnemyType.ShotgunMan),
+        };
+
+        var area = Make<AreaSelectButton>("Area");
+        B.On(B.Add<UnityEngine.UI.Button>(area.gameObject), area.Click);
+        area.Lock = B.Go("Lock", area);
+        AreaButton = Done(area);
+        var stage = Make<StageItem>("Stage");
+        B.On(B.Add<UnityEngine.UI.Button>(stage.gameObject), stage.Select);
+        StageItem = Done(stage);
+        var booster = Make<BoosterUpgradeItem>("Booster");
+        B.On(B.Add<UnityEngine.UI.Button>(booster.gameObject), booster.Select);
+        booster.PriceInfo = B.Go("PriceInfo", booster);
+        booster.Price = B.Label("Price", booster.PriceInfo.transform);
+        booster.BuyButton = B.Btn("Buy", booster, booster.Buy);
+        booster.BuyText = B.Label("BuyText", booster.BuyButton);
+        booster.EquipButton = B.Btn("Equip", booster, booster.Equip);
+        booster.EquipText = B.Label("EquipText", booster.EquipButton);
+        BoosterItem = Done(booster);
+        var package = Make<CreditsPackage>("Package");
+        B.On(B.Add<UnityEngine.UI.Button>(package.gameObject), package.Buy);
+        CreditsPackage = Done(package);
+        ScoreItem = Done(Make<ScoreItem>("Score"));
+        var character = Make<CharacterItem>("Character");
+        B.On(B.Add<UnityEngine.UI.Button>(character.gameObject), character.Select);
+        character.Health = Bar("Health", character);
+        character.Energy = Bar("Energy", character);
+        CharacterItem = Done(character);
+        Circle = Done(Make<RectTransform>("Circle"));
+        var notification = Make<Skill.Ads.NotificationItem>("Notification");
+        B.On(B.Add<UnityEngine.UI.Button>(notification.gameObject), notification.Select);
+        NotificationItem = Done(notification);
+    }
+
+    public static EnergyBar Bar(string name, Component parent)
+    {
+        var bar = B.Make<EnergyBar>(name, parent);
+        bar.Text = B.Label("Value", bar);
+        return bar;
+    }
+
+    static T Make<T>(string name) where T : Component
+    {
+        return B.Add<T>(B.Prefab(name));
+    }
+
+    static GameObject Done(Component c)
+    {
+        B.Fill(c.gameObject);
+        return c.gameObject;
+    }
+
+    // A weapon a character carries: an inventory item with its side offsets and upgrade table.
+    static GameObject Weapon(string name, bool grenade)
+    {
+        var w = Make<Weapon>(name);
+        B.Add<InventoryItem>(w.gameObject);
+        B.Add<WeaponSideInfo>(w.gameObject);
+        B.Add<AudioSource>(w.gameObject);
+        if (grenade)
+        {
+            B.Add<Renderer>(w.gameObject);
+            B.Add<DelayRender>(w.gameObject);
+        }
+        else
+        {
+            B.Add<WeaponUpgrade>(w.gameObject);
+            w.Automatic = 1;
+        }
+        w.SelectedProjectile.SpawnPoint = B.Go("Muzzle", w).transform;
+        return Done(w);
+    }
+
+    static GameObject Player(int id)
+    {
+        var go = B.Prefab("Player" + id);
+        var player = id == 1002 ? go.AddComponent<MarcusController>() : id == 1003 ? go.AddComponent<RobocopController>() : go.AddComponent<PlayerController>();
+        B.Add<Animator>(go);
+        B.Add<PlayerAnimatorManager>(go);
+        B.Add<PlayerHealth>(go);
+        B.Add<PlayerDialog>(go);
+        B.Add<Inventory>(go);
+        B.Add<CapsuleCollider>(go);
+        B.Add<LeanOffsetManager>(go);
+        B.Make<CapsuleCollider>("Guard", go.transform);
+        player.WeaponPrefab = Weapon("Weapon" + id, false);
+        player.GrenadePrefab = Weapon("GrenadeLauncher" + id, true);
+        foreach (var bone in new[] { "Spine1", "Head", "Hip", "LeftProp", "RightProp" })
+        {
+            B.Go(bone, go.transform);
+        }
+        return Done(player);
+    }
+
+    static GameObject MenuCharacter(int id)
+    {
+        var go = B.Prefab("Menu" + id);
+        B.Add<Animator>(go);
+        B.Add<MenuCharacterAnimatorManager>(go);
+        return go;
+    }
+
+    static EnemyHost.EnemyInfo Enemy<TController, TAnimator>(EnemyType type) where TController : EnemyController where TAnimator : EnemyAnimatorManager
+    {
+        var go = B.Prefab(type.ToString());
+        B.Add<Animator>(go);
+        B.Add<TAnimator>(go);
+        B.Add<Health>(go);
+        B.Add<Inventory>(go);
+        B.Add<CapsuleCollider>(go);
+        B.Add<Rigidbody>(go);
+        B.Add<PitchListener>(go);
+        B.Add<AudioSource>(go);
+        var enemy = B.Add<TController>(go);
+        enemy.Head = B.Go("Head", go.transform).transform;
+        enemy.WeaponPrefabs = new[] { Weapon(type + "Weapon", type == EnemyType.GrenadeMan) };
+        return new EnemyHost.EnemyInfo { Type = type, Prefabs = new[] { Done(enemy) } };
+    }
+}

@@ -1,0 +1,95 @@
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Unity's part: registers the scenes, the Resources and the prefabs, loads the first scene and runs
+/// the frames, reading the player's taps and keys from stdin.
+/// </summary>
+public static class Program
+{
+    static bool _Registered;
+
+    /// <summary> Registers the scene builders, the prefabs and the Resources (once). </summary>
+    public static void Register()
+    {
+        EngineHost.RegisterScene("Start", StartScene.Build);
+        EngineHost.RegisterScene("MainMenu", MenuScene.Build);
+        EngineHost.RegisterScene("Loading", LevelScene.BuildLoading);
+        EngineHost.RegisterScene("Level1", LevelScene.Build);
+        if (_Registered)
+        {
+            return;
+        }
+        _Registered = true;
+        var folder = Path.Combine(AppContext.BaseDirectory, "Resources");
+        foreach (var file in Directory.GetFiles(folder, "*.txt", SearchOption.AllDirectories))
+        {
+            var path = Path.ChangeExtension(Path.GetRelativePath(folder, file), null).Replace('\\', '/');
+            EngineHost.RegisterResource(path, new TextAsset(File.ReadAllText(file)));
+        }
+        Prefabs.Register();
+    }
+
+    /// <summary> A start setting: an environment variable, or the default. </summary>
+    public static string Setting(string name, string defaultValue)
+    {
+        var value = Environment.GetEnvironmentVariable(name);
+        return string.IsNullOrEmpty(value) ? defaultValue : value;
+    }
+
+    public static int Main()
+    {
+        Register();
+        SceneManager.LoadScene("Start");
+        Run(3f);
+        string line;
+        while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            var parts = line.Trim().Split(new[] { ' ' }, 2);
+            var arg = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+            float seconds;
+            switch (parts[0].ToLowerInvariant())
+            {
+                case "":
+                    continue;
+                case "tap":
+                    if (!Display.Tap(arg))
+                    {
+                        Console.WriteLine("(no button " + arg + " on the screen)");
+                    }
+                    break;
+                case "back":
+                    EngineHost.PressKey(KeyCode.Escape);
+                    break;
+                case "wait":
+                    if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) && seconds > 0)
+                    {
+                        Run(seconds);
+                    }
+                    break;
+                case "quit":
+                    EngineHost.Reset();
+                    return 0;
+                default:
+                    Console.WriteLine("(commands: tap <button>, back, wait <seconds>, quit)");
+                    continue;
+            }
+            Run(0.5f);
+        }
+        EngineHost.Reset();
+        return 0;
+    }
+
+    // Runs the frames in half-second steps, showing the screen as it changes.
+    static void Run(float seconds)
+    {
+        for (float t = 0; t < seconds && !EngineHost.QuitRequested; t += 0.5f)
+        {
+            EngineHost.Run(Math.Min(0.5f, seconds - t));
+            Display.Show();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+public enum CombatType
+{
+    Normal,
+    Arena,
+    Resistance,
+    TimeLimit
+}

@@ -1,0 +1,10 @@
+public enum EnemyDialogType
+{
+    Pain,
+    Dead,
+    Names,
+    Killfirm,
+    Reloading,
+    IncomingGrenade,
+    AttackGrenade
+}

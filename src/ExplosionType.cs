@@ -1,0 +1,7 @@
+public enum ExplosionType
+{
+    PlayerGrenade,
+    PlayerMortar,
+    EnemyGrenade,
+    EnemyRpg
+}

@@ -1,0 +1,4 @@
+public interface IEnemy
+{
+    EnemyType Type { get; }
+}

@@ -1,0 +1,6 @@
+public enum MissionType
+{
+    EarnScore,
+    KillEnemy,
+    TakeDamage
+}

@@ -1,0 +1,33 @@
+// Stand-in for Google Play Games' GooglePlayGames.BasicApi.SavedGame.SavedGameMetadataUpdate and its Builder.
+using System;
+
+namespace GooglePlayGames.BasicApi.SavedGame
+{
+    public struct SavedGameMetadataUpdate
+    {
+        public string UpdatedDescription;
+        public TimeSpan? UpdatedPlayedTime;
+
+        public class Builder
+        {
+            SavedGameMetadataUpdate _Update;
+
+            public Builder WithUpdatedDescription(string description)
+            {
+                _Update.UpdatedDescription = description;
+                return this;
+            }
+
+            public Builder WithUpdatedPlayedTime(TimeSpan playedTime)
+            {
+                _Update.UpdatedPlayedTime = playedTime;
+                return this;
+            }
+
+            public SavedGameMetadataUpdate Build()
+            {
+                return _Update;
+            }
+        }
+    }
+}

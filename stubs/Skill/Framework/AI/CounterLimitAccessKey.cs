@@ -1,0 +1,19 @@
+// Stand-in for the framework's Skill.Framework.AI.CounterLimitAccessKey: at most MaxAccessCount
+// holders at a time.
+namespace Skill.Framework.AI
+{
+    public class CounterLimitAccessKey : AccessKey
+    {
+        public int MaxAccessCount { get; private set; }
+
+        public CounterLimitAccessKey(string name, int maxAccessCount) : base(name)
+        {
+            MaxAccessCount = maxAccessCount;
+        }
+
+        protected override bool CanEnter
+        {
+            get { return AccessCount < MaxAccessCount; }
+        }
+    }
+}

@@ -1,0 +1,29 @@
+// Replacement of the Skill framework's DynamicScrollView: a list that makes an item view from
+// ItemTemplate under Content for each added object and lets Initialize fill it.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Skill.Framework.ModernUI
+{
+    public class DynamicScrollView : MonoBehaviour
+    {
+        public GameObject ItemTemplate;
+        public Transform Content;
+        /// <summary> Fills a new item view: (view, index, userData). </summary>
+        public Action<GameObject, int, object> Initialize;
+
+        private readonly List<GameObject> _Items = new List<GameObject>();
+
+        public int Count { get { return _Items.Count; } }
+
+        public void Add(object userData)
+        {
+            GameObject item = ItemTemplate != null ? Instantiate(ItemTemplate) : new GameObject("Item");
+            item.transform.SetParent(Content != null ? Content : transform, false);
+            item.SetActive(true);
+            _Items.Add(item);
+            if (Initialize != null) Initialize(item, _Items.Count - 1, userData);
+        }
+    }
+}

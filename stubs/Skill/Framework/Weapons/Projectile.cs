@@ -1,0 +1,30 @@
+// Stand-in for the framework's projectile settings of a Weapon (Weapon.SelectedProjectile; the
+// type's name is not visible to the game): clip, fire rate, damage and the bullet prefab (none:
+// shots hit at once).
+using System;
+using UnityEngine;
+
+namespace Skill.Framework.Weapons
+{
+    [Serializable]
+    public class Projectile
+    {
+        public GameObject Prefab;
+        public Transform SpawnPoint;
+        public int ClipSize = 30;
+        public int ClipAmmo = 30;
+        public int TotalAmmo;            // rounds left besides the clip
+        public bool InfinitClip;         // reloads never run out of rounds
+        public float FireInterval = 0.1f;
+        public float ReloadTime = 1;
+        public float InstantHitDamage = 10;
+        public int DamageType;
+        public string DamageTag = "Bullet";
+        public float HitRadius = 0.6f;   // how far from the shot line a body is still hit
+        public float Range = 100;
+        public AudioClip FireSound;
+        public AudioClip ReloadSound;
+
+        public Vector3 SpawnPosition { get; internal set; }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for Soomla Store's Soomla.Store.VirtualGood: the game sells none, it only names the type.
+namespace Soomla.Store
+{
+    public abstract class VirtualGood : PurchasableVirtualItem
+    {
+        protected VirtualGood(string name, string description, string itemId, PurchaseWithMarket purchaseType)
+            : base(name, description, itemId, purchaseType)
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for Soomla Store's Soomla.Store.VirtualItem: the base of every store item, known by its id.
+namespace Soomla.Store
+{
+    public abstract class VirtualItem
+    {
+        public string Name;
+        public string Description;
+        public string ItemId;
+
+        protected VirtualItem(string name, string description, string itemId)
+        {
+            Name = name;
+            Description = description;
+            ItemId = itemId;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for Unity's UnityEngine.CapsuleCollider: its shape data only.
+namespace UnityEngine
+{
+    public class CapsuleCollider : Collider
+    {
+        public Vector3 center;
+        public float radius = 0.5f;
+        public float height = 2;
+    }
+}

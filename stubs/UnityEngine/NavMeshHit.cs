@@ -1,0 +1,10 @@
+// Stand-in for Unity's UnityEngine.NavMeshHit: the result of a NavMesh query.
+namespace UnityEngine
+{
+    public struct NavMeshHit
+    {
+        public Vector3 position { get; set; }
+        public bool hit { get; set; }
+        public float distance { get; set; }
+    }
+}

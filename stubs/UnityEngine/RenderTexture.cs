@@ -1,0 +1,17 @@
+// Stand-in for Unity's UnityEngine.RenderTexture: a render target's size; nothing renders into it.
+namespace UnityEngine
+{
+    public class RenderTexture : Texture
+    {
+        public int depth;
+
+        public RenderTexture(int width, int height, int depth)
+        {
+            _Width = width;
+            _Height = height;
+            this.depth = depth;
+        }
+
+        public static RenderTexture active { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for Unity's UnityEngine.SocialPlatforms.IUserProfile.
+namespace UnityEngine.SocialPlatforms
+{
+    public interface IUserProfile
+    {
+        string userName { get; }
+        string id { get; }
+    }
+}

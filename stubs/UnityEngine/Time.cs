@@ -1,0 +1,39 @@
+// Stand-in for Unity's UnityEngine.Time: the clock of the frame loop (EngineHost.Frame); scaled time
+// advances by deltaTime * timeScale, unscaled and real time by deltaTime.
+namespace UnityEngine
+{
+    public static class Time
+    {
+        static float _LevelLoadTime;
+
+        public static float time { get; private set; }
+        public static float deltaTime { get; private set; }
+        public static float unscaledTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
+        public static float realtimeSinceStartup { get; private set; }
+        public static int frameCount { get; private set; }
+        public static float timeScale { get; set; } = 1f;
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float timeSinceLevelLoad => time - _LevelLoadTime;
+
+        internal static void Advance(float delta)
+        {
+            frameCount++;
+            unscaledDeltaTime = delta;
+            deltaTime = delta * timeScale;
+            time += deltaTime;
+            unscaledTime += delta;
+            realtimeSinceStartup += delta;
+        }
+
+        internal static void LevelLoaded() { _LevelLoadTime = time; }
+
+        internal static void Clear()
+        {
+            time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = _LevelLoadTime = 0f;
+            frameCount = 0;
+            timeScale = 1f;
+            fixedDeltaTime = 0.02f;
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of every test that runs game code: one PlayerPrefs folder of the tests' own, and an engine
+/// that starts empty, as after a fresh start of the game.
+/// </summary>
+public abstract class EngineTest : IDisposable
+{
+    static readonly string PrefsFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+
+    protected EngineTest()
+    {
+        Environment.SetEnvironmentVariable("GAME_PREFS_DIR", PrefsFolder);
+        EngineHost.Reset();
+        PlayerPrefs.DeleteAll();
+        PlayerPrefs.Save();
+    }
+
+    public void Dispose()
+    {
+        EngineHost.Reset();
+    }
+}
