@@ -39,10 +39,12 @@ public static class B
         return go;
     }
 
-    /// <summary> A button named after what it does, with its listeners. </summary>
+    /// <summary> A button named after what it does, with its listeners and its click sound. </summary>
     public static Button Btn(string name, Component parent, params UnityAction[] onClick)
     {
-        return On(Make<Button>(name, parent), onClick);
+        var button = Make<Button>(name, parent);
+        button.gameObject.AddComponent<ButtonSound>();
+        return On(button, onClick);
     }
 
     public static Button On(Button button, params UnityAction[] onClick)
@@ -74,6 +76,26 @@ public static class B
     public static Sprite Sprite()
     {
         return UnityEngine.Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+    }
+
+    static System.Collections.Generic.HashSet<Transform> _Kept;
+
+    /// <summary> Marks the start of a scene's build: what lives now was kept from before. </summary>
+    public static void BeginScene()
+    {
+        _Kept = new System.Collections.Generic.HashSet<Transform>(UnityEngine.Object.FindObjectsOfType<Transform>());
+    }
+
+    /// <summary> Fills the placeholders of every object the scene's build made. </summary>
+    public static void EndScene()
+    {
+        foreach (var t in UnityEngine.Object.FindObjectsOfType<Transform>())
+        {
+            if (t.parent == null && !_Kept.Contains(t))
+            {
+                Fill(t.gameObject);
+            }
+        }
     }
 
     /// <summary>
@@ -129,7 +151,7 @@ public static class B
             {
                 f.SetValue(c, Blank(t));
             }
-            else if (t.IsClass && t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
+            else if (t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
             {
                 f.SetValue(c, Activator.CreateInstance(t));
             }

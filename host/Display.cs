@@ -6,40 +6,34 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The screen and the touch: what the player sees now (the page, dialog or panel each scene says is
-/// in front) with its visible texts and the names of its active, interactable buttons and toggles.
+/// in front) with its visible texts and the names of its active, interactable buttons, toggles and sliders.
 /// </summary>
 public static class Display
 {
     /// <summary> Set by each scene builder: the objects in front, the first one being the focus. </summary>
     public static Func<IEnumerable<Component>> Front = () => new Component[0];
 
-    static string _Last;
+    static string _Last = string.Empty;
 
     public static string Render()
     {
         var sb = new StringBuilder();
-        var names = new Dictionary<string, int>();
-        foreach (var root in Roots())
+        foreach (var panel in Panels())
         {
-            var texts = new List<string>();
-            var widgets = new List<Selectable>();
-            Walk(root.transform, texts, widgets);
-            sb.Append('[').Append(root.name).Append(']');
-            foreach (var t in texts)
+            sb.Append('[').Append(panel.Root.name).Append(']');
+            foreach (var t in panel.Texts)
             {
                 sb.Append("  \"").Append(t.Replace("\n", " / ")).Append('"');
             }
-            if (widgets.Count > 0)
+            if (panel.Widgets.Count > 0)
             {
                 sb.Append("\n   >");
-                foreach (var w in widgets)
+                foreach (var w in panel.Widgets)
                 {
-                    sb.Append("  ").Append(Name(w, names));
-                    var toggle = w as Toggle;
-                    if (toggle != null)
-                    {
-                        sb.Append(toggle.isOn ? "[on]" : "[off]");
-                    }
+                    var toggle = w.Value as Toggle;
+                    var slider = w.Value as Slider;
+                    sb.Append("  ").Append(w.Key).Append(toggle != null ? (toggle.isOn ? "[on]" : "[off]")
+                        : slider != null ? "[" + slider.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + "]+-" : string.Empty);
                 }
             }
             sb.Append('\n');
@@ -47,64 +41,105 @@ public static class Display
         return sb.ToString();
     }
 
-    /// <summary> Prints the screen when it differs from what was printed last. </summary>
-    public static void Show()
+    /// <summary>
+    /// Prints the screen when it differs from what was printed last; while time runs on (settled
+    /// false) only when more than its numbers changed, so a ticking clock doesn't flood the output.
+    /// </summary>
+    public static void Show(bool settled)
     {
         var s = Render();
-        if (s != _Last)
+        if (s != _Last && (settled || Shape(s) != Shape(_Last)))
         {
             Console.Write(s);
             _Last = s;
         }
     }
 
-    /// <summary> Taps the button or toggle shown with this name; false when none is. </summary>
+    static string Shape(string s)
+    {
+        return System.Text.RegularExpressions.Regex.Replace(s, @"\d", string.Empty);
+    }
+
+    /// <summary>
+    /// Taps the button or toggle shown with this name, or a slider's track to the right (name+) or
+    /// left (name-) of its handle, moving it a step; false when there is none such.
+    /// </summary>
     public static bool Tap(string name)
     {
-        var names = new Dictionary<string, int>();
-        foreach (var root in Roots())
+        foreach (var panel in Panels())
         {
-            var widgets = new List<Selectable>();
-            Walk(root.transform, new List<string>(), widgets);
-            foreach (var w in widgets)
+            foreach (var w in panel.Widgets)
             {
-                if (string.Equals(Name(w, names), name, StringComparison.OrdinalIgnoreCase))
+                var slider = w.Value as Slider;
+                if (slider != null && name.Length > 1 && string.Equals(w.Key, name.Substring(0, name.Length - 1), StringComparison.OrdinalIgnoreCase))
                 {
-                    var toggle = w as Toggle;
+                    float step = slider.wholeNumbers ? 1 : (slider.maxValue - slider.minValue) / 10;
+                    slider.value += name.EndsWith("-") ? -step : name.EndsWith("+") ? step : 0;
+                    return true;
+                }
+                if (string.Equals(w.Key, name, StringComparison.OrdinalIgnoreCase))
+                {
+                    var toggle = w.Value as Toggle;
                     if (toggle != null)
                     {
                         toggle.isOn = !toggle.isOn;
                     }
-                    else
+                    else if (slider == null)
                     {
-                        ((Button)w).onClick.Invoke();
+                        ((Button)w.Value).onClick.Invoke();
                     }
-                    return true;
+                    return slider == null;
                 }
             }
         }
         return false;
     }
 
-    static IEnumerable<Component> Roots()
+    class Panel
     {
-        foreach (var c in Front())
-        {
-            if (c != null && c.gameObject.activeInHierarchy)
-            {
-                yield return c;
-            }
-        }
+        public Component Root;
+        public List<string> Texts = new List<string>();
+        public List<Selectable> Found = new List<Selectable>();
+        public List<KeyValuePair<string, Selectable>> Widgets = new List<KeyValuePair<string, Selectable>>();
     }
 
-    // Several copies of one prefab get #1, #2 … in screen order.
-    static string Name(Selectable w, Dictionary<string, int> seen)
+    // The panels in front; a name shown more than once (copies of a list item) gets #1, #2 ….
+    static List<Panel> Panels()
     {
-        var name = w.name.Replace("(Clone)", string.Empty);
-        int n;
-        seen.TryGetValue(name, out n);
-        seen[name] = ++n;
-        return n > 1 || w.name.EndsWith("(Clone)") ? name + "#" + n : name;
+        var panels = new List<Panel>();
+        var count = new Dictionary<string, int>();
+        foreach (var root in Front())
+        {
+            if (root != null && root.gameObject.activeInHierarchy)
+            {
+                var panel = new Panel { Root = root };
+                Walk(root.transform, panel.Texts, panel.Found);
+                foreach (var w in panel.Found)
+                {
+                    int n;
+                    count.TryGetValue(Base(w), out n);
+                    count[Base(w)] = n + 1;
+                }
+                panels.Add(panel);
+            }
+        }
+        var seen = new Dictionary<string, int>();
+        foreach (var panel in panels)
+        {
+            foreach (var w in panel.Found)
+            {
+                int n;
+                seen.TryGetValue(Base(w), out n);
+                seen[Base(w)] = ++n;
+                panel.Widgets.Add(new KeyValuePair<string, Selectable>(count[Base(w)] > 1 ? Base(w) + "#" + n : Base(w), w));
+            }
+        }
+        return panels;
+    }
+
+    static string Base(Selectable w)
+    {
+        return w.name.Replace("(Clone)", string.Empty);
     }
 
     // An active child named Block… covers its siblings, as a modal panel does.
@@ -120,7 +155,7 @@ public static class Display
             texts.Add(text.text);
         }
         var w = t.GetComponent<Selectable>();
-        if (w != null && w.enabled && w.interactable && (w is Button || w is Toggle))
+        if (w != null && w.enabled && w.interactable && (w is Button || w is Toggle || w is Slider))
         {
             widgets.Add(w);
         }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Skill.Framework;
 using Skill.Framework.Modules;
 using Skill.Framework.Sequence;
@@ -24,6 +23,7 @@ public static class LevelScene
 
     public static void Build()
     {
+        B.BeginScene();
         var cam = B.Go("MainCamera");
         cam.AddComponent<Camera>();
         var playerCamera = cam.AddComponent<PlayerCamera>();
@@ -72,10 +72,7 @@ public static class LevelScene
         rewards.Text = B.Label("Text", toast.transform);
         hud.gameObject.AddComponent<UpgradeWeaponDialog>().Object = B.Hidden("UpgradeYourWeapon", hud);
 
-        foreach (var root in new Component[] { cam.transform, game, host, picker, hud, tutorials, pause, board, utilities.transform, dialog, music })
-        {
-            B.Fill(root.gameObject);
-        }
+        B.EndScene();
         Display.Front = () => new[]
         {
             board.Board.activeInHierarchy ? board.Board.transform : tutorials.IsVisible ? (Component)tutorials.TopPage
@@ -151,6 +148,7 @@ public static class LevelScene
         B.Btn("Right", manual, manual.Right);
         var kills = B.Make<DeadCount>("Kills", hud);
         kills.gameObject.AddComponent<Text>();
+        kills.gameObject.AddComponent<Animator>();
         kills.gameObject.AddComponent<TextBonusController>();
         var enemies = B.Make<ShowEnemyCount>("EnemiesLeft", hud);
         enemies.DeadCount = kills;
@@ -226,7 +224,6 @@ public static class LevelScene
         change.BuyText = B.Label("Caption", change.BuyButton = B.Btn("Buy", change, change.Buy));
         B.Btn("Back", change, change.Back);
         pause.ChangeCharacterPage = change;
-        B.Fill(shared.gameObject);
         return pause;
     }
 
@@ -246,6 +243,7 @@ public static class LevelScene
         board.KillCountText = B.Label("Count", board.KillCountRoot.transform);
         board.ScoreRoot = B.Go("Score", board.Result.transform);
         board.ScoreText = B.Label("Count", board.ScoreRoot.transform);
+        board.ScoreText.gameObject.AddComponent<Animator>();
         board.ScoreText.gameObject.AddComponent<TextBonusController>();
         board.SmallRewardText = B.Label("Bonus", board.ScoreRoot.transform);
         board.XpRoot = B.Go("Xp", board.Result.transform);

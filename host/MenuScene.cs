@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using DynamicShadowProjector;
 using Skill.Ads;
 using Skill.Framework;
@@ -14,6 +13,7 @@ public static class MenuScene
 {
     public static void Build()
     {
+        B.BeginScene();
         var menu = B.Go("MainMenu").AddComponent<MainMenuManager>();
         var cam = B.Go("MainCamera");
         cam.AddComponent<Camera>();
@@ -21,6 +21,8 @@ public static class MenuScene
         cam.AddComponent<IsometricCameraMotion>();
         var lighting = B.Go("MainMenuLighting").AddComponent<MainMenuLighting>();
         lighting.gameObject.AddComponent<Fading>();
+        lighting.SpotProjector = B.Make<Projector>("SpotProjector", lighting);
+        lighting.SpotProjector.material = new Material((Shader)null);
         var character = B.Go("MenuCharacter").AddComponent<MenuCharacter>();
         character.Enemy = B.Make<MenuEnemyAnimatorManager>("Enemy", character);
         character.Enemy.gameObject.AddComponent<Animator>();
@@ -32,7 +34,8 @@ public static class MenuScene
             sakoo.Slots[i] = B.Go("Slot" + i, sakoo).transform;
         }
         B.Go("GameInput").AddComponent<GameInput>();
-        B.Go("ButtonSoundManager").AddComponent<ButtonSoundManager>();
+        var click = AudioClip.Create("Click", 0, 1, 44100, false);
+        B.Go("ButtonSoundManager").AddComponent<ButtonSoundManager>().Clips = new[] { click, click, click, click };
         var shared = B.Go("SharedPages").AddComponent<SharedPages>();
         var toast = Toast(menu);
 
@@ -270,10 +273,7 @@ public static class MenuScene
         {
             page.Credits = true;
         }
-        foreach (var root in new Component[] { menu, cam.transform, lighting, character, sakoo, shared })
-        {
-            B.Fill(root.gameObject);
-        }
+        B.EndScene();
         Display.Front = () => new Component[] { menu.TopDialog != null ? (Component)menu.TopDialog : menu.TopPage, menu.TopDialog == null ? bar.transform : null, toast, saveNote.Content.transform };
     }
 

@@ -1,4 +1,5 @@
 using Skill.Framework;
+using Skill.Framework.Behaviors;
 using Skill.Framework.Weapons;
 using UnityEngine;
 
@@ -25,11 +26,11 @@ public static class Prefabs
         {
             EngineHost.RegisterResource(path, B.Sprite());
         }
-        for (int area = 1; area <= 3; area++)
+        for (int a = 1; a <= 3; a++)
         {
             for (int i = 1; i <= 5; i++)
             {
-                EngineHost.RegisterResource("Areas/Area" + area + "_" + i, B.Sprite());
+                EngineHost.RegisterResource("Areas/Area" + a + "_" + i, B.Sprite());
             }
         }
         for (int id = 2001; id <= 2005; id++)
@@ -65,14 +66,14 @@ public static class Prefabs
             Enemy<ShotGunController, SoldierAnimatorManager>(EnemyType.ShotgunMan),
         };
 
-        var area = Make<AreaSelectButton>("Area");
+        var area = Ui<AreaSelectButton>("Area");
         B.On(B.Add<UnityEngine.UI.Button>(area.gameObject), area.Click);
         area.Lock = B.Go("Lock", area);
         AreaButton = Done(area);
-        var stage = Make<StageItem>("Stage");
+        var stage = Ui<StageItem>("Stage");
         B.On(B.Add<UnityEngine.UI.Button>(stage.gameObject), stage.Select);
         StageItem = Done(stage);
-        var booster = Make<BoosterUpgradeItem>("Booster");
+        var booster = Ui<BoosterUpgradeItem>("Booster");
         B.On(B.Add<UnityEngine.UI.Button>(booster.gameObject), booster.Select);
         booster.PriceInfo = B.Go("PriceInfo", booster);
         booster.Price = B.Label("Price", booster.PriceInfo.transform);
@@ -81,17 +82,17 @@ public static class Prefabs
         booster.EquipButton = B.Btn("Equip", booster, booster.Equip);
         booster.EquipText = B.Label("EquipText", booster.EquipButton);
         BoosterItem = Done(booster);
-        var package = Make<CreditsPackage>("Package");
+        var package = Ui<CreditsPackage>("Package");
         B.On(B.Add<UnityEngine.UI.Button>(package.gameObject), package.Buy);
         CreditsPackage = Done(package);
-        ScoreItem = Done(Make<ScoreItem>("Score"));
-        var character = Make<CharacterItem>("Character");
+        ScoreItem = Done(Ui<ScoreItem>("Score"));
+        var character = Ui<CharacterItem>("Character");
         B.On(B.Add<UnityEngine.UI.Button>(character.gameObject), character.Select);
         character.Health = Bar("Health", character);
         character.Energy = Bar("Energy", character);
         CharacterItem = Done(character);
         Circle = Done(Make<RectTransform>("Circle"));
-        var notification = Make<Skill.Ads.NotificationItem>("Notification");
+        var notification = Ui<Skill.Ads.NotificationItem>("Notification");
         B.On(B.Add<UnityEngine.UI.Button>(notification.gameObject), notification.Select);
         NotificationItem = Done(notification);
     }
@@ -106,6 +107,14 @@ public static class Prefabs
     static T Make<T>(string name) where T : Component
     {
         return B.Add<T>(B.Prefab(name));
+    }
+
+    // A UI prefab: laid out by a RectTransform.
+    static T Ui<T>(string name) where T : Component
+    {
+        var go = B.Prefab(name);
+        go.AddComponent<RectTransform>();
+        return go.AddComponent<T>();
     }
 
     static GameObject Done(Component c)

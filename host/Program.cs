@@ -56,9 +56,17 @@ public static class Program
                 case "":
                     continue;
                 case "tap":
-                    if (!Display.Tap(arg))
+                    try
                     {
-                        Console.WriteLine("(no button " + arg + " on the screen)");
+                        if (!Display.Tap(arg))
+                        {
+                            Console.WriteLine("(no button " + arg + " on the screen)");
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        // As Unity does with a handler that throws: logged, and the game goes on.
+                        Debug.LogException(e);
                     }
                     break;
                 case "back":
@@ -89,7 +97,7 @@ public static class Program
         for (float t = 0; t < seconds && !EngineHost.QuitRequested; t += 0.5f)
         {
             EngineHost.Run(Math.Min(0.5f, seconds - t));
-            Display.Show();
+            Display.Show(t + 0.5f >= seconds);
         }
     }
 }

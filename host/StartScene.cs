@@ -1,4 +1,3 @@
-using System;
 using Skill.Framework.UI;
 using UnityEngine;
 
@@ -52,8 +51,10 @@ public static class StartScene
 
     public static void Build()
     {
-        B.Go("GlobalSettings").AddComponent<GlobalSettings>();
-        B.Go("TextManager").AddComponent<TextManager>().Persian = Program.Setting("GAME_LANGUAGE", "English") == "Persian";
+        // The texts live on the kept Global object, so they outlive the first scene.
+        var global = B.Go("Global");
+        global.AddComponent<GlobalSettings>();
+        global.AddComponent<TextManager>().Persian = Program.Setting("GAME_LANGUAGE", "English") == "Persian";
         Catalogue(B.Go("Database"));
         B.Go("GameClock").AddComponent<GameClock>();
         B.Go("GoogleAnalytics").AddComponent<GoogleAnalytics>();
@@ -76,7 +77,6 @@ public static class StartScene
         db._MortarPriceData = B.Make<MortarPriceData>("MortarPrice", db);
         db._ChangeCharacterPrice = B.Make<ChangeCharacterPriceData>("ChangeCharacterPrice", db);
         db._MortarPriceData.UnlockXp = 3;
-        db._ChangeCharacterPrice.UnlockXp = 4;
         foreach (var a in Areas)
         {
             var area = Item<AreaData>("Area" + a[0], db, a[0], a[1], "Areas/Area" + a[0] + "_1");

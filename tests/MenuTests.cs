@@ -40,11 +40,14 @@ public class MenuTests : EngineTest
         return go.AddComponent<T>();
     }
 
-    static MainMenuManager NewMainMenu()
+    // A manager as the scene holds it: it wakes once its pages are in place (Open).
+    static T NewMenu<T>() where T : MenuManager
     {
         new GameObject("Strings").AddComponent<TextManager>();
         new GameObject("GameClock").AddComponent<GameClock>();
-        return new GameObject("Menu").AddComponent<MainMenuManager>();
+        var go = new GameObject("Menu");
+        go.SetActive(false);
+        return go.AddComponent<T>();
     }
 
     static AreaData Area(Transform database, int id, int stageId)
@@ -72,15 +75,17 @@ public class MenuTests : EngineTest
         database.AddComponent<Database>();
         database.SetActive(true);
 
-        var menu = NewMainMenu();
+        var menu = NewMenu<MainMenuManager>();
         var areaPage = Page<AreaSelectPage>(menu, "AreaSelectPage");
         areaPage.SelectPrefab = EngineHost.NewPrefab("AreaButton");
+        areaPage.SelectPrefab.AddComponent<RectTransform>();
         Fill(areaPage.SelectPrefab.AddComponent<AreaSelectButton>());
         Fill(areaPage);
         var stagePage = Page<StageSelectPage>(menu, "StageSelectPage");
         stagePage.ItemPrefab = EngineHost.NewPrefab("StageItem");
         Fill(stagePage.ItemPrefab.AddComponent<StageItem>());
         Fill(stagePage);
+        menu.gameObject.SetActive(true);
 
         menu.ShowPage(areaPage);
         areaPage.Select(2);
@@ -95,10 +100,11 @@ public class MenuTests : EngineTest
     [Fact]
     public void DialogAcceptGoesBackBeforeItsHandlerRuns()
     {
-        var menu = new GameObject("Menu").AddComponent<MenuManager>();
+        var menu = NewMenu<MenuManager>();
         var first = Page<MenuPage>(menu, "First");
         var next = Page<MenuPage>(menu, "Next");
         var dialog = Page<Dialog>(menu, "Dialog");
+        menu.gameObject.SetActive(true);
         menu.ShowPage(first);
 
         Dialog openInHandler = dialog;
@@ -117,11 +123,12 @@ public class MenuTests : EngineTest
     public void BackKeyPopsAPageOnlyWhenNoDialogIsOpen()
     {
         GlobalSettings.FirstMenu = true;
-        var menu = NewMainMenu();
+        var menu = NewMenu<MainMenuManager>();
         var first = Page<MenuPage>(menu, "First");
         var second = Page<MenuPage>(menu, "Second");
         var dialog = Page<Dialog>(menu, "Dialog");
         menu.SecondPage = first;
+        menu.gameObject.SetActive(true);
         EngineHost.Frame();
         menu.ShowPage(second);
         dialog.Show(null, string.Empty, string.Empty);

@@ -19,16 +19,14 @@ namespace GooglePlayGames
         public static bool DebugLogEnabled;
         public static PlayGamesPlatform Instance { get; private set; }
 
-        public readonly PlayGamesClientConfiguration Configuration;
         // The best score reported to each leaderboard while signed in.
         public readonly Dictionary<string, long> Scores = new Dictionary<string, long>();
         readonly PlayGamesLocalUser _LocalUser;
         readonly SavedGameClient _SavedGame;
         HelperObject _Helper;
 
-        PlayGamesPlatform(PlayGamesClientConfiguration configuration)
+        PlayGamesPlatform()
         {
-            Configuration = configuration;
             _LocalUser = new PlayGamesLocalUser(this);
             _SavedGame = new SavedGameClient(this);
         }
@@ -36,22 +34,17 @@ namespace GooglePlayGames
         public static void InitializeInstance(PlayGamesClientConfiguration configuration)
         {
             if (Instance == null)
-                Instance = new PlayGamesPlatform(configuration);
+                Instance = new PlayGamesPlatform();
         }
 
         public static PlayGamesPlatform Activate()
         {
-            InitializeInstance(new PlayGamesClientConfiguration.Builder().Build());
+            InitializeInstance(null);
             Social.Active = Instance;
             return Instance;
         }
 
         public ILocalUser localUser
-        {
-            get { return _LocalUser; }
-        }
-
-        internal PlayGamesLocalUser LocalUser
         {
             get { return _LocalUser; }
         }

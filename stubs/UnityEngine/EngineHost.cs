@@ -51,6 +51,8 @@ namespace UnityEngine
             Input.Clear();
             QuitRequested = false;
             OpenedUrls.Clear();
+            Social.Active = null;
+            AudioListener.pause = false;
             Application.ClearLogHandlers();
             PlayerPrefs.Load();
         }
@@ -73,7 +75,7 @@ namespace UnityEngine
                 ForEachOn(c => c._Started, c => Send(c, "LateUpdate"));
                 foreach (var go in _Objects.ToArray())
                     if (go._Components.Exists(c => c._On && IsAnimator(c.GetType())))
-                        foreach (var c in go._Components.ToArray()) if (c._On) Send(c, "OnAnimatorIK");
+                        foreach (var c in go._Components.ToArray()) if (c._On && c._Started) Send(c, "OnAnimatorIK");
                 for (int i = _Timed.Count - 1; i >= 0; i--)
                     if (_Timed[i].Value <= Time.time) { Object.Destroy(_Timed[i].Key); _Timed.RemoveAt(i); }
                 ProcessDestroys();

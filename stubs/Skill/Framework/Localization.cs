@@ -16,8 +16,6 @@ namespace Skill.Framework
 
         public static Localization Instance { get; private set; }
         public Language SelectedLanguage { get; private set; }
-        /// <summary> True while Persian is selected. </summary>
-        public bool Persian { get { return SelectedLanguage != null && SelectedLanguage.Name == "Persian"; } }
 
         protected virtual void Awake()
         {

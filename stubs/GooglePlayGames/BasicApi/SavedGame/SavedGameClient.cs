@@ -18,7 +18,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
         public void OpenWithAutomaticConflictResolution(string filename, DataSource source, ConflictResolutionStrategy resolutionStrategy, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
-            var user = _Platform.LocalUser;
+            var user = _Platform.localUser;
             if (!user.authenticated)
             {
                 _Platform.Later(() => callback(SavedGameRequestStatus.AuthenticationError, null));

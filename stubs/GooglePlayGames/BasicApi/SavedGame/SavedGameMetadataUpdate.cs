@@ -1,4 +1,5 @@
-// Stand-in for Google Play Games' GooglePlayGames.BasicApi.SavedGame.SavedGameMetadataUpdate and its Builder.
+// Stand-in for Google Play Games' GooglePlayGames.BasicApi.SavedGame.SavedGameMetadataUpdate and its
+// Builder: only the description is kept (the played time is not).
 using System;
 
 namespace GooglePlayGames.BasicApi.SavedGame
@@ -6,7 +7,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
     public struct SavedGameMetadataUpdate
     {
         public string UpdatedDescription;
-        public TimeSpan? UpdatedPlayedTime;
 
         public class Builder
         {
@@ -20,7 +20,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
             public Builder WithUpdatedPlayedTime(TimeSpan playedTime)
             {
-                _Update.UpdatedPlayedTime = playedTime;
                 return this;
             }
 

@@ -1,0 +1,281 @@
+using System.Collections.Generic;
+using Skill.Framework;
+using Skill.Framework.IO;
+using Skill.Framework.Weapons;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The fight: the level's wave spawns a soldier whose behaviour tree shoots at the player and moves,
+/// the player's shots kill it and the game counts the kill.
+/// </summary>
+public class EnemyTests : EngineTest
+{
+    PlayerController _Player;
+    Location _Location;
+    readonly Dictionary<Controller, int> _Lean = new Dictionary<Controller, int>();
+    readonly Dictionary<Controller, bool> _Run = new Dictionary<Controller, bool>();
+
+    static GameObject Go(string name, Transform parent, Vector3 position = default(Vector3))
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent);
+        go.transform.position = position;
+        return go;
+    }
+
+    static GameObject WeaponPrefab(string name)
+    {
+        var weapon = EngineHost.NewPrefab(name);
+        weapon.AddComponent<Weapon>();
+        weapon.AddComponent<InventoryItem>();
+        weapon.AddComponent<WeaponUpgrade>();
+        return weapon;
+    }
+
+    static GameObject Character<T>(string name) where T : Component
+    {
+        var go = EngineHost.NewPrefab(name);
+        go.AddComponent<Animator>();
+        go.AddComponent<T>();
+        go.AddComponent<Inventory>();
+        go.AddComponent<CapsuleCollider>();
+        go.AddComponent<AudioSource>();
+        foreach (var bone in new[] { "Head", "Spine1" })
+        {
+            Go(bone, go.transform, Vector3.up * 1.6f);
+        }
+        return go;
+    }
+
+    static T Covers<T>(string name, Transform parent, float z, params float[] xs) where T : CoverManager
+    {
+        var manager = Go(name, parent).AddComponent<T>();
+        manager.Covers = new Cover[xs.Length];
+        for (int i = 0; i < xs.Length; i++)
+        {
+            manager.Covers[i] = Go("Cover" + i, manager.transform, new Vector3(xs[i], 0, z)).AddComponent<Cover>();
+        }
+        manager.StartCover = manager.Covers[1];
+        return manager;
+    }
+
+    // The level as its scene holds it: one stage of one soldier, the player's covers at z 0 and the
+    // enemies' covers at z 20, the soldier starting at z 30. Returns once the soldier is spawned.
+    SoldierController StartLevel(int soldiers = 1)
+    {
+        new GameObject("Global").AddComponent<GlobalSettings>();
+        new GameObject("Strings").AddComponent<TextManager>();
+        new GameObject("GameClock").AddComponent<GameClock>();
+        var database = new GameObject("Database");
+        database.SetActive(false);
+        Go("Area", database.transform).AddComponent<AreaData>().Id = 1;
+        var stage = Go("Stage", database.transform.GetChild(0)).AddComponent<StageData>();
+        stage.Id = 11002;
+        stage.Waves = new[] { new EnemyWave { MaxAlive = 1, Enemies = new[] { new EnemySpawnObject { Type = EnemyType.Soldier, SpawnCount = soldiers } } } };
+        var character = Go("Character", database.transform).AddComponent<CharacterData>();
+        character.Id = 1001;
+        var player = Character<PlayerController>("Player").GetComponent<PlayerController>();
+        player.gameObject.AddComponent<PlayerAnimatorManager>();
+        var health = player.gameObject.AddComponent<PlayerHealth>();
+        health.InitialHealth = health.MaxHealth = 1000;
+        player.gameObject.AddComponent<PlayerDialog>();
+        player.WeaponPrefab = WeaponPrefab("Rifle");
+        EngineHost.RegisterResource(character.PlayerCharacterPath, player.gameObject);
+        var booster = Go("Booster", database.transform).AddComponent<BoosterData>();
+        booster.Id = 2001;
+        booster.Price = 100;
+        var db = database.AddComponent<Database>();
+        db._ArmorPriceData = database.AddComponent<ArmorPriceData>();
+        db._MortarPriceData = database.AddComponent<MortarPriceData>();
+        db._GrenadePriceData = database.AddComponent<GrenadePriceData>();
+        db._ChangeCharacterPrice = database.AddComponent<ChangeCharacterPriceData>();
+        database.SetActive(true);
+
+        var soldier = Character<SoldierController>("Soldier").GetComponent<SoldierController>();
+        soldier.gameObject.AddComponent<SoldierAnimatorManager>();
+        soldier.gameObject.AddComponent<Health>();
+        soldier.gameObject.AddComponent<Rigidbody>();
+        soldier.Head = soldier.transform.Find("Head");
+        soldier.WeaponPrefabs = new[] { WeaponPrefab("SoldierRifle") };
+
+        var level = new GameObject("Level");
+        level.SetActive(false);
+        var camera = Go("MainCamera", level.transform, new Vector3(0, 10, -10));
+        camera.AddComponent<Camera>();
+        var game = Go("GameController", level.transform).AddComponent<GameController>();
+        game.gameObject.AddComponent<Fading>();
+        game.PlayerCamera = camera.AddComponent<PlayerCamera>();
+        game.MortarItemPrefab = EngineHost.NewPrefab("MortarItem");
+        game.MortarItemPrefab.AddComponent<MortarItem>();
+        game.GrenadeItemPrefab = EngineHost.NewPrefab("GrenadeItem");
+        game.GrenadeItemPrefab.AddComponent<GrenadeItem>();
+        game.ArmorItemPrefab = EngineHost.NewPrefab("ArmorItem");
+        game.ArmorItemPrefab.AddComponent<ArmorItem>();
+        game.ChangeCharacterItemPrefab = EngineHost.NewPrefab("ChangeCharItem");
+        game.ChangeCharacterItemPrefab.AddComponent<ChangeCharItem>();
+        var host = Go("LocationHost", level.transform).AddComponent<LocationHost>();
+        _Location = Go("Location", host.transform).AddComponent<Location>();
+        _Location.PlayerCovers = Covers<CoverManager>("PlayerCovers", _Location.transform, 0, -6, -2, 6);
+        var enemyCovers = Covers<SpawnLocation>("EnemyCovers", _Location.transform, 20, -4, 0, 4);
+        enemyCovers.EnemyStarts = new[] { Go("Start", enemyCovers.transform, new Vector3(0, 0, 30)).transform };
+        _Location.EnemyLocations = new[] { enemyCovers };
+        _Location.Spawner = Go("Spawner", _Location.transform).AddComponent<EnemySpawner>();
+        _Location.StartCutscene = Go("Cutscene", _Location.transform).AddComponent<Skill.Framework.Sequence.Matinee>();
+        _Location.PlayerStartPoint = Go("PlayerStart", _Location.transform, new Vector3(-2, 0, -2)).transform;
+        host.Locations = new[] { _Location };
+        Go("EnemySpawnerFeed", level.transform).AddComponent<EnemySpawnerFeed>();
+        Go("EnemyHost", level.transform).AddComponent<EnemyHost>().Enemies = new[]
+        {
+            new EnemyHost.EnemyInfo { Type = EnemyType.Soldier, Prefabs = new[] { soldier.gameObject } }
+        };
+        var dialog = Go("EnemyDialog", level.transform);
+        for (int i = 0; i < 4; i++)
+        {
+            var person = Go("Person" + i, dialog.transform).AddComponent<EnemyDialogPerson>();
+            person.PersonId = i;
+            person.AudioGroups = new EnemyDialogPerson.AudioGroup[0];
+        }
+        dialog.AddComponent<EnemyDialog>();
+        Go("GameInput", level.transform).AddComponent<GameInput>();
+        Go("PauseMenu", level.transform).AddComponent<PauseMenu>();
+        var picker = Go("EnemyPicker", level.transform).AddComponent<EnemyPicker>();
+        picker.TargetUI = Go("Target", picker.transform).AddComponent<RectTransform>();
+        picker.HealthFill = Go("Health", picker.transform).AddComponent<Image>();
+        picker.QualityCamera = camera.AddComponent<Skill.Framework.Modules.ScreenQualityCamera>();
+        level.SetActive(true);
+
+        Run(() => ActorManager.EnemyAliveCount > 0, 5);
+        _Player = ActorManager.Player;
+        return (SoldierController)ActorManager.GetRandomAliveEnemy();
+    }
+
+    // Frames until done() holds (false after the time limit). Each frame the characters' animators
+    // do their part: run to cover, lean in and out, end a reload.
+    bool Run(System.Func<bool> done, float seconds)
+    {
+        for (float t = 0; t < seconds; t += 1f / 30f)
+        {
+            EngineHost.Frame();
+            foreach (var c in Object.FindObjectsOfType<Controller>())
+            {
+                Animate(c);
+            }
+            if (done())
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    void Animate(Controller c)
+    {
+        var animator = c.GetComponent<Animator>();
+        var state = new AnimatorStateInfo();
+        bool run = animator.GetBool("Run");
+        bool ran;
+        if (run)
+        {
+            ScriptableObject.CreateInstance<RoadieRun>().OnStateMove(animator, state, 0);
+        }
+        else if (_Run.TryGetValue(c, out ran) && ran)
+        {
+            ScriptableObject.CreateInstance<ReachedCover>().OnStateEnter(animator, state, 0);
+        }
+        _Run[c] = run;
+
+        int lean = animator.GetInteger("Lean"), was;
+        if (_Lean.TryGetValue(c, out was) && was != lean)
+        {
+            if (c is PlayerController)
+            {
+                var playerLean = ScriptableObject.CreateInstance<PlayerLean>();
+                playerLean.Lean = lean != 0;
+                playerLean.OnStateEnter(animator, state, 0);
+            }
+            else
+            {
+                var enemyLean = ScriptableObject.CreateInstance<EnemyLean>();
+                enemyLean.Lean = lean != 0;
+                enemyLean.OnStateExit(animator, state, 0);
+            }
+        }
+        _Lean[c] = lean;
+
+        if (animator.GetBool("Reload") && c is EnemyController)
+        {
+            animator.ResetTrigger("Reload");
+            ((EnemyController)c).EndReload();
+        }
+    }
+
+    [Fact]
+    public void SoldierShootsThePlayerInSightAndMovesWhenThePlayerTakesTheFarCover()
+    {
+        var soldier = StartLevel();
+
+        Assert.True(Run(() => _Player.Health.CurrentHealth < _Player.Health.MaxHealth, 20));
+        Assert.Equal("Shoot", soldier.Behavior.CurrentState.Name);
+        Cover held = soldier.CurrentCover;
+
+        GameInput.ManulaDirection(GameInput.InputDirection.Right);
+        Assert.True(Run(() => soldier.CurrentCover != held, 20));
+        Assert.Equal(_Location.PlayerCovers.Covers[2], _Player.CurrentCover);
+    }
+
+    [Fact]
+    public void SoldierStopsFiringAtOnceWhenThePlayerDies()
+    {
+        var soldier = StartLevel();
+        Assert.True(Run(() => soldier.Weapon.IsFiring, 20));
+
+        GameController.Instance.KillPlayer();
+        EngineHost.Frame();
+
+        Assert.Equal("Idle", soldier.Behavior.CurrentState.Name);
+        Assert.False(soldier.Weapon.IsFiring);
+    }
+
+    [Fact]
+    public void PlayersShotsKillThePickedSoldierAndTheKillEndsTheWave()
+    {
+        var soldier = StartLevel();
+        int killed = 0;
+        GameEvents.EnemyKilledEventHandler count = args => killed++;
+        GameEvents.EnemyKilled += count;
+        Run(() => soldier.Behavior != null && soldier.Behavior.CurrentState.Name == "Shoot", 10);
+
+        var screen = Camera.main.WorldToScreenPoint(soldier.FireTarget);
+        InputManager.Instance.Feed(0, new Vector2(screen.x, screen.y), TouchPhase.Began);
+        GameInput.ManulaDirection(GameInput.InputDirection.Up);
+        bool dead = Run(() => soldier.Health.IsDead, 10);
+        Run(() => false, 0.1f);
+        GameEvents.EnemyKilled -= count;
+
+        Assert.True(dead);
+        Assert.Equal(1, killed);
+        Assert.Equal(1, GameController.Instance.DeadCount);
+        Assert.Equal(0, ActorManager.EnemyAliveCount);
+        Assert.True(PauseMenu.Instance.PlayerQuit);
+    }
+
+    [Fact]
+    public void WaveSpawnsTheNextSoldierOnlyWhenTheFirstIsDead()
+    {
+        StartLevel(2);
+        Run(() => false, 3);
+        Assert.Equal(1, ActorManager.EnemyAliveCount);
+
+        ActorManager.KillAllEnemies();
+        Run(() => false, 1);
+        Assert.Equal(1, ActorManager.EnemyAliveCount);
+        Assert.False(PauseMenu.Instance.PlayerQuit);
+
+        ActorManager.KillAllEnemies();
+        Run(() => false, 1);
+        Assert.True(PauseMenu.Instance.PlayerQuit);
+        Assert.Equal(2, GameController.Instance.DeadCount);
+    }
+}

@@ -1,0 +1,73 @@
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>
+/// The start: the host's own scene builders run the game from the first scene, and a player's taps
+/// go from the main menu into the level and back.
+/// </summary>
+public class HostTests : EngineTest
+{
+    // A fresh process: English, no menu visited yet.
+    static void Launch()
+    {
+        Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
+        GlobalSettings.FirstMenu = false;
+        Program.Register();
+        SceneManager.LoadScene("Start");
+        EngineHost.Run(3);
+    }
+
+    static void Tap(string button, float seconds = 0.5f)
+    {
+        Assert.True(Display.Tap(button), button + " not on the screen:\n" + Display.Render());
+        EngineHost.Run(seconds);
+    }
+
+    [Fact]
+    public void StartOpensTheMainMenusStartPage()
+    {
+        Launch();
+
+        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+        var screen = Display.Render();
+        Assert.StartsWith("[StartPage]  \"Start\"", screen);
+        Assert.Contains("Settings", screen);
+        Assert.Contains("[Credits]  \"1,000\"", screen);
+    }
+
+    // Through the tutorial of the first stage, then the pause menu's quit and the end board's exit.
+    static void QuitLevel()
+    {
+        Assert.Equal("Level1", SceneManager.GetActiveScene().name);
+        for (int i = 0; i < 6; i++)
+        {
+            Tap("Next");
+        }
+        Tap("Pause");
+        Tap("QuitLevel", 12);
+        Tap("Exit", 1);
+        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void PlayerGoesThroughThePagesIntoTheLevelAndBack()
+    {
+        Launch();
+        // A new player's first stage starts at once; back from it, the area page opens.
+        Tap("Start", 4);
+        QuitLevel();
+        Assert.StartsWith("[AreaSelectPage]", Display.Render());
+
+        Tap("Next");
+        Assert.StartsWith("[StageSelectPage]  \"Defeat 2 waves of enemies.", Display.Render());
+        Tap("Next");
+        Assert.StartsWith("[SelectCharacterPage]  \"Soldier\"", Display.Render());
+        Tap("Next");
+        Assert.StartsWith("[SelectEquipmentPage]", Display.Render());
+        Tap("StartGame", 4);
+        QuitLevel();
+        Assert.StartsWith("[AreaSelectPage]", Display.Render());
+    }
+}
