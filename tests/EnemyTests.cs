@@ -7,8 +7,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The fight: the level's wave spawns a soldier whose behaviour tree shoots at the player and moves,
-/// the player's shots kill it and the game counts the kill.
+/// The fight: the level's wave spawns enemies whose behaviour trees shoot at the player, throw
+/// grenades and move; the player's shots kill them and the game counts the kills. No Animator plays
+/// states here, so Animate does what the characters' animation states would.
 /// </summary>
 public class EnemyTests : EngineTest
 {
@@ -61,9 +62,43 @@ public class EnemyTests : EngineTest
         return manager;
     }
 
-    // The level as its scene holds it: one stage of one soldier, the player's covers at z 0 and the
-    // enemies' covers at z 20, the soldier starting at z 30. Returns once the soldier is spawned.
-    SoldierController StartLevel(int soldiers = 1)
+    // An enemy prefab: controller, animator parameters, health and one weapon.
+    static GameObject Enemy<T, TAnimator>(GameObject weapon) where T : EnemyController where TAnimator : Component
+    {
+        var enemy = Character<T>(typeof(T).Name).GetComponent<T>();
+        enemy.gameObject.AddComponent<TAnimator>();
+        enemy.gameObject.AddComponent<Health>();
+        enemy.gameObject.AddComponent<Rigidbody>();
+        enemy.Head = enemy.transform.Find("Head");
+        enemy.WeaponPrefabs = new[] { weapon };
+        return enemy.gameObject;
+    }
+
+    static GameObject Soldier()
+    {
+        return Enemy<SoldierController, SoldierAnimatorManager>(WeaponPrefab("SoldierRifle"));
+    }
+
+    // A grenade man whose grenade flies in an arc to its target and blows up 2 s after the throw.
+    static GameObject GrenadeMan()
+    {
+        var explosion = EngineHost.NewPrefab("GrenadeExplosion").AddComponent<TypedExplosion>();
+        explosion.Type = ExplosionType.EnemyGrenade;
+        explosion.DamageType = DamageTypes.Explosion;
+        var grenade = EngineHost.NewPrefab("Grenade").AddComponent<GrenadeBullet>();
+        grenade.Curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
+        grenade.Explosions = new[] { explosion.gameObject };
+        grenade.LifeTime = 2;
+        var hand = WeaponPrefab("GrenadeHand");
+        hand.AddComponent<Skill.Framework.Behaviors.DelayRender>();
+        hand.GetComponent<Weapon>().SelectedProjectile.Prefab = grenade.gameObject;
+        return Enemy<GrenadeController, GrenadeAnimatorManager>(hand);
+    }
+
+    // The level as its scene holds it: one stage of one wave of these enemies, one alive at a time,
+    // the player's covers at z 0 and the enemies' covers at z 20, the enemies starting at z 30.
+    // Returns the first enemy once it is spawned.
+    EnemyController StartLevel(GameObject enemy, int count = 1)
     {
         new GameObject("Global").AddComponent<GlobalSettings>();
         new GameObject("Strings").AddComponent<TextManager>();
@@ -73,7 +108,7 @@ public class EnemyTests : EngineTest
         Go("Area", database.transform).AddComponent<AreaData>().Id = 1;
         var stage = Go("Stage", database.transform.GetChild(0)).AddComponent<StageData>();
         stage.Id = 11002;
-        stage.Waves = new[] { new EnemyWave { MaxAlive = 1, Enemies = new[] { new EnemySpawnObject { Type = EnemyType.Soldier, SpawnCount = soldiers } } } };
+        stage.Waves = new[] { new EnemyWave { MaxAlive = 1, Enemies = new[] { new EnemySpawnObject { Type = enemy.GetComponent<EnemyController>().Type, SpawnCount = count } } } };
         var character = Go("Character", database.transform).AddComponent<CharacterData>();
         character.Id = 1001;
         var player = Character<PlayerController>("Player").GetComponent<PlayerController>();
@@ -92,13 +127,6 @@ public class EnemyTests : EngineTest
         db._GrenadePriceData = database.AddComponent<GrenadePriceData>();
         db._ChangeCharacterPrice = database.AddComponent<ChangeCharacterPriceData>();
         database.SetActive(true);
-
-        var soldier = Character<SoldierController>("Soldier").GetComponent<SoldierController>();
-        soldier.gameObject.AddComponent<SoldierAnimatorManager>();
-        soldier.gameObject.AddComponent<Health>();
-        soldier.gameObject.AddComponent<Rigidbody>();
-        soldier.Head = soldier.transform.Find("Head");
-        soldier.WeaponPrefabs = new[] { WeaponPrefab("SoldierRifle") };
 
         var level = new GameObject("Level");
         level.SetActive(false);
@@ -128,7 +156,7 @@ public class EnemyTests : EngineTest
         Go("EnemySpawnerFeed", level.transform).AddComponent<EnemySpawnerFeed>();
         Go("EnemyHost", level.transform).AddComponent<EnemyHost>().Enemies = new[]
         {
-            new EnemyHost.EnemyInfo { Type = EnemyType.Soldier, Prefabs = new[] { soldier.gameObject } }
+            new EnemyHost.EnemyInfo { Type = enemy.GetComponent<EnemyController>().Type, Prefabs = new[] { enemy } }
         };
         var dialog = Go("EnemyDialog", level.transform);
         for (int i = 0; i < 4; i++)
@@ -148,11 +176,11 @@ public class EnemyTests : EngineTest
 
         Run(() => ActorManager.EnemyAliveCount > 0, 5);
         _Player = ActorManager.Player;
-        return (SoldierController)ActorManager.GetRandomAliveEnemy();
+        return (EnemyController)ActorManager.GetRandomAliveEnemy();
     }
 
     // Frames until done() holds (false after the time limit). Each frame the characters' animators
-    // do their part: run to cover, lean in and out, end a reload.
+    // do their part: run to cover, lean in and out, end a reload, throw.
     bool Run(System.Func<bool> done, float seconds)
     {
         for (float t = 0; t < seconds; t += 1f / 30f)
@@ -209,12 +237,20 @@ public class EnemyTests : EngineTest
             animator.ResetTrigger("Reload");
             ((EnemyController)c).EndReload();
         }
+        if (animator.GetBool("Throw"))
+        {
+            animator.ResetTrigger("Throw");
+            var throwing = ScriptableObject.CreateInstance<EnemyThrowGrenade>();
+            throwing.OnStateEnter(animator, state, 0);
+            ((GrenadeController)c).Throw();
+            throwing.OnStateExit(animator, state, 0);
+        }
     }
 
     [Fact]
     public void SoldierShootsThePlayerInSightAndMovesWhenThePlayerTakesTheFarCover()
     {
-        var soldier = StartLevel();
+        var soldier = StartLevel(Soldier());
 
         Assert.True(Run(() => _Player.Health.CurrentHealth < _Player.Health.MaxHealth, 20));
         Assert.Equal("Shoot", soldier.Behavior.CurrentState.Name);
@@ -228,7 +264,7 @@ public class EnemyTests : EngineTest
     [Fact]
     public void SoldierStopsFiringAtOnceWhenThePlayerDies()
     {
-        var soldier = StartLevel();
+        var soldier = StartLevel(Soldier());
         Assert.True(Run(() => soldier.Weapon.IsFiring, 20));
 
         GameController.Instance.KillPlayer();
@@ -241,7 +277,7 @@ public class EnemyTests : EngineTest
     [Fact]
     public void PlayersShotsKillThePickedSoldierAndTheKillEndsTheWave()
     {
-        var soldier = StartLevel();
+        var soldier = StartLevel(Soldier());
         int killed = 0;
         GameEvents.EnemyKilledEventHandler count = args => killed++;
         GameEvents.EnemyKilled += count;
@@ -264,7 +300,7 @@ public class EnemyTests : EngineTest
     [Fact]
     public void WaveSpawnsTheNextSoldierOnlyWhenTheFirstIsDead()
     {
-        StartLevel(2);
+        StartLevel(Soldier(), 2);
         Run(() => false, 3);
         Assert.Equal(1, ActorManager.EnemyAliveCount);
 
@@ -277,5 +313,15 @@ public class EnemyTests : EngineTest
         Run(() => false, 1);
         Assert.True(PauseMenu.Instance.PlayerQuit);
         Assert.Equal(2, GameController.Instance.DeadCount);
+    }
+
+    [Fact]
+    public void GrenadeMansGrenadeBlastsThePlayerInCover()
+    {
+        var enemy = StartLevel(GrenadeMan());
+
+        Assert.True(Run(() => _Player.Health.CurrentHealth < _Player.Health.MaxHealth, 20));
+        Assert.Equal("Shoot", enemy.Behavior.CurrentState.Name);
+        Assert.Equal(_Player.Health.MaxHealth - 110, _Player.Health.CurrentHealth);
     }
 }

@@ -21,11 +21,6 @@ namespace Skill.Framework
 
         public event EventHandler AllDead;
 
-        public int SpawnedCount
-        {
-            get { return _Spawned; }
-        }
-
         public bool IsCompleted
         {
             get { return _FeedEmpty || _Spawned >= SpawnCount; }

@@ -19,11 +19,6 @@ namespace Skill.Framework.IO
             _Detectors.Sort((a, b) => b.Priority.CompareTo(a.Priority));
         }
 
-        public static void Remove(GestureDetector detector)
-        {
-            _Detectors.Remove(detector);
-        }
-
         void Awake()
         {
             Instance = this;

@@ -10,11 +10,6 @@ namespace Skill.Framework.Weapons
         public Transform Holder;
         private readonly List<InventoryItem> _Items = new List<InventoryItem>();
 
-        public IEnumerable<InventoryItem> Items
-        {
-            get { return _Items; }
-        }
-
         public void Pickup(InventoryItem item)
         {
             if (item == null || _Items.Contains(item))
