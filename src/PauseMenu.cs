@@ -88,22 +88,4 @@ public class PauseMenu : MenuManager
             Resume();
         }
     }
-
-    protected override void Update()
-    {
-        base.Update();
-
-        // The back key pauses the game, or steps back while paused.
-        if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Menu))
-        {
-            if (IsVisible)
-            {
-                Back();
-            }
-            else if (GameInput.InputEnable)
-            {
-                PauseGame();
-            }
-        }
-    }
 }

@@ -1,4 +1,0 @@
-// Replacement of the Skill framework's Skill.Movement namespace: imported by game files, nothing used.
-namespace Skill.Movement
-{
-}
