@@ -31,6 +31,13 @@ public static class Program
             EngineHost.RegisterResource(path, new TextAsset(File.ReadAllText(file)));
         }
         Prefabs.Register();
+        // The game's servers: stand-ins on this machine; GAME_SERVERS=none (read at each request)
+        // leaves the game without them.
+        foreach (var server in GameServers.ServerList.Handlers)
+        {
+            EngineHost.RegisterWebHandler(server.Key, (url, body) => Setting("GAME_SERVERS", "local") == "none"
+                ? throw new InvalidOperationException("Cannot resolve destination host") : server.Value(url, body));
+        }
     }
 
     /// <summary> A start setting: an environment variable, or the default. </summary>

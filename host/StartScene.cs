@@ -54,13 +54,14 @@ public static class StartScene
         // The texts live on the kept Global object, so they outlive the first scene.
         var global = B.Go("Global");
         global.AddComponent<GlobalSettings>();
-        global.AddComponent<TextManager>().Persian = Program.Setting("GAME_LANGUAGE", "English") == "Persian";
+        bool persian = Program.Setting("GAME_LANGUAGE", "English") == "Persian";
+        global.AddComponent<TextManager>().Persian = persian;
         Catalogue(B.Go("Database"));
         B.Go("GameClock").AddComponent<GameClock>();
         B.Go("GoogleAnalytics").AddComponent<GoogleAnalytics>();
         B.Go("OneSignalNotification").AddComponent<OneSignalNotification>();
-        B.Go("NotificationManager").AddComponent<Skill.Ads.NotificationManager>();
-        B.Go("AdvertisementManager").AddComponent<Skill.Ads.AdvertisementManager>();
+        B.Go("NotificationManager").AddComponent<Skill.Ads.NotificationManager>().Persian = persian;
+        B.Go("AdvertisementManager").AddComponent<Skill.Ads.AdvertisementManager>().Persian = persian;
         B.Go("GameEarlyInitializer").AddComponent<GameEarlyInitializer>();
         B.Go("CheckAddStartup").AddComponent<CheckAddStartup>();
         var splash = B.Go("Splash").AddComponent<LocalizedSplash>();

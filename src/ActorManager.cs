@@ -95,13 +95,13 @@ public class ActorManager : IControllerManager
     }
 
     /// <summary>
-    /// Kills every living enemy (the player's last stand); such kills give score but no XP.
+    /// Kills every living enemy (the player's last stand).
     /// </summary>
     public static void KillAllEnemies()
     {
         foreach (var e in _Enemies.FindAll(IsAlive))
         {
-            e.Events.RaiseDamage(_Player, new DamageEventArgs(1000000) { DamageType = DamageTypes.NoXp });
+            e.Events.RaiseDamage(_Player, new DamageEventArgs(1000000));
         }
     }
 

@@ -44,7 +44,6 @@ public abstract class ScoreboardPage : MenuPage
         {
             return;
         }
-        EnablePage(false);
         Board.Post(fields, data =>
         {
             if (data != null)
@@ -56,6 +55,8 @@ public abstract class ScoreboardPage : MenuPage
                 Done(null);
             }
         });
+        // Disabled once the post is on its way; the answer comes on a later frame.
+        EnablePage(false);
     }
 
     private void Done(string data)

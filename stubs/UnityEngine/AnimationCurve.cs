@@ -10,24 +10,7 @@ namespace UnityEngine
         [SerializeField] WrapMode _PreWrapMode = WrapMode.ClampForever;
         [SerializeField] WrapMode _PostWrapMode = WrapMode.ClampForever;
 
-        public AnimationCurve() { }
-
         public AnimationCurve(params Keyframe[] keys) { foreach (var k in keys) AddKey(k); }
-
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            float s = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, s), new Keyframe(timeEnd, valueEnd, s, 0f));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
-            new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-
-        public Keyframe[] keys
-        {
-            get => _Keys.ToArray();
-            set { _Keys.Clear(); foreach (var k in value) AddKey(k); }
-        }
 
         public int length => _Keys.Count;
         public Keyframe this[int index] => _Keys[index];
@@ -44,8 +27,6 @@ namespace UnityEngine
             return i;
         }
 
-        public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
-
         public int MoveKey(int index, Keyframe key)
         {
             var old = _Keys[index];
@@ -54,8 +35,6 @@ namespace UnityEngine
             if (i < 0) { key.time = old.time; i = AddKey(key); }
             return i;
         }
-
-        public void RemoveKey(int index) { _Keys.RemoveAt(index); }
 
         // Sets both tangents of the key to the mean slope towards its neighbours.
         public void SmoothTangents(int index, float weight)

@@ -1,6 +1,6 @@
-// Stand-in for Unity's UnityEngine.Animator: a parameter store (by name or StringToHash), the
-// current state of each layer (set by CrossFade, advanced by Update) and layer weights. No
-// controller or state machine runs; IK calls do nothing.
+// Stand-in for Unity's UnityEngine.Animator: a parameter store (by name or StringToHash) and the
+// current state of each layer (set by CrossFade, advanced by Update). No controller or state
+// machine runs; layer weights and IK calls do nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         readonly Dictionary<int, float> _Parameters = new Dictionary<int, float>();
         readonly Dictionary<int, AnimatorStateInfo> _States = new Dictionary<int, AnimatorStateInfo>();
-        readonly Dictionary<int, float> _LayerWeights = new Dictionary<int, float>();
 
         public float speed { get; set; } = 1;
 
@@ -26,24 +25,17 @@ namespace UnityEngine
             return (int)~crc;
         }
 
-        float Get(int id) { float v; return _Parameters.TryGetValue(id, out v) ? v : 0; }
+        float Get(string name) { float v; return _Parameters.TryGetValue(StringToHash(name), out v) ? v : 0; }
+        void Set(string name, float value) { _Parameters[StringToHash(name)] = value; }
 
-        public void SetBool(int id, bool value) { _Parameters[id] = value ? 1 : 0; }
-        public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
-        public bool GetBool(int id) { return Get(id) != 0; }
-        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
-        public void SetInteger(int id, int value) { _Parameters[id] = value; }
-        public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
-        public int GetInteger(int id) { return (int)Get(id); }
-        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
-        public void SetFloat(int id, float value) { _Parameters[id] = value; }
-        public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
-        public float GetFloat(int id) { return Get(id); }
-        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
-        public void SetTrigger(int id) { SetBool(id, true); }
+        public void SetBool(string name, bool value) { Set(name, value ? 1 : 0); }
+        public bool GetBool(string name) { return Get(name) != 0; }
+        public void SetInteger(string name, int value) { Set(name, value); }
+        public int GetInteger(string name) { return (int)Get(name); }
+        public void SetFloat(string name, float value) { Set(name, value); }
+        public void SetTrigger(int id) { _Parameters[id] = 1; }
         public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
-        public void ResetTrigger(int id) { SetBool(id, false); }
-        public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
+        public void ResetTrigger(string name) { Set(name, 0); }
 
         public void CrossFade(int stateHashName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
@@ -56,14 +48,7 @@ namespace UnityEngine
             return _States.TryGetValue(layerIndex, out s) ? s : default(AnimatorStateInfo);
         }
 
-        public void SetLayerWeight(int layerIndex, float weight) { _LayerWeights[layerIndex] = weight; }
-
-        public float GetLayerWeight(int layerIndex)
-        {
-            float w;
-            return _LayerWeights.TryGetValue(layerIndex, out w) ? w : layerIndex == 0 ? 1 : 0;
-        }
-
+        public void SetLayerWeight(int layerIndex, float weight) { }
         public void SetLookAtPosition(Vector3 lookAtPosition) { }
         public void SetLookAtWeight(float weight, float bodyWeight, float headWeight, float eyesWeight) { }
 

@@ -14,6 +14,5 @@ namespace UnityEngine
 
         public int fullPathHash { get { return _FullPathHash; } }
         public float normalizedTime { get { return _NormalizedTime; } }
-        public bool IsName(string name) { return Animator.StringToHash(name) == _FullPathHash; }
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
         public static bool isEditor => false;
         public static bool isPlaying => true;
         public static string bundleIdentifier => "com.example.game";
-        public static int targetFrameRate { get; set; } = -1;
 
         public static string persistentDataPath
         {

@@ -3,18 +3,13 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
-        [SerializeField] int _Samples;
-        [SerializeField] int _Channels = 1;
-        [SerializeField] int _Frequency = 44100;
+        [SerializeField] float _Length;
 
-        public float length { get { return _Frequency > 0 ? (float)_Samples / _Frequency : 0; } }
-        public int samples { get { return _Samples; } }
-        public int channels { get { return _Channels; } }
-        public int frequency { get { return _Frequency; } }
+        public float length { get { return _Length; } }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip { name = name, _Samples = lengthSamples, _Channels = channels, _Frequency = frequency };
+            return new AudioClip { name = name, _Length = frequency > 0 ? (float)lengthSamples / frequency : 0 };
         }
     }
 }

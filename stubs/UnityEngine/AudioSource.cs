@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool mute;
         public float volume = 1;
         public float pitch = 1;
         public float spatialBlend;
@@ -38,7 +37,6 @@ namespace UnityEngine
         }
 
         public void Stop() { _Playing = false; }
-        public void Pause() { _Playing = false; }
 
         float Length(AudioClip c) { return c == null ? 0 : c.length / System.Math.Max(System.Math.Abs(pitch), 0.01f); }
     }

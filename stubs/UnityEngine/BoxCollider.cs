@@ -1,9 +1,7 @@
-// Stand-in for Unity's UnityEngine.BoxCollider: its shape data only.
+// Stand-in for Unity's UnityEngine.BoxCollider: a collider with no shape data (no physics).
 namespace UnityEngine
 {
     public class BoxCollider : Collider
     {
-        public Vector3 center;
-        public Vector3 size = new Vector3(1, 1, 1);
     }
 }

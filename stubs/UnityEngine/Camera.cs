@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.Camera: a perspective projection against the Screen size from
-// its transform and fieldOfView; nothing is drawn. main is the first enabled camera tagged or
-// named "MainCamera", else the first enabled camera.
+// its transform and fieldOfView; nothing is drawn. main is the first enabled camera named
+// "MainCamera" (there are no tags), else the first enabled camera.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         public float fieldOfView = 60;
         public RenderTexture targetTexture;
-        public Shader replacementShader;
 
         public static Camera[] allCameras
         {
@@ -28,14 +27,14 @@ namespace UnityEngine
             {
                 var all = allCameras;
                 foreach (var c in all)
-                    if (c.gameObject.CompareTag("MainCamera") || c.gameObject.name == "MainCamera") return c;
+                    if (c.gameObject.name == "MainCamera") return c;
                 return all.Length > 0 ? all[0] : null;
             }
         }
 
         public void Render() { }
 
-        public void SetReplacementShader(Shader shader, string replacementTag) { replacementShader = shader; }
+        public void SetReplacementShader(Shader shader, string replacementTag) { }
 
         public Vector3 WorldToScreenPoint(Vector3 position)
         {

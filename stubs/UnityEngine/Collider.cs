@@ -4,7 +4,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         [SerializeField] bool _Enabled = true;
-        public bool isTrigger;
 
         public bool enabled { get { return _Enabled; } set { _Enabled = value; } }
     }

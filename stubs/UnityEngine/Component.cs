@@ -13,14 +13,10 @@ namespace UnityEngine
 
         public GameObject gameObject => _GameObject;
         public Transform transform => _GameObject?._Transform;
-        public string tag { get => _GameObject.tag; set => _GameObject.tag = value; }
-        public bool CompareTag(string tag) => _GameObject.CompareTag(tag);
 
         public T GetComponent<T>() => _GameObject.GetComponent<T>();
-        public Component GetComponent(System.Type type) => _GameObject.GetComponent(type);
         public T[] GetComponents<T>() => _GameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => _GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _GameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => _GameObject.GetComponentInParent<T>();
     }
 }

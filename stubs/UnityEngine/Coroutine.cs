@@ -26,8 +26,6 @@ namespace UnityEngine
         internal bool Ready => Time.frameCount >= _Frame && Time.time >= _Time
             && (_Wait == null || _Wait._Done) && (_Operation == null || _Operation.isDone);
 
-        internal bool Runs(IEnumerator routine) => _Stack.Contains(routine);
-
         internal void Stop()
         {
             _Done = true;

@@ -1,11 +1,8 @@
-// Stand-in for Unity's UnityEngine.ForceMode.
+// Stand-in for Unity's UnityEngine.ForceMode (the mode used, Unity's value).
 namespace UnityEngine
 {
     public enum ForceMode
     {
-        Force = 0,
-        Acceleration = 5,
-        Impulse = 1,
-        VelocityChange = 2
+        Impulse = 1
     }
 }

@@ -14,8 +14,6 @@ namespace UnityEngine
         internal bool _DontDestroy;
         internal bool _Asset;  // a prefab: outside every scene
 
-        public GameObject() : this(null) { }
-
         public GameObject(string name)
         {
             _Name = name ?? "New Game Object";
@@ -23,17 +21,9 @@ namespace UnityEngine
             EngineHost._Objects.Add(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
-
         public Transform transform => _Transform;
         public GameObject gameObject => this;
-        public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public bool activeSelf => _ActiveSelf;
-        public bool CompareTag(string tag) => this.tag == tag;
 
         public bool activeInHierarchy =>
             _ActiveSelf && !_Asset && !_Destroyed && ((object)_Transform._Parent == null || _Transform._Parent._GameObject.activeInHierarchy);
@@ -123,15 +113,6 @@ namespace UnityEngine
                 if (includeInactive || child._GameObject.activeInHierarchy) Collect(child._GameObject, includeInactive, found);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (var t = _Transform; (object)t != null; t = t._Parent)
-                foreach (var c in t._GameObject._Components) if (c is T found) return found;
-            return default(T);
-        }
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
         // Calls the method of that name (with the value when it takes one) on every script of this object.

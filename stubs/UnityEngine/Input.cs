@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.Input: keys pressed through EngineHost.PressKey are down during the
-// next frame. There is no touch screen: no touches.
+// next frame. There is no touch screen.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,10 +10,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> _Down = new HashSet<KeyCode>();
 
         public static bool GetKeyDown(KeyCode key) => _Down.Contains(key);
-        public static bool GetKey(KeyCode key) => _Down.Contains(key);
         public static bool anyKey => _Down.Count > 0;
-        public static bool anyKeyDown => _Down.Count > 0;
-        public static int touchCount => 0;
 
         internal static void Press(KeyCode key) { _Pressed.Add(key); }
 

@@ -5,6 +5,5 @@ namespace UnityEngine
     {
         public float intensity = 1;
         public float range = 10;
-        public Color color = Color.white;
     }
 }

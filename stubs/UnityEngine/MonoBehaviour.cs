@@ -20,15 +20,6 @@ namespace UnityEngine
             return co;
         }
 
-        public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var co in EngineHost._Coroutines) if (ReferenceEquals(co._Owner, this) && co.Runs(routine)) co.Stop();
-        }
-
-        public void StopAllCoroutines() { EngineHost.StopCoroutines(this); }
-
         public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -6,7 +6,7 @@ namespace UnityEngine
     {
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
-            hit = new NavMeshHit { position = sourcePosition, hit = true };
+            hit = new NavMeshHit { position = sourcePosition };
             return true;
         }
 

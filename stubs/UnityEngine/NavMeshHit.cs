@@ -4,7 +4,5 @@ namespace UnityEngine
     public struct NavMeshHit
     {
         public Vector3 position { get; set; }
-        public bool hit { get; set; }
-        public float distance { get; set; }
     }
 }

@@ -8,8 +8,6 @@ namespace UnityEngine
         public Vector3[] corners { get { return (Vector3[])_Corners.Clone(); } }
         public NavMeshPathStatus status { get; private set; } = NavMeshPathStatus.PathInvalid;
 
-        public void ClearCorners() { Set(new Vector3[0], NavMeshPathStatus.PathInvalid); }
-
         internal void Set(Vector3[] corners, NavMeshPathStatus status)
         {
             _Corners = corners;

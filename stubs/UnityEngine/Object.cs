@@ -110,7 +110,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject source, Dictionary<object, object> map, List<KeyValuePair<object, object>> pairs)
         {
-            var go = new GameObject(source._Name) { tag = source.tag, layer = source.layer, _ActiveSelf = source._ActiveSelf };
+            var go = new GameObject(source._Name) { _ActiveSelf = source._ActiveSelf };
             if (source._Transform is RectTransform) go.AddComponent(typeof(RectTransform));
             map[source] = go;
             foreach (var c in source._Components)

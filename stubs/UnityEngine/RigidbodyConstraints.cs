@@ -1,18 +1,8 @@
-// Stand-in for Unity's UnityEngine.RigidbodyConstraints (flags, Unity's values).
+// Stand-in for Unity's UnityEngine.RigidbodyConstraints (the value used, Unity's).
 namespace UnityEngine
 {
-    [System.Flags]
     public enum RigidbodyConstraints
     {
-        None = 0,
-        FreezePositionX = 2,
-        FreezePositionY = 4,
-        FreezePositionZ = 8,
-        FreezeRotationX = 16,
-        FreezeRotationY = 32,
-        FreezeRotationZ = 64,
-        FreezePosition = 14,
-        FreezeRotation = 112,
         FreezeAll = 126
     }
 }

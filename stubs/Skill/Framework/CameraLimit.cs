@@ -1,17 +1,11 @@
-// Stand-in for the framework's Skill.Framework.CameraLimit: keeps an IsometricCamera inside a box
-// (Min..Max, world space) while it follows its target.
+// Stand-in for the framework's Skill.Framework.CameraLimit: where an IsometricCamera may go while it
+// follows its target; the base sets no bound (a subclass may).
 using UnityEngine;
 
 namespace Skill.Framework
 {
     public class CameraLimit : MonoBehaviour
     {
-        public Vector3 Min = new Vector3(float.MinValue, float.MinValue, float.MinValue);
-        public Vector3 Max = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
-
-        public virtual void ApplyLimit(ref Vector3 cameraPosition, Vector3 preCameraPosition)
-        {
-            cameraPosition = Vector3.Max(Min, Vector3.Min(Max, cameraPosition));
-        }
+        public virtual void ApplyLimit(ref Vector3 cameraPosition, Vector3 preCameraPosition) { }
     }
 }

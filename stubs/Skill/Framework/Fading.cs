@@ -13,8 +13,6 @@ namespace Skill.Framework
         private float _Target = -1;
         private bool _Pulse;
 
-        public bool IsFading { get { return _Target >= 0; } }
-
         /// <summary> A pulse: up to 1, then back to 0. </summary>
         public void Fade()
         {

@@ -10,7 +10,6 @@ namespace Skill.Framework
         public float Damage { get; set; }
         public int DamageType { get; set; }
         public string Tag { get; set; }
-        public Vector3 Point { get; set; }
         public Vector3 Normal { get; set; }
     }
 }

@@ -8,8 +8,6 @@ namespace Skill.Framework
         private float _Start, _End;
         private TimeWatch _TW;
 
-        public bool IsEnabled { get { return _TW.IsEnabled; } }
-        public bool IsOver { get { return _TW.IsOver; } }
         public float Value { get { return _TW.IsEnabled ? Mathf.LerpAngle(_Start, _End, _TW.Percent) : _End; } }
 
         public void Begin(float end, float duration, bool ignoreTimeScale) { Begin(Value, end, duration, ignoreTimeScale); }
@@ -21,7 +19,5 @@ namespace Skill.Framework
             _End = end;
             _TW.Begin(duration, ignoreTimeScale);
         }
-
-        public void End() { _End = Value; _TW.End(); }
     }
 }

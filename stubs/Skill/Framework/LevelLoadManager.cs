@@ -24,11 +24,6 @@ namespace Skill.Framework
             }
         }
 
-        void Awake()
-        {
-            if (_Instance == null) _Instance = this;
-        }
-
         public void LoadLevel(string sceneName, bool showLoading)
         {
             NextLevel = sceneName;

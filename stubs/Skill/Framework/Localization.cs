@@ -10,8 +10,6 @@ namespace Skill.Framework
     {
         public const int TableCount = 4;
 
-        public string[] RightToLeftLanguages = { "Persian" };
-
         private readonly Dictionary<string, string>[] _Tables = new Dictionary<string, string>[TableCount];
 
         public static Localization Instance { get; private set; }
@@ -41,7 +39,7 @@ namespace Skill.Framework
                 if (parts.Length < 3 || !int.TryParse(parts[0], out table) || table < 0 || table >= TableCount) continue;
                 _Tables[table][parts[1]] = parts[2].Replace("\\n", "\n");
             }
-            SelectedLanguage = new Language(name, System.Array.IndexOf(RightToLeftLanguages, name) >= 0);
+            SelectedLanguage = new Language(name, name == "Persian");
         }
 
         /// <summary> The text of table 0; null when missing. </summary>

@@ -19,7 +19,5 @@ namespace Skill.Framework
 
         public static implicit operator int(SafeInt s) { return s.Value; }
         public static implicit operator SafeInt(int value) { return new SafeInt(value); }
-
-        public override string ToString() { return Value.ToString(); }
     }
 }

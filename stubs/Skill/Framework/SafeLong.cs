@@ -32,7 +32,5 @@ namespace Skill.Framework
 
         public static implicit operator long(SafeLong s) { return s.Value; }
         public static implicit operator SafeLong(long value) { return new SafeLong(value); }
-
-        public override string ToString() { return Value.ToString(); }
     }
 }

@@ -1,5 +1,5 @@
-// Replacement of the Skill framework's SlowMotionController: drives Time.timeScale (and the pitch the
-// audio follows) for a slow-motion request, then restores them.
+// Replacement of the Skill framework's SlowMotionController: drives Time.timeScale for a slow-motion
+// request (after a freeze in real time, if asked), then restores it.
 using UnityEngine;
 
 namespace Skill.Framework
@@ -12,12 +12,9 @@ namespace Skill.Framework
 
         public static SlowMotionController Instance { get; private set; }
         public bool IsSlowingMotion { get { return _Info != null; } }
-        /// <summary> Pitch sounds should play at now (1 outside slow motion). </summary>
-        public float Pitch { get; private set; }
 
         void Awake()
         {
-            Pitch = 1;
             if (Instance == null) Instance = this;
         }
 
@@ -32,7 +29,6 @@ namespace Skill.Framework
         {
             if (_Info == null) _SavedTimeScale = Time.timeScale;
             _Info = info;
-            Pitch = info.Pitch;
             _FreezTW.End();
             if (info.Freez > 0)
             {
@@ -63,7 +59,6 @@ namespace Skill.Framework
             {
                 _SlowTW.End();
                 _Info = null;
-                Pitch = 1;
                 Time.timeScale = _SavedTimeScale;
             }
         }

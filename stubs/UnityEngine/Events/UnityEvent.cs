@@ -9,8 +9,6 @@ namespace UnityEngine.Events
         [SerializeField] List<UnityAction> _Listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { _Listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { _Listeners.Remove(call); }
-        public void RemoveAllListeners() { _Listeners.Clear(); }
 
         public void Invoke()
         {

@@ -9,8 +9,6 @@ namespace UnityEngine.Events
         [SerializeField] List<UnityAction<T0>> _Listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { _Listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { _Listeners.Remove(call); }
-        public void RemoveAllListeners() { _Listeners.Clear(); }
 
         public void Invoke(T0 arg0)
         {

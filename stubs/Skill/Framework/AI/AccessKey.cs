@@ -7,13 +7,7 @@ namespace Skill.Framework.AI
 {
     public abstract class AccessKey
     {
-        public string Name { get; private set; }
         private readonly List<BehaviorTree> _Holders = new List<BehaviorTree>();
-
-        protected AccessKey(string name)
-        {
-            Name = name;
-        }
 
         public int AccessCount
         {

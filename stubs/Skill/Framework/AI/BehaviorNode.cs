@@ -33,10 +33,5 @@ namespace Skill.Framework.AI
         {
             IsRunning = false;
         }
-
-        public override string ToString()
-        {
-            return Name;
-        }
     }
 }

@@ -6,7 +6,7 @@ namespace Skill.Framework.AI
     {
         public int MaxAccessCount { get; private set; }
 
-        public CounterLimitAccessKey(string name, int maxAccessCount) : base(name)
+        public CounterLimitAccessKey(string name, int maxAccessCount)
         {
             MaxAccessCount = maxAccessCount;
         }

@@ -16,7 +16,7 @@ namespace Skill.Framework.Audio
             get
             {
                 Trigger t;
-                if (!_Triggers.TryGetValue(name, out t)) _Triggers[name] = t = new Trigger(name);
+                if (!_Triggers.TryGetValue(name, out t)) _Triggers[name] = t = new Trigger();
                 return t;
             }
         }
@@ -35,10 +35,7 @@ namespace Skill.Framework.Audio
 
         public class Trigger
         {
-            public string Name { get; private set; }
             public bool IsSet { get; private set; }
-
-            public Trigger(string name) { Name = name; }
 
             public void Set() { IsSet = true; }
             public void Reset() { IsSet = false; }

@@ -57,7 +57,7 @@ namespace Skill.Framework.Dynamics
                 hub.RaiseHit(this, new HitEventArgs()
                 {
                     Damage = damage, DamageType = DamageType, Tag = DamageTag,
-                    Point = hub.transform.position, Normal = (away.sqrMagnitude > 0 ? away.normalized : Vector3.up) * Force
+                    Normal = (away.sqrMagnitude > 0 ? away.normalized : Vector3.up) * Force
                 });
             }
             Camera camera = Camera.main;

@@ -1,13 +1,12 @@
-// Stand-in for the framework's Skill.Framework.Dynamics.ExplosionUIIndicator: shows its Indicator
-// (a marker of where something will explode) while the player is within Range, scaled by SizeFactor.
+// Stand-in for the framework's Skill.Framework.Dynamics.ExplosionUIIndicator: the base of a marker of
+// where something will explode, sized by SizeFactor and facing PlayerPosition. No marker image is
+// built here, so the base has nothing to show.
 using UnityEngine;
 
 namespace Skill.Framework.Dynamics
 {
     public class ExplosionUIIndicator : MonoBehaviour
     {
-        public GameObject Indicator;
-        public float Range = 10;
         public float SizeFactor = 1;
 
         public virtual Vector3 PlayerPosition
@@ -19,18 +18,6 @@ namespace Skill.Framework.Dynamics
 
         protected virtual void OnEnable() { }
 
-        protected virtual void Update()
-        {
-            if (Indicator == null)
-            {
-                return;
-            }
-            bool near = transform.position.HorizontalDistance(PlayerPosition) <= Range;
-            if (Indicator.activeSelf != near)
-            {
-                Indicator.SetActive(near);
-            }
-            Indicator.transform.localScale = Vector3.one * SizeFactor;
-        }
+        protected virtual void Update() { }
     }
 }

@@ -21,7 +21,6 @@ namespace Skill.Framework.IO
         }
 
         public int ReadInt() { return _Reader.ReadInt32(); }
-        public float ReadFloat() { return _Reader.ReadSingle(); }
         public bool ReadBoolean() { return _Reader.ReadBoolean(); }
         public string ReadString() { return _Reader.ReadBoolean() ? _Reader.ReadString() : null; }
         public int[] ReadIntArray() { return List(ReadInt); }

@@ -17,7 +17,6 @@ namespace Skill.Framework.IO
         }
 
         public void Write(int value) { _Writer.Write(value); }
-        public void Write(float value) { _Writer.Write(value); }
         public void Write(bool value) { _Writer.Write(value); }
 
         public void Write(string value)

@@ -4,8 +4,6 @@ namespace Skill.Framework.IO
 {
     public interface ISavable
     {
-        bool IsDirty { get; }
-        void SetAsClean();
         void Save(XmlElement e, XmlSaveStream stream);
         void Save(BinarySaveStream stream);
         void Load(XmlElement e, XmlLoadStream stream);

@@ -5,6 +5,5 @@ namespace Skill.Framework.IO
 {
     public class TapGestureEventArgs : GestureEventArgs
     {
-        public TapGestureEventArgs(params Vector2[] positions) : base(positions) { }
     }
 }

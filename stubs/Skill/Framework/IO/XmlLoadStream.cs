@@ -18,7 +18,6 @@ namespace Skill.Framework.IO
         }
 
         public int ReadInt(XmlElement e) { return int.Parse(e.Value.Trim(), CultureInfo.InvariantCulture); }
-        public float ReadFloat(XmlElement e) { return float.Parse(e.Value.Trim(), CultureInfo.InvariantCulture); }
         public bool ReadBoolean(XmlElement e) { string v = e.Value.Trim(); return v == "1" || string.Equals(v, "true", StringComparison.OrdinalIgnoreCase); }
         public string ReadString(XmlElement e) { return IsNull(e) ? null : e.Value; }
         public int[] ReadIntArray(XmlElement e) { return List(e, ReadInt); }

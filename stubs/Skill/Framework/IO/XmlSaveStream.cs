@@ -23,7 +23,6 @@ namespace Skill.Framework.IO
         }
 
         public XmlElement Create(string name, int value) { return Leaf(name, value.ToString(CultureInfo.InvariantCulture)); }
-        public XmlElement Create(string name, float value) { return Leaf(name, value.ToString("R", CultureInfo.InvariantCulture)); }
         public XmlElement Create(string name, bool value) { return Leaf(name, value ? "true" : "false"); }
         public XmlElement Create(string name, string value) { return Leaf(name, value); }
         public XmlElement Create(string name, int[] value) { return List(name, value, v => Create("Item", v)); }

@@ -42,7 +42,7 @@ namespace Skill.Framework.Managers
             if (!_Free.TryGetValue(prefab, out free)) _Free[prefab] = free = new Stack<GameObject>();
             if (free.Contains(obj)) return;
             var hub = obj.GetComponent<EventManager>();
-            if (hub != null) hub.RaiseCached(obj, new CacheEventArgs(obj));
+            if (hub != null) hub.RaiseCached(obj, new CacheEventArgs());
             obj.SetActive(false);
             free.Push(obj);
         }

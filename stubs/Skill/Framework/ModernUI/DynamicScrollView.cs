@@ -1,7 +1,6 @@
 // Replacement of the Skill framework's DynamicScrollView: a list that makes an item view from
 // ItemTemplate under Content for each added object and lets Initialize fill it.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Skill.Framework.ModernUI
@@ -13,17 +12,15 @@ namespace Skill.Framework.ModernUI
         /// <summary> Fills a new item view: (view, index, userData). </summary>
         public Action<GameObject, int, object> Initialize;
 
-        private readonly List<GameObject> _Items = new List<GameObject>();
-
-        public int Count { get { return _Items.Count; } }
+        private int _Count;
 
         public void Add(object userData)
         {
             GameObject item = ItemTemplate != null ? Instantiate(ItemTemplate) : new GameObject("Item");
             item.transform.SetParent(Content != null ? Content : transform, false);
             item.SetActive(true);
-            _Items.Add(item);
-            if (Initialize != null) Initialize(item, _Items.Count - 1, userData);
+            if (Initialize != null) Initialize(item, _Count, userData);
+            _Count++;
         }
     }
 }

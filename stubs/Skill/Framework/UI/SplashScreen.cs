@@ -13,9 +13,6 @@ namespace Skill.Framework.UI
         private int _Index = -1;
         private TimeWatch _ImageTW;
 
-        /// <summary> The image shown now; null before Start and after the last one. </summary>
-        public SplashImage CurrentImage { get { return _Index >= 0 && _Index < Images.Length ? Images[_Index] : null; } }
-
         protected virtual void Start() { Next(); }
 
         private void Next()

@@ -75,7 +75,7 @@ namespace Skill.Framework.Weapons
             _LastPosition = position;
             if (hit != null && IsCollisionAccepted(hit.GetComponent<Collider>()))
             {
-                HitScan.Hit(hit, this, Damage, DamageType, DamageTag, position, (position - hit.transform.position).normalized);
+                HitScan.Hit(hit, this, Damage, DamageType, DamageTag, (position - hit.transform.position).normalized);
                 Explode(hit.GetComponent<Collider>());
             }
             else if (position == Target.Value && IsCollisionAccepted((Collider)null))

@@ -54,11 +54,11 @@ namespace Skill.Framework.Weapons
         }
 
         // The hit goes to the body's event hub; its Health turns it into damage.
-        public static void Hit(Health target, object sender, float damage, int damageType, string tag, Vector3 point, Vector3 normal)
+        public static void Hit(Health target, object sender, float damage, int damageType, string tag, Vector3 normal)
         {
             EventManager.Get(target.gameObject).RaiseHit(sender, new HitEventArgs()
             {
-                Damage = damage, DamageType = damageType, Tag = tag, Point = point, Normal = normal
+                Damage = damage, DamageType = damageType, Tag = tag, Normal = normal
             });
         }
     }

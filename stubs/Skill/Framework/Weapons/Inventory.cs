@@ -1,5 +1,5 @@
 // Stand-in for the framework's Skill.Framework.Weapons.Inventory: the items a character carries,
-// held under Holder (its own transform by default); DropAll lets them go.
+// held under its transform; DropAll lets them go.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,7 +7,6 @@ namespace Skill.Framework.Weapons
 {
     public class Inventory : MonoBehaviour
     {
-        public Transform Holder;
         private readonly List<InventoryItem> _Items = new List<InventoryItem>();
 
         public void Pickup(InventoryItem item)
@@ -22,7 +21,7 @@ namespace Skill.Framework.Weapons
             }
             _Items.Add(item);
             item.Inventory = this;
-            item.transform.SetParent(Holder != null ? Holder : transform, false);
+            item.transform.SetParent(transform, false);
         }
 
         public void Drop(InventoryItem item)

@@ -1,6 +1,6 @@
 // Stand-in for the framework's Skill.Framework.Weapons.Mortar: a shell that, once fired, lands
-// where it stands after FallTime and spawns its Explosion there; it goes away then, or when its
-// fire sound has ended if SoundLifeTime.
+// where it stands after FallTime, spawns its Explosion there and goes away (SoundLifeTime, keeping it
+// while its fire sound plays, has no sound to wait for here).
 using Skill.Framework.Managers;
 using UnityEngine;
 
@@ -10,20 +10,13 @@ namespace Skill.Framework.Weapons
     {
         public GameObject Explosion;
         public float FallTime = 1;
-        public AudioClip FireSound;
         public bool SoundLifeTime;
 
         private TimeWatch _FallTW;
-        private TimeWatch _LifeTW;
 
         public void Fire()
         {
             _FallTW.Begin(FallTime);
-            var audio = GetComponent<AudioSource>();
-            if (audio != null && FireSound != null)
-            {
-                audio.PlayOneShot(FireSound);
-            }
         }
 
         void Update()
@@ -35,12 +28,6 @@ namespace Skill.Framework.Weapons
                 {
                     Cache.Spawn(Explosion, transform.position, Quaternion.identity, true);
                 }
-                float soundLeft = SoundLifeTime && FireSound != null ? Mathf.Max(0, FireSound.length - FallTime) : 0;
-                _LifeTW.Begin(soundLeft);
-            }
-            else if (_LifeTW.IsEnabledAndOver)
-            {
-                _LifeTW.End();
                 Cache.Destroy(gameObject);
             }
         }

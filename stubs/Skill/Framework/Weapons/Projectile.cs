@@ -13,8 +13,7 @@ namespace Skill.Framework.Weapons
         public Transform SpawnPoint;
         public int ClipSize = 30;
         public int ClipAmmo = 30;
-        public int TotalAmmo;            // rounds left besides the clip
-        public bool InfinitClip;         // reloads never run out of rounds
+        public bool InfinitClip;         // rounds are not counted: every reload refills the clip
         public float FireInterval = 0.1f;
         public float ReloadTime = 1;
         public float InstantHitDamage = 10;
@@ -22,7 +21,6 @@ namespace Skill.Framework.Weapons
         public string DamageTag = "Bullet";
         public float HitRadius = 0.6f;   // how far from the shot line a body is still hit
         public float Range = 100;
-        public AudioClip FireSound;
         public AudioClip ReloadSound;
 
         public Vector3 SpawnPosition { get; internal set; }

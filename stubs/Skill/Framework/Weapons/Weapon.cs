@@ -8,8 +8,7 @@ namespace Skill.Framework.Weapons
 {
     public class Weapon : MonoBehaviour
     {
-        public Projectile[] Projectiles = new Projectile[] { new Projectile() };
-        public int SelectedProjectileIndex;
+        public Projectile SelectedProjectile = new Projectile();
         public int Automatic;
         public bool AutoUpdateSpawnPosition = true;
         public bool ThrowCurveProjectilesOnTarget;
@@ -17,16 +16,10 @@ namespace Skill.Framework.Weapons
         private int _ShotsLeft;
         private float _NextShotTime = float.MinValue;
         private TimeWatch _ReloadTW;
-        private AudioSource _Audio;
 
         public Vector3? Target { get; set; }
         public bool IsFiring { get; private set; }
         public bool IsReloading { get; private set; }
-
-        public Projectile SelectedProjectile
-        {
-            get { return Projectiles[SelectedProjectileIndex]; }
-        }
 
         // Who carries the weapon: its shots never hit it.
         public GameObject Owner
@@ -40,7 +33,6 @@ namespace Skill.Framework.Weapons
 
         void Awake()
         {
-            _Audio = GetComponent<AudioSource>();
             UpdateSpawnPosition();
         }
 
@@ -63,7 +55,7 @@ namespace Skill.Framework.Weapons
         public void RequestReload()
         {
             Projectile p = SelectedProjectile;
-            if (IsReloading || p.ClipAmmo >= p.ClipSize || (!p.InfinitClip && p.TotalAmmo <= 0))
+            if (IsReloading || p.ClipAmmo >= p.ClipSize)
             {
                 return;
             }
@@ -87,13 +79,7 @@ namespace Skill.Framework.Weapons
             if (IsReloading && _ReloadTW.IsOver)
             {
                 IsReloading = false;
-                Projectile p = SelectedProjectile;
-                int rounds = p.InfinitClip ? p.ClipSize - p.ClipAmmo : Mathf.Min(p.ClipSize - p.ClipAmmo, p.TotalAmmo);
-                p.ClipAmmo += rounds;
-                if (!p.InfinitClip)
-                {
-                    p.TotalAmmo -= rounds;
-                }
+                SelectedProjectile.ClipAmmo = SelectedProjectile.ClipSize;
             }
             if (IsFiring)
             {
@@ -115,10 +101,6 @@ namespace Skill.Framework.Weapons
             }
             p.ClipAmmo--;
             _NextShotTime = Time.time + p.FireInterval;
-            if (_Audio != null && p.FireSound != null)
-            {
-                _Audio.PlayOneShot(p.FireSound);
-            }
             Shoot(p, Target.Value);
             if (_ShotsLeft > 0 && --_ShotsLeft == 0)
             {
@@ -151,7 +133,7 @@ namespace Skill.Framework.Weapons
             Health hit = HitScan.Find(from, end, p.HitRadius, Owner);
             if (hit != null)
             {
-                HitScan.Hit(hit, this, p.InstantHitDamage, p.DamageType, p.DamageTag, target, (target - from).normalized);
+                HitScan.Hit(hit, this, p.InstantHitDamage, p.DamageType, p.DamageTag, (target - from).normalized);
             }
         }
     }

@@ -1,0 +1,172 @@
+using System;
+using System.IO;
+using Skill.Ads;
+using Skill.Android;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>
+/// The jobs that reach out: free credits, the score board and its name dialog, rating and contact,
+/// the inbox and the cross-promotion page, with the game's servers answered on this machine or absent.
+/// </summary>
+public class OnlineJobsTests : EngineTest, IDisposable
+{
+    public OnlineJobsTests()
+    {
+        // A fresh install: nothing kept from the servers yet.
+        Directory.Delete(Application.persistentDataPath, true);
+        AndroidUtil.Instance.Calls.Clear();
+    }
+
+    void IDisposable.Dispose()
+    {
+        Environment.SetEnvironmentVariable("GAME_SERVERS", null);
+        Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
+        AndroidUtil.Instance.Market = AndroidUtil.MarketType.GooglePlay;
+        Dispose();
+    }
+
+    static void Launch(string language = null, string servers = null)
+    {
+        Environment.SetEnvironmentVariable("GAME_LANGUAGE", language);
+        Environment.SetEnvironmentVariable("GAME_SERVERS", servers);
+        GlobalSettings.FirstMenu = false;
+        Program.Register();
+        SceneManager.LoadScene("Start");
+        EngineHost.Run(3);
+    }
+
+    static string Tap(string button, float seconds = 0.5f)
+    {
+        Assert.True(Display.Tap(button), button + " not on the screen:\n" + Display.Render());
+        EngineHost.Run(seconds);
+        return Display.Render();
+    }
+
+    [Fact]
+    public void FreeCreditsWithoutAVideoSayNoAdsAndGiveNothing()
+    {
+        Launch();
+        int credits = Database.Credits;
+        Tap("BuyCredits");
+        Assert.Contains(TextManager.GetText("NoAdsAvailable"), Tap("Package#1"));
+        Tap("Ok");
+        Tap("FreeCredits");
+        Assert.Contains(TextManager.GetText("NoAdsAvailable"), Tap("Magnet"));
+        Assert.Equal(credits, Database.Credits);
+    }
+
+    // Another device's score reaches the board.
+    static void OtherPlayerPosts(string id, string name, long xp)
+    {
+        var form = new WWWForm();
+        form.AddField("Id", id);
+        form.AddField("Name", name);
+        form.AddField("Xp", xp + "|0");
+        Assert.Null(new WWW("http://scores.example/gamedata/EnemyNightmare/postScore.php", form).error);
+    }
+
+    [Fact]
+    public void ScoreboardShowsTheServersRanksOrTheInternetError()
+    {
+        Launch("Persian", "none");
+        var screen = Tap("Scoreboard");
+        Assert.Contains("[GameScoreboardPage]  \"---\"  \"" + GlobalSettings.MyInstance.SavedName + "\"  \"---\"", screen);
+        Assert.Contains(TextManager.GetText("InternetError"), screen);
+
+        Environment.SetEnvironmentVariable("GAME_SERVERS", null);
+        OtherPlayerPosts("other-1", "Sara", 400);
+        OtherPlayerPosts("other-2", "Ali", 900);
+        // This device posted before under another name: its row comes back and the name is taken.
+        OtherPlayerPosts(SystemInfo.deviceUniqueIdentifier, "Reza", 600);
+        screen = Tap("Refresh");
+        Assert.StartsWith("[GameScoreboardPage]  \"1\"  \"Ali\"  \"900\"  \"2\"  \"Reza\"  \"600\"  \"3\"  \"Sara\"  \"400\"  \"2\"  \"Reza\"  \"600\"", screen);
+        Assert.Equal("Reza", GlobalSettings.MyInstance.SavedName);
+    }
+
+    [Fact]
+    public void NameDialogStoresTheNameButThePostStopsWithoutTheSecret()
+    {
+        // No server: the board's own answer (a name it knows for this device) stays out of it.
+        Launch("Persian", "none");
+        Tap("Scoreboard");
+        Tap("EnterName");
+        var dialog = UnityEngine.Object.FindObjectOfType<GetNameDialog>();
+        Assert.Equal(TextManager.GetText("User"), dialog.Input.text);
+
+        // An empty name is stored as empty, not as the default, and refused before any post.
+        dialog.Input.text = string.Empty;
+        Assert.Contains(TextManager.GetText("InvalidName"), Tap("Ok"));
+        Tap("EnterName");
+        Assert.Equal(string.Empty, dialog.Input.text);
+        GlobalSettings.MyInstance.SavedName = null;
+        Assert.True(PlayerPrefs.HasKey("SAVEDNAME") && GlobalSettings.MyInstance.SavedName == string.Empty);
+
+        // The post signs its fields with the hidden secret, which this build doesn't have: the tap
+        // fails there (Unity logs it), after the name is stored.
+        dialog.Input.text = "Kian";
+        Assert.Throws<NullReferenceException>(() => Display.Tap("Ok"));
+        Assert.Equal("Kian", GlobalSettings.MyInstance.SavedName);
+    }
+
+    [Fact]
+    public void RateNeedsTheMarketLoginThenRecordsTheRatingAndQuitsAndContactSendsMail()
+    {
+        Launch();
+        Tap("ContactUs");
+        Assert.Contains("EmailUs " + TextManager.GetText("Email"), AndroidUtil.Instance.Calls);
+
+        // Leaving the game asks for a rating first.
+        AndroidUtil.Instance.Market = AndroidUtil.MarketType.Bazzar;
+        Assert.StartsWith("[CommentDialog]", Tap("Quit"));
+        Assert.Contains(TextManager.GetText("PleaseLoginBazaar"), Tap("Rate"));
+        Assert.StartsWith("[CommentDialog]", Display.Render());
+        Assert.False(Database.IsCommented);
+
+        AndroidUtil.Instance.Market = AndroidUtil.MarketType.GooglePlay;
+        Tap("Rate", 3);
+        Assert.Contains("OpenRatePage", AndroidUtil.Instance.Calls);
+        Assert.True(Database.IsCommented);
+        Assert.True(EngineHost.QuitRequested);
+    }
+
+    static NotificationItem Item(string title)
+    {
+        return Array.Find(UnityEngine.Object.FindObjectsOfType<NotificationItem>(), i => i.Notification.Title == title);
+    }
+
+    [Fact]
+    public void InboxListsTheServersNotificationsAndKeepsWhatWasRead()
+    {
+        Launch();
+        // The newest one opens at once.
+        Assert.StartsWith("[NotificationListPage]  \"Welcome\"  \"New version\"  \"New version\"  \"A new version", Tap("Inbox"));
+        Assert.True(Item("Welcome").Unread.activeSelf);
+        Tap("Notification#1");
+        Assert.False(Item("Welcome").Unread.activeSelf);
+        Tap("Back");
+
+        EngineHost.Reset();
+        Launch();
+        Tap("Inbox");
+        Assert.False(Item("Welcome").Unread.activeSelf);
+    }
+
+    [Fact]
+    public void ProductsPageShowsAGameFromTheListOrNoProducts()
+    {
+        Launch(null, "none");
+        Assert.StartsWith("[ProductsPage]\n   >  Next  Back", Tap("MoreGames"));
+        Assert.True(UnityEngine.Object.FindObjectOfType<ProductsPage>().NoProducts.activeSelf);
+
+        EngineHost.Reset();
+        Launch();
+        Tap("MoreGames");
+        var page = UnityEngine.Object.FindObjectOfType<ProductsPage>();
+        Assert.False(page.NoProducts.activeSelf);
+        Assert.NotNull(page.GameImage.sprite);
+        Tap("Market");
+        Assert.Contains("OpenPage com.example.racer", AndroidUtil.Instance.Calls);
+    }
+}
