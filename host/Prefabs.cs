@@ -45,6 +45,10 @@ public static class Prefabs
         Music.AddComponent<Skill.Framework.Audio.AudioController>();
         AdManager = Make<Skill.Ads.AdvertisementManager>("AdManager").gameObject;
         Mortar = Make<Mortar>("Mortar").gameObject;
+        var blast = Make<TypedExplosion>("MortarExplosion");
+        blast.Type = ExplosionType.PlayerMortar;
+        blast.DamageTag = "Mortar";
+        Mortar.GetComponent<Mortar>().Explosion = blast.gameObject;
         Boosters = new[]
         {
             Make<SlowMotionBooster>("SlowMotionBooster").gameObject, Make<RechargeLifeBooster>("RechargeLifeBooster").gameObject,

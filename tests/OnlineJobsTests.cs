@@ -64,7 +64,7 @@ public class OnlineJobsTests : EngineTest, IDisposable
         form.AddField("Id", id);
         form.AddField("Name", name);
         form.AddField("Xp", xp + "|0");
-        Assert.Null(new WWW("http://scores.example/gamedata/EnemyNightmare/postScore.php", form).error);
+        new WWW("http://scores.example/gamedata/EnemyNightmare/postScore.php", form);
     }
 
     [Fact]

@@ -3,12 +3,9 @@ namespace Soomla.Store
 {
     public abstract class PurchasableVirtualItem : VirtualItem
     {
-        public PurchaseWithMarket PurchaseType;
-
         protected PurchasableVirtualItem(string name, string description, string itemId, PurchaseWithMarket purchaseType)
             : base(name, description, itemId)
         {
-            PurchaseType = purchaseType;
         }
     }
 }

@@ -46,9 +46,6 @@ namespace Soomla.Store
             foreach (var p in _Assets.GetCurrencyPacks())
                 if (p.ItemId == itemId)
                     return p;
-            foreach (var g in _Assets.GetGoods())
-                if (g.ItemId == itemId)
-                    return g;
             return null;
         }
     }

@@ -1,11 +1,7 @@
 // Stand-in for Soomla Store's Soomla.Store.VirtualGood: the game sells none, it only names the type.
 namespace Soomla.Store
 {
-    public abstract class VirtualGood : PurchasableVirtualItem
+    public abstract class VirtualGood
     {
-        protected VirtualGood(string name, string description, string itemId, PurchaseWithMarket purchaseType)
-            : base(name, description, itemId, purchaseType)
-        {
-        }
     }
 }

@@ -11,6 +11,5 @@ namespace UnityEngine
 
         public float progress { get; internal set; }
         public bool isDone { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
     }
 }

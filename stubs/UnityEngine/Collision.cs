@@ -1,8 +1,7 @@
-// Stand-in for Unity's UnityEngine.Collision: what a collision message tells; no physics makes one.
+// Stand-in for Unity's UnityEngine.Collision: the argument of a collision message; no physics makes one.
 namespace UnityEngine
 {
     public class Collision
     {
-        public Collider collider { get; }
     }
 }

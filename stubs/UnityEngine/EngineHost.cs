@@ -14,15 +14,13 @@ namespace UnityEngine
         internal static readonly List<GameObject> _Objects = new List<GameObject>();
         internal static readonly List<Coroutine> _Coroutines = new List<Coroutine>();
         internal static readonly List<Object> _PendingDestroy = new List<Object>();
-        internal static readonly List<KeyValuePair<Object, float>> _Timed = new List<KeyValuePair<Object, float>>();
         internal static int _Suspend;  // while > 0 (scene build, cloning) activation messages wait
         internal static string _ActiveScene = "";
         static readonly List<AsyncOperation> _Loads = new List<AsyncOperation>();
         static readonly Dictionary<string, Action> _Scenes = new Dictionary<string, Action>();
         static readonly Dictionary<string, Object> _Resources = new Dictionary<string, Object>();
-        static readonly List<KeyValuePair<string, Func<string, byte[], byte[]>>> _WebHandlers = new List<KeyValuePair<string, Func<string, byte[], byte[]>>>();
+        static readonly Dictionary<string, Func<string, byte[], byte[]>> _WebHandlers = new Dictionary<string, Func<string, byte[], byte[]>>();
         static readonly Dictionary<(Type, string), MethodInfo> _Messages = new Dictionary<(Type, string), MethodInfo>();
-        static readonly Dictionary<Type, bool> _Animators = new Dictionary<Type, bool>();
         static string _PendingScene;
         static bool _Busy;  // inside a frame or a scene load: scene loads wait for the frame's end
 
@@ -40,7 +38,6 @@ namespace UnityEngine
             _Objects.Clear();
             _Coroutines.Clear();
             _PendingDestroy.Clear();
-            _Timed.Clear();
             _Loads.Clear();
             _PendingScene = null;
             _Busy = false;
@@ -74,15 +71,13 @@ namespace UnityEngine
                 _Coroutines.RemoveAll(co => co._Done);
                 ForEachOn(c => c._Started, c => Send(c, "LateUpdate"));
                 foreach (var go in _Objects.ToArray())
-                    if (go._Components.Exists(c => c._On && IsAnimator(c.GetType())))
+                    if (go._Components.Exists(c => c._On && c is Animator))
                         foreach (var c in go._Components.ToArray()) if (c._On && c._Started) Send(c, "OnAnimatorIK");
-                for (int i = _Timed.Count - 1; i >= 0; i--)
-                    if (_Timed[i].Value <= Time.time) { Object.Destroy(_Timed[i].Key); _Timed.RemoveAt(i); }
                 ProcessDestroys();
                 foreach (var op in _Loads.ToArray())
                 {
                     if (op._Frames++ == 0) op.progress = 0.9f;
-                    else if (op.allowSceneActivation)
+                    else
                     {
                         _Loads.Remove(op);
                         Load(op._Scene);
@@ -133,18 +128,16 @@ namespace UnityEngine
             return go;
         }
 
-        public static void RegisterWebHandler(string urlPrefix, Func<string, byte[], byte[]> handler)
-        {
-            _WebHandlers.Add(new KeyValuePair<string, Func<string, byte[], byte[]>>(urlPrefix, handler));
-        }
+        // A handler registered again for the same prefix replaces the old one.
+        public static void RegisterWebHandler(string urlPrefix, Func<string, byte[], byte[]> handler) { _WebHandlers[urlPrefix] = handler; }
 
         // The handler with the longest prefix of url, or null.
         public static Func<string, byte[], byte[]> FindWebHandler(string url)
         {
-            KeyValuePair<string, Func<string, byte[], byte[]>> best = default;
-            foreach (var h in _WebHandlers)
-                if (url != null && url.StartsWith(h.Key, StringComparison.Ordinal) && (best.Key == null || h.Key.Length > best.Key.Length)) best = h;
-            return best.Value;
+            string best = null;
+            foreach (var prefix in _WebHandlers.Keys)
+                if (url != null && url.StartsWith(prefix, StringComparison.Ordinal) && (best == null || prefix.Length > best.Length)) best = prefix;
+            return best == null ? null : _WebHandlers[best];
         }
 
         public static void PressKey(KeyCode key) { Input.Press(key); }
@@ -179,7 +172,7 @@ namespace UnityEngine
             {
                 foreach (var go in _Objects.ToArray())
                     if ((object)go._Transform._Parent == null && !go._Asset && !go._DontDestroy) DestroyNow(go);
-                _Objects.RemoveAll(go => go._Destroyed || go.IsAsset);
+                _Objects.RemoveAll(go => go.IsAsset);
                 _ActiveScene = name;
                 Time.LevelLoaded();
                 _Suspend++;
@@ -194,16 +187,6 @@ namespace UnityEngine
         {
             foreach (var go in _Objects.ToArray())
                 foreach (var c in go._Components.ToArray()) if (c._On && condition(c)) action(c);
-        }
-
-        static bool IsAnimator(Type type)
-        {
-            if (!_Animators.TryGetValue(type, out var yes))
-            {
-                for (var t = type; t != null && !yes; t = t.BaseType) yes = t.Name == "Animator";
-                _Animators[type] = yes;
-            }
-            return yes;
         }
 
         // Calls the message method of that name if the component's class (or a base) declares one.

@@ -54,8 +54,7 @@ namespace UnityEngine
                 return _Transform;
             }
             foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in rc._Types)
-                    if (t != null && !t.IsAbstract && (object)GetComponent(t) == null) AddComponent(t);
+                if (!rc._Type.IsAbstract && (object)GetComponent(rc._Type) == null) AddComponent(rc._Type);
             var c = AddRaw(componentType);
             EngineHost.Refresh(c);
             return c;
@@ -68,7 +67,6 @@ namespace UnityEngine
             Component c;
             try { c = (Component)Activator.CreateInstance(type, true); }
             finally { Component._NextOwner = previous; }
-            c._GameObject = this;
             _Components.Add(c);
             return c;
         }

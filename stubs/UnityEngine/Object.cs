@@ -30,21 +30,12 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => Alive(o);
         public override bool Equals(object other) => ReferenceEquals(this, other);
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
-        public int GetInstanceID() => RuntimeHelpers.GetHashCode(this);
-        public override string ToString() => name + " (" + GetType().FullName + ")";
 
         public static void Destroy(Object obj)
         {
             if (Alive(obj) && !EngineHost._PendingDestroy.Contains(obj)) EngineHost._PendingDestroy.Add(obj);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
-            if (t <= 0f) Destroy(obj);
-            else if (Alive(obj)) EngineHost._Timed.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
         }
 
         public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
@@ -70,26 +61,14 @@ namespace UnityEngine
             return all.Length > 0 ? all[0] : null;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, false, default, default);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, false, true, position, rotation);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, false, default, default);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays, false, default, default);
-        public static Object Instantiate(Object original) => Clone(original, null, false, false, default, default);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, false, true, position, rotation);
+        // The game instantiates GameObjects only.
+        public static T Instantiate<T>(T original) where T : Object => (T)(Object)Clone(original as GameObject, false, default, default);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)(Object)Clone(original as GameObject, true, position, rotation);
 
-        static Object Clone(Object original, Transform parent, bool worldStays, bool place, Vector3 position, Quaternion rotation)
+        static GameObject Clone(GameObject source, bool place, Vector3 position, Quaternion rotation)
         {
-            if (!Alive(original)) throw new System.ArgumentException("The Object you want to instantiate is null.");
+            if (!Alive(source)) throw new System.ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            var source = original as GameObject ?? (original as Component)?._GameObject;
-            if ((object)source == null)
-            {
-                var copy = (Object)New(original.GetType());
-                map[original] = copy;
-                CopyInto(original, copy, map);
-                copy._Name = original._Name + "(Clone)";
-                return copy;
-            }
             GameObject root;
             EngineHost._Suspend++;
             try
@@ -99,13 +78,12 @@ namespace UnityEngine
                 root._Name = source._Name + "(Clone)";
                 foreach (var p in pairs) CopyInto(p.Key, p.Value, map);
                 Transform from = source._Transform, to = root._Transform;
-                if (place) { to._LocalPosition = position; to._LocalRotation = rotation; }
-                else if ((object)parent == null || worldStays) { to._LocalPosition = from.position; to._LocalRotation = from.rotation; }
-                if ((object)parent != null) to.SetParent(parent, worldStays);
+                to._LocalPosition = place ? position : from.position;
+                to._LocalRotation = place ? rotation : from.rotation;
             }
             finally { EngineHost._Suspend--; }
             EngineHost.RefreshTree(root);
-            return (Object)map[original];
+            return root;
         }
 
         static GameObject CloneTree(GameObject source, Dictionary<object, object> map, List<KeyValuePair<object, object>> pairs)

@@ -8,14 +8,9 @@ namespace UnityEngine
         public float startSpeed = 5;
         [SerializeField] MinMaxCurve _EmissionRate = new MinMaxCurve(10);
         [SerializeField] MinMaxCurve _VelocityX;
-        bool _Playing;
 
-        public bool isPlaying { get { return _Playing; } }
         public EmissionModule emission { get { return new EmissionModule(this); } }
         public VelocityOverLifetimeModule velocityOverLifetime { get { return new VelocityOverLifetimeModule(this); } }
-
-        public void Play() { _Playing = true; }
-        public void Stop() { _Playing = false; }
 
         public struct MinMaxCurve
         {

@@ -14,14 +14,5 @@ namespace UnityEngine
 
         public float GetDistanceToPoint(Vector3 point) => Vector3.Dot(normal, point) + distance;
         public bool GetSide(Vector3 point) => GetDistanceToPoint(point) > 0f;
-
-        public bool Raycast(Ray ray, out float enter)
-        {
-            float d = Vector3.Dot(ray.direction, normal);
-            enter = 0f;
-            if (Mathf.Abs(d) < 1e-6f) return false;
-            enter = -GetDistanceToPoint(ray.origin) / d;
-            return enter > 0f;
-        }
     }
 }

@@ -1,11 +1,8 @@
-// Stand-in for Unity's UnityEngine.QualitySettings: the current quality level (no renderer to apply it to).
+// Stand-in for Unity's UnityEngine.QualitySettings: there is no renderer, so a quality level changes nothing.
 namespace UnityEngine
 {
     public static class QualitySettings
     {
-        static int _Level;
-
-        public static int GetQualityLevel() { return _Level; }
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { _Level = index; }
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { }
     }
 }

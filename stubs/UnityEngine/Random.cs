@@ -1,12 +1,10 @@
-// Stand-in for Unity's UnityEngine.Random: a seedable generator (InitState) with Unity's ranges:
-// Range(int, int) excludes max, Range(float, float) includes it.
+// Stand-in for Unity's UnityEngine.Random: one generator with Unity's ranges: Range(int, int) excludes
+// max, Range(float, float) includes it.
 namespace UnityEngine
 {
     public static class Random
     {
-        static System.Random _Generator = new System.Random();
-
-        public static void InitState(int seed) { _Generator = new System.Random(seed); }
+        static readonly System.Random _Generator = new System.Random();
 
         public static int Range(int min, int max) => max <= min ? min : _Generator.Next(min, max);
         public static float Range(float min, float max) => min + (max - min) * value;
@@ -29,18 +27,6 @@ namespace UnityEngine
                 {
                     var v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
                     if (v.sqrMagnitude <= 1f) return v;
-                }
-            }
-        }
-
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    var v = insideUnitSphere;
-                    if (v.sqrMagnitude > 1e-4f) return v.normalized;
                 }
             }
         }

@@ -1,23 +1,8 @@
-// Stand-in for Unity's UnityEngine.Rect: a 2D rectangle (position and size).
+// Stand-in for Unity's UnityEngine.Rect: a 2D rectangle, only passed to calls that read nothing of it.
 namespace UnityEngine
 {
     public struct Rect
     {
-        public float x;
-        public float y;
-        public float width;
-        public float height;
-
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-
-        public Vector2 position => new Vector2(x, y);
-        public Vector2 size => new Vector2(width, height);
-        public Vector2 center => new Vector2(x + width / 2f, y + height / 2f);
-        public float xMin => x;
-        public float yMin => y;
-        public float xMax => x + width;
-        public float yMax => y + height;
-        public bool Contains(Vector2 p) => p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
-        public override string ToString() => string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
+        public Rect(float x, float y, float width, float height) { }
     }
 }

@@ -37,17 +37,5 @@ namespace UnityEngine
                 _AnchoredPosition += Vector2.Scale(d, _Pivot);
             }
         }
-
-        // Size from the anchors' span of the parent's rectangle (the screen at the top) plus sizeDelta.
-        Vector2 Size => _SizeDelta + Vector2.Scale(_AnchorMax - _AnchorMin, _Parent is RectTransform p ? p.Size : new Vector2(Screen.width, Screen.height));
-
-        public Rect rect
-        {
-            get
-            {
-                var s = Size;
-                return new Rect(-_Pivot.x * s.x, -_Pivot.y * s.y, s.x, s.y);
-            }
-        }
     }
 }

@@ -3,13 +3,10 @@ namespace UnityEngine
 {
     public class RenderTexture : Texture
     {
-        public int depth;
-
         public RenderTexture(int width, int height, int depth)
         {
             _Width = width;
             _Height = height;
-            this.depth = depth;
         }
 
         public static RenderTexture active { get; set; }

@@ -25,7 +25,5 @@ namespace UnityEngine
                 _Materials[0] = value;
             }
         }
-
-        public Material sharedMaterial { get { return material; } set { material = value; } }
     }
 }

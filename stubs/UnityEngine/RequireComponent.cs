@@ -7,10 +7,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        internal readonly Type[] _Types;
+        internal readonly Type _Type;
 
-        public RequireComponent(Type requiredComponent) { _Types = new[] { requiredComponent }; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { _Types = new[] { requiredComponent, requiredComponent2 }; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { _Types = new[] { requiredComponent, requiredComponent2, requiredComponent3 }; }
+        public RequireComponent(Type requiredComponent) { _Type = requiredComponent; }
     }
 }

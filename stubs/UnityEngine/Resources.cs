@@ -5,7 +5,6 @@ namespace UnityEngine
     public static class Resources
     {
         public static T Load<T>(string path) where T : Object => EngineHost.FindResource(path) as T;
-        public static Object Load(string path) => EngineHost.FindResource(path);
 
         // Unity frees the loaded copy and reads it again at the next Load; the registry keeps it, so nothing to do.
         public static void UnloadAsset(Object assetToUnload) { }

@@ -3,11 +3,9 @@ namespace UnityEngine
 {
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-
-        public static ScriptableObject CreateInstance(System.Type type)
+        public static T CreateInstance<T>() where T : ScriptableObject
         {
-            var o = (ScriptableObject)System.Activator.CreateInstance(type, true);
+            var o = (T)System.Activator.CreateInstance(typeof(T), true);
             o._Name = "";
             return o;
         }

@@ -13,7 +13,6 @@ namespace UnityEngine
             Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(Path.GetFullPath(PlayerPrefs.Folder)))).ToLowerInvariant();
 
         public static string deviceModel => "PC " + RuntimeInformation.OSArchitecture;
-        public static string deviceName => Environment.MachineName;
         public static string operatingSystem => RuntimeInformation.OSDescription;
     }
 }

@@ -6,7 +6,7 @@ namespace UnityEngine
         [SerializeField] protected int _Width;
         [SerializeField] protected int _Height;
 
-        public virtual int width { get { return _Width; } }
-        public virtual int height { get { return _Height; } }
+        public int width { get { return _Width; } }
+        public int height { get { return _Height; } }
     }
 }

@@ -6,16 +6,14 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         [SerializeField] byte[] _Data = new byte[0];
-        public TextureFormat format;
 
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
-
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain)
+        public Texture2D(int width, int height)
         {
             _Width = width;
             _Height = height;
-            this.format = format;
         }
+
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
 
         // True for PNG or JPEG data, as only those load in Unity.
         public bool LoadImage(byte[] data)
@@ -33,7 +31,6 @@ namespace UnityEngine
         }
 
         public void ReadPixels(Rect source, int destX, int destY) { }
-        public void Apply() { }
         public byte[] EncodeToPNG() { return (byte[])_Data.Clone(); }
         public byte[] EncodeToJPG() { return (byte[])_Data.Clone(); }
     }

@@ -1,9 +1,8 @@
-// Stand-in for Unity's UnityEngine.TextureFormat (the formats used, Unity's values).
+// Stand-in for Unity's UnityEngine.TextureFormat (the format used, Unity's value).
 namespace UnityEngine
 {
     public enum TextureFormat
     {
-        RGB24 = 3,
-        RGBA32 = 4
+        RGB24 = 3
     }
 }

@@ -10,10 +10,9 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
+        public static float realtimeSinceStartup => unscaledTime;
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeSinceLevelLoad => time - _LevelLoadTime;
 
         internal static void Advance(float delta)
@@ -23,17 +22,15 @@ namespace UnityEngine
             deltaTime = delta * timeScale;
             time += deltaTime;
             unscaledTime += delta;
-            realtimeSinceStartup += delta;
         }
 
         internal static void LevelLoaded() { _LevelLoadTime = time; }
 
         internal static void Clear()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = _LevelLoadTime = 0f;
+            time = deltaTime = unscaledTime = unscaledDeltaTime = _LevelLoadTime = 0f;
             frameCount = 0;
             timeScale = 1f;
-            fixedDeltaTime = 0.02f;
         }
     }
 }

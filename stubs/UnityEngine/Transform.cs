@@ -1,11 +1,10 @@
 // Stand-in for Unity's UnityEngine.Transform: the parent/child hierarchy with local and world position,
 // rotation and scale.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [SerializeField] internal Vector3 _LocalPosition;
         [SerializeField] internal Quaternion _LocalRotation = Quaternion.identity;
@@ -16,7 +15,6 @@ namespace UnityEngine
         public Vector3 localPosition { get => _LocalPosition; set => _LocalPosition = value; }
         public Quaternion localRotation { get => _LocalRotation; set => _LocalRotation = value; }
         public Vector3 localScale { get => _LocalScale; set => _LocalScale = value; }
-        public Vector3 localEulerAngles { get => _LocalRotation.eulerAngles; set => _LocalRotation = Quaternion.Euler(value); }
 
         public Vector3 position
         {
@@ -47,13 +45,6 @@ namespace UnityEngine
             var v = Quaternion.Inverse(_LocalRotation) * (((object)_Parent == null ? p : _Parent.InverseTransformPoint(p)) - _LocalPosition);
             return Vector3.Scale(v, Inverse(_LocalScale));
         }
-
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-        public void Translate(Vector3 translation) { position += TransformDirection(translation); }
-        public void Rotate(Vector3 eulers) { _LocalRotation = _LocalRotation * Quaternion.Euler(eulers); }
-        public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
-        public void LookAt(Transform target) { LookAt(target.position); }
 
         static Vector3 Inverse(Vector3 s) => new Vector3(s.x == 0f ? 0f : 1f / s.x, s.y == 0f ? 0f : 1f / s.y, s.z == 0f ? 0f : 1f / s.z);
 
@@ -137,7 +128,5 @@ namespace UnityEngine
             _Parent = null;
             _Destroyed = true;
         }
-
-        public IEnumerator GetEnumerator() => _Children.ToArray().GetEnumerator();
     }
 }

@@ -1,24 +1,14 @@
-// Stand-in for Unity's UnityEngine.Vector4: a 4D vector (shader parameters), made from a Vector3.
+// Stand-in for Unity's UnityEngine.Vector4: a shader parameter. No shader reads it, and the game reads
+// back only x and y, so z and w are not kept.
 namespace UnityEngine
 {
     public struct Vector4
     {
         public float x;
         public float y;
-        public float z;
-        public float w;
 
-        public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-        public Vector4(float x, float y, float z) : this(x, y, z, 0f) { }
+        public static Vector4 zero => default(Vector4);
 
-        public static Vector4 zero => new Vector4(0f, 0f, 0f, 0f);
-        public static Vector4 one => new Vector4(1f, 1f, 1f, 1f);
-
-        public static Vector4 operator +(Vector4 a, Vector4 b) => new Vector4(a.x + b.x, a.y + b.y, a.z + b.z, a.w + b.w);
-        public static Vector4 operator -(Vector4 a, Vector4 b) => new Vector4(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w);
-        public static Vector4 operator *(Vector4 a, float d) => new Vector4(a.x * d, a.y * d, a.z * d, a.w * d);
-        public static implicit operator Vector4(Vector3 v) => new Vector4(v.x, v.y, v.z, 0f);
-        public static implicit operator Vector3(Vector4 v) => new Vector3(v.x, v.y, v.z);
-        public override string ToString() => string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
+        public static implicit operator Vector4(Vector3 v) => new Vector4 { x = v.x, y = v.y };
     }
 }

@@ -6,7 +6,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         readonly int _Frame;
         readonly byte[] _Bytes;
@@ -15,9 +15,8 @@ namespace UnityEngine
         public WWW(string url) : this(url, (byte[])null) { }
         public WWW(string url, WWWForm form) : this(url, form.data) { }
 
-        public WWW(string url, byte[] postData)
+        WWW(string url, byte[] postData)
         {
-            this.url = url;
             _Frame = Time.frameCount;
             var handler = EngineHost.FindWebHandler(url);
             if (handler == null)
@@ -36,7 +35,6 @@ namespace UnityEngine
             }
         }
 
-        public string url { get; private set; }
         public bool isDone { get { return Time.frameCount > _Frame; } }
         public override bool keepWaiting { get { return !isDone; } }
         public string error { get { return isDone ? _Error : null; } }
@@ -54,7 +52,5 @@ namespace UnityEngine
                 return t;
             }
         }
-
-        public void Dispose() { }
     }
 }

@@ -8,9 +8,9 @@ namespace Skill.Framework
     public class EventManager : MonoBehaviour
     {
         public event DamageEventHandler Damage;
-        public event HitEventHandler Hit;
+        public event EventHandler<HitEventArgs> Hit;
         public event EventHandler Die;
-        public event Managers.CacheEventHandler Cached;
+        public event EventHandler<Managers.CacheEventArgs> Cached;
 
         /// <summary> The hub of the object, added on first use. </summary>
         public static EventManager Get(GameObject obj)

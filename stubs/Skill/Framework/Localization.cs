@@ -39,7 +39,7 @@ namespace Skill.Framework
                 if (parts.Length < 3 || !int.TryParse(parts[0], out table) || table < 0 || table >= TableCount) continue;
                 _Tables[table][parts[1]] = parts[2].Replace("\\n", "\n");
             }
-            SelectedLanguage = new Language(name, name == "Persian");
+            SelectedLanguage = new Language(name);
         }
 
         /// <summary> The text of table 0; null when missing. </summary>
@@ -56,13 +56,9 @@ namespace Skill.Framework
         public class Language
         {
             public string Name { get; private set; }
-            public bool RightToLeft { get; private set; }
+            public bool RightToLeft { get { return Name == "Persian"; } }
 
-            public Language(string name, bool rightToLeft)
-            {
-                Name = name;
-                RightToLeft = rightToLeft;
-            }
+            public Language(string name) { Name = name; }
         }
     }
 }

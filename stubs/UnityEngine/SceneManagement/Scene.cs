@@ -6,6 +6,5 @@ namespace UnityEngine.SceneManagement
         internal Scene(string name) { this.name = name; }
 
         public string name { get; }
-        public bool IsValid() => !string.IsNullOrEmpty(name);
     }
 }

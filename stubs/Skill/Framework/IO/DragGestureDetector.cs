@@ -8,8 +8,8 @@ namespace Skill.Framework.IO
     public class DragGestureDetector : GestureDetector
     {
         public float MinimumDrag = 10;
-        public event GestureEventHandler DragStart;
-        public event GestureEventHandler DragEnd;
+        public event System.EventHandler<GestureEventArgs> DragStart;
+        public event System.EventHandler<GestureEventArgs> DragEnd;
 
         private int _FingerId = -1;
         private Vector2 _Start;

@@ -1,5 +1,5 @@
 // Replacement of the Skill framework's DynamicScrollView: a list that makes an item view from
-// ItemTemplate under Content for each added object and lets Initialize fill it.
+// ItemTemplate under it for each added object and lets Initialize fill it.
 using System;
 using UnityEngine;
 
@@ -8,7 +8,6 @@ namespace Skill.Framework.ModernUI
     public class DynamicScrollView : MonoBehaviour
     {
         public GameObject ItemTemplate;
-        public Transform Content;
         /// <summary> Fills a new item view: (view, index, userData). </summary>
         public Action<GameObject, int, object> Initialize;
 
@@ -16,8 +15,8 @@ namespace Skill.Framework.ModernUI
 
         public void Add(object userData)
         {
-            GameObject item = ItemTemplate != null ? Instantiate(ItemTemplate) : new GameObject("Item");
-            item.transform.SetParent(Content != null ? Content : transform, false);
+            GameObject item = Instantiate(ItemTemplate);
+            item.transform.SetParent(transform, false);
             item.SetActive(true);
             if (Initialize != null) Initialize(item, _Count, userData);
             _Count++;

@@ -17,8 +17,6 @@ namespace Skill.Framework.Weapons
         public float FireInterval = 0.1f;
         public float ReloadTime = 1;
         public float InstantHitDamage = 10;
-        public int DamageType;
-        public string DamageTag = "Bullet";
         public float HitRadius = 0.6f;   // how far from the shot line a body is still hit
         public float Range = 100;
         public AudioClip ReloadSound;

@@ -120,8 +120,6 @@ namespace Skill.Framework.Weapons
                 {
                     bullet.Shooter = Owner;
                     bullet.Damage = p.InstantHitDamage;
-                    bullet.DamageType = p.DamageType;
-                    bullet.DamageTag = p.DamageTag;
                     // Thrown on target: the bullet lands there; else it flies on along the line.
                     bullet.Target = ThrowCurveProjectilesOnTarget ? target : from + dir.normalized * p.Range;
                     bullet.StartJourney();
@@ -133,7 +131,7 @@ namespace Skill.Framework.Weapons
             Health hit = HitScan.Find(from, end, p.HitRadius, Owner);
             if (hit != null)
             {
-                HitScan.Hit(hit, this, p.InstantHitDamage, p.DamageType, p.DamageTag, (target - from).normalized);
+                HitScan.Hit(hit, this, p.InstantHitDamage, 0, "Bullet", (target - from).normalized);
             }
         }
     }
