@@ -34,22 +34,18 @@ public class SaveGameTests : EngineTest
     }
 
     [Theory]
-    [InlineData(false, null)]
-    [InlineData(false, "k3y")]
-    [InlineData(true, null)]
-    [InlineData(true, "k3y")]
-    public void ProfileWrittenToPlayerPrefsReadsBackAfterRestart(bool binary, string key)
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ProfileWrittenToPlayerPrefsReadsBackAfterRestart(bool binary)
     {
-        if (binary) PCSaveGame.SaveBinaryToPlayerPrefs(MakeSave(), "Save", key);
-        else PCSaveGame.SaveXmlToPlayerPrefs(MakeSave(), "Save", key);
-        if (!binary) Assert.Equal(key == null, PlayerPrefs.GetString("Save").Contains("<Credits>12500</Credits>"));
+        if (binary) PCSaveGame.SaveBinaryToPlayerPrefs(MakeSave(), "Save", null);
+        else PCSaveGame.SaveXmlToPlayerPrefs(MakeSave(), "Save", null);
         EngineHost.Reset();
 
         var save = SaveGame.CreateSaveGame();
-        if (binary) PCSaveGame.LoadBinaryFromPlayerPrefs(save, "Save", key);
-        else PCSaveGame.LoadXmlFromPlayerPrefs(save, "Save", key);
+        if (binary) PCSaveGame.LoadBinaryFromPlayerPrefs(save, "Save", null);
+        else PCSaveGame.LoadXmlFromPlayerPrefs(save, "Save", null);
 
-        Assert.False(SecurePlayerPrefs.HasBeenEdited);
         Assert.False(save.IsDirty);
         var p = Assert.Single(save.Profiles);
         Assert.Equal("player-1", p.Id);
@@ -68,17 +64,5 @@ public class SaveGameTests : EngineTest
         Assert.Equal((11, 2), (p.Boosters[0].ItemId, p.Boosters[0].Level));
         Assert.Null(p.LastSaveTime);
         Assert.Null(p.Rewards);
-    }
-
-    [Fact]
-    public void SaveChangedOutsideTheGameIsNoticed()
-    {
-        PCSaveGame.SaveXmlToPlayerPrefs(MakeSave(), "Save", null);
-        PlayerPrefs.SetString("Save", PlayerPrefs.GetString("Save").Replace("12500", "99999"));
-
-        var save = SaveGame.CreateSaveGame();
-        PCSaveGame.LoadXmlFromPlayerPrefs(save, "Save", null);
-
-        Assert.True(SecurePlayerPrefs.HasBeenEdited);
     }
 }

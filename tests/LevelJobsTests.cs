@@ -1,0 +1,356 @@
+using System;
+using System.Collections.Generic;
+using Skill.Framework;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>
+/// The level's jobs played through the host's scenes: starting a stage, tutorials, the stage types'
+/// ends, the end board, one-time rewards, the HUD's items and the arena's challenge. No Animator
+/// plays states here; where the player must reach a cover, Run does what its states would.
+/// </summary>
+public class LevelJobsTests : EngineTest
+{
+    readonly Dictionary<PlayerController, bool> _Running = new Dictionary<PlayerController, bool>();
+
+    // A fresh process: English, no menu visited yet.
+    static void Launch()
+    {
+        Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
+        GlobalSettings.FirstMenu = false;
+        Program.Register();
+        SceneManager.LoadScene("Start");
+        EngineHost.Run(3);
+    }
+
+    static void Tap(string button, float seconds = 0.5f)
+    {
+        Assert.True(Display.Tap(button), button + " not on the screen:\n" + Display.Render());
+        EngineHost.Run(seconds);
+    }
+
+    static StageData Stage(int id)
+    {
+        return ((AreaData)Database.GetItem(id / 1000 - 10, ItemType.Area)).GetStage(id);
+    }
+
+    // The menu starts the stage picked, as its last page does; the run ends as the first location's
+    // cutscene is over and a tutorial, if any, is on the screen.
+    static void Play(int stageId)
+    {
+        var stage = Stage(stageId);
+        Database.SetSelectedItem(stage.Area);
+        Database.SetSelectedItem(stage);
+        UnityEngine.Object.FindObjectOfType<MainMenuManager>().StartLevel();
+        EngineHost.Run(5);
+    }
+
+    static void SkipTutorials()
+    {
+        while (Tutorials.Instance.IsVisible)
+        {
+            Tap("Next");
+        }
+    }
+
+    static string Board()
+    {
+        return LevelScoreboard.Instance.Board.activeSelf ? Display.Render() : string.Empty;
+    }
+
+    // Frames in which each player character's animation states do their part: running to the
+    // cover picked, then reaching it.
+    void Run(float seconds)
+    {
+        for (float t = 0; t < seconds; t += 1f / 30f)
+        {
+            EngineHost.Frame();
+            foreach (var player in UnityEngine.Object.FindObjectsOfType<PlayerController>())
+            {
+                var animator = player.GetComponent<Animator>();
+                bool run = animator.GetBool("Run"), ran;
+                if (run)
+                {
+                    ScriptableObject.CreateInstance<RoadieRun>().OnStateMove(animator, new AnimatorStateInfo(), 0);
+                }
+                else if (_Running.TryGetValue(player, out ran) && ran)
+                {
+                    ScriptableObject.CreateInstance<ReachedCover>().OnStateEnter(animator, new AnimatorStateInfo(), 0);
+                }
+                _Running[player] = run;
+            }
+        }
+    }
+
+    [Fact]
+    public void StartGoesThroughTheLoadingSceneIntoTheStageAndChargesTheCharactersEnergy()
+    {
+        Launch();
+        int energy = Database.GetCharacter(1001).Energy;
+
+        Tap("Start", 0);
+        Assert.Equal("Loading", SceneManager.GetActiveScene().name);
+        EngineHost.Run(3);
+
+        Assert.Equal("Level1", SceneManager.GetActiveScene().name);
+        Assert.IsType<PlayerController>(ActorManager.Player);
+        Assert.Equal(energy - Stage(11001).RequiredEnergy, Database.GetCharacter(1001).Energy);
+    }
+
+    [Fact]
+    public void FirstStagesTutorialPagesHoldTimeUntilTheLastIsPassed()
+    {
+        Launch();
+        Tap("Start", 5);
+
+        for (int page = 1; page <= 6; page++)
+        {
+            Assert.StartsWith("[Tutorial" + page + "]  \"" + page + " of 6\"", Display.Render());
+            Assert.Equal(0, Time.timeScale);
+            Assert.False(GameInput.InputEnable);
+            Tap("Next");
+        }
+        Assert.StartsWith("[Hud]", Display.Render());
+        Assert.Equal(1, Time.timeScale);
+        Assert.True(GameInput.InputEnable);
+    }
+
+    [Fact]
+    public void NewlyUnlockedItemsTutorialShowsOnceAndIsRemembered()
+    {
+        Launch();
+        var grenade = Database.GetGrenadeState();
+        grenade.Bought = true;
+        Database.SetGrenadeState(grenade);
+
+        Play(11004);
+        Assert.StartsWith("[Tutorial7]", Display.Render());
+        Tap("Next");
+        Assert.Equal(4, PlayerPrefs.GetInt("VIEWTUTORIALS") & 4);
+
+        SceneManager.LoadScene("MainMenu");
+        EngineHost.Run(1);
+        Play(11004);
+        Assert.False(Tutorials.Instance.IsVisible);
+        Assert.StartsWith("[Hud]", Display.Render());
+    }
+
+    // Stage 11001: two waves at two locations; the end board comes 3 s after the last kill.
+    [Fact]
+    public void LastWavesEndShowsTheBoardThatPaysScoreXpAndTheLevelBonusAndSaves()
+    {
+        Launch();
+        Database.AddXp(2400);
+        Tap("Start", 5);
+        SkipTutorials();
+
+        ActorManager.KillAllEnemies();
+        EngineHost.Run(12);
+        Assert.Equal(string.Empty, Board());
+        Assert.Equal("Location1", LocationHost.CurrentLocation.name);
+        while (ActorManager.EnemyAliveCount > 0)
+        {
+            ActorManager.KillAllEnemies();
+            EngineHost.Run(2);
+        }
+        EngineHost.Run(20);
+
+        int score = GameController.Instance.Score;
+        long xp = GameController.Instance.Xp;
+        // 2400 xp is level 1; 2500 reaches level 2, which pays 100 + 10 * 2 and unlocks the grenade.
+        Assert.Equal(1000 + score + 120, Database.Credits);
+        Assert.Equal(2400 + xp, Database.Xp);
+        var board = Board();
+        Assert.StartsWith("[EndBoard]  \"Mission Accomplished\"  \"5\"  \"" + (score + 120) + "\"", board);
+        Assert.Contains("\"Grenades unlocked!", board);
+
+        EngineHost.Reset();
+        Launch();
+        Assert.Equal(1000 + score + 120, Database.Credits);
+        Assert.Equal(2400 + xp, Database.Xp);
+    }
+
+    [Theory]
+    [InlineData(11004, true, "Mission Failed")]
+    [InlineData(11005, false, "Mission Accomplished")]
+    public void TimedStagesEndWhenTheTimeRunsOut(int stageId, bool lost, string title)
+    {
+        Launch();
+        Stage(stageId).Duration = 10;
+        Play(stageId);
+        SkipTutorials();
+
+        EngineHost.Run(5);
+        Assert.False(ActorManager.Player.Health.IsDead);
+        Assert.Equal(string.Empty, Board());
+        EngineHost.Run(20);
+
+        Assert.Equal(lost, ActorManager.Player.Health.IsDead);
+        Assert.StartsWith("[EndBoard]  \"" + title + "\"", Board());
+        Assert.Equal(lost, Database.IsStageNotCompletedBefore(Stage(stageId)));
+    }
+
+    [Fact]
+    public void StagesBoosterRewardIsGivenOnlyOnTheFirstPlay()
+    {
+        Launch();
+        Play(11002);
+        Assert.StartsWith("[Tutorial10]  \"Gift: the Slow Motion booster", Display.Render());
+        SkipTutorials();
+        Assert.Matches(@">.*  Booster\b", Display.Render());
+        Assert.True(Database.IsRewardedBefore(11002));
+        // Its first use pays 300 to the level's score, once.
+        Tap("Booster", 1);
+        Assert.Contains("First booster used! / Reward: 300", Display.Render());
+        Assert.Equal(300, GameController.Instance.Score);
+
+        SceneManager.LoadScene("MainMenu");
+        EngineHost.Run(1);
+        Play(11002);
+        Assert.False(Tutorials.Instance.IsVisible);
+        Assert.DoesNotMatch(@">.*  Booster\b", Display.Render());
+    }
+
+    [Fact]
+    public void MortarFromTheHudBlastsTheEnemies()
+    {
+        Launch();
+        var mortar = Database.GetMortarState();
+        mortar.Bought = true;
+        Database.SetMortarState(mortar);
+        Play(11004);
+        SkipTutorials();
+        EngineHost.Run(11);
+
+        // With no enemy picked, the first shell falls on the first one alive.
+        var target = System.Linq.Enumerable.First(ActorManager.AliveEnemies());
+        float health = target.Health.CurrentHealth;
+        Tap("Mortar", 3);
+
+        Assert.True(target.Health.CurrentHealth < health);
+        Assert.Equal("Mortar", target.Health.LastCausedDamageTag);
+    }
+
+    [Fact]
+    public void BoosterFromTheHudRunsForItsDuration()
+    {
+        Launch();
+        Database.SetSelectedItem(Database.GetBooster(BoosterType.PlayerSpeed));
+        Play(11004);
+        SkipTutorials();
+        var player = (PlayerController)ActorManager.Player;
+        float speed = player.CharacterSpeed;
+
+        Tap("Booster", 1);
+        Assert.True(Hud.Instance.BoosterIndicator.activeSelf);
+        Assert.Equal(speed * 1.1f, player.CharacterSpeed, 3);
+        EngineHost.Run(4.5f);
+
+        Assert.False(Hud.Instance.BoosterIndicator.activeSelf);
+        Assert.Equal(speed, player.CharacterSpeed);
+    }
+
+    [Fact]
+    public void ChangingCharacterFromTheHudSwapsThePlayerAndChargesTheNewOne()
+    {
+        Launch();
+        var change = Database.GetChangeCharState();
+        change.Bought = true;
+        Database.SetChangeCharState(change);
+        Database.AddToBought(1002);
+        int energy = Database.GetCharacter(1002).Energy;
+        Play(11004);
+        SkipTutorials();
+        Run(11);
+
+        Tap("ChangeCharacter");
+        Tap("Character#2");
+        Assert.Contains("\"Change\"", Display.Render());
+        Tap("Buy", 0);
+        Run(10);
+
+        Assert.IsType<MarcusController>(ActorManager.Player);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<PlayerController>());
+        Assert.Equal(1002, Database.GetSelectedItemId(ItemType.Character));
+        Assert.Equal(energy - Stage(11004).RequiredEnergy, Database.GetCharacter(1002).Energy);
+        Assert.True(GameInput.InputEnable);
+    }
+
+    // An enemy killed by what the tag names, once one is alive.
+    static void Kill(string tag)
+    {
+        while (ActorManager.EnemyAliveCount == 0)
+        {
+            EngineHost.Run(0.5f);
+        }
+        var enemy = System.Linq.Enumerable.First(ActorManager.AliveEnemies());
+        enemy.Health.Events.RaiseDamage(ActorManager.Player, new DamageEventArgs(1000000) { Tag = tag });
+        EngineHost.Run(0.5f);
+    }
+
+    // The pause menu's quit, once the player has control; the end board's sums are done then.
+    static void Quit()
+    {
+        while (!GameInput.InputEnable)
+        {
+            EngineHost.Run(0.5f);
+        }
+        Tap("Pause");
+        Tap("QuitLevel", 12);
+    }
+
+    static bool ChallengeShown(bool succeeded)
+    {
+        var state = Hud.Instance.MissionState;
+        return state.Root.activeInHierarchy && state.Success.enabled == succeeded && state.Failed.enabled != succeeded;
+    }
+
+    // The arena's first challenge (3001): three enemies killed by grenades; other kills don't count.
+    [Fact]
+    public void ArenaChallengeIsWonByTheKillsItAllowsAndPaysItsXp()
+    {
+        Launch();
+        Play(11006);
+        SkipTutorials();
+
+        Kill("Bullet");
+        Kill("Grenade");
+        Kill("Grenade");
+        Assert.False(Hud.Instance.MissionState.Root.activeSelf);
+        Kill("Grenade");
+        Assert.True(ChallengeShown(true));
+
+        long xp = GameController.Instance.Xp;
+        Quit();
+        Assert.Equal(xp + 20, GameController.Instance.Xp);
+        var next = new int[1];
+        Database.GetMissionsId(ref next);
+        Assert.Equal(3002, next[0]);
+    }
+
+    // Challenge 3003 forbids taking damage: one hit fails it, and later kills don't win it.
+    [Fact]
+    public void ArenaChallengeFailsOnWhatItForbids()
+    {
+        Launch();
+        Database.PassMission(3001);
+        Database.PassMission(3002);
+        Play(11006);
+        SkipTutorials();
+
+        ActorManager.Player.Health.Events.RaiseDamage(null, new DamageEventArgs(1));
+        EngineHost.Run(0.5f);
+        Assert.True(ChallengeShown(false));
+        for (int i = 0; i < 5; i++)
+        {
+            Kill("Bullet");
+        }
+        Assert.False(Hud.Instance.MissionState.Root.activeSelf);
+
+        Quit();
+        var next = new int[1];
+        Database.GetMissionsId(ref next);
+        Assert.Equal(3003, next[0]);
+    }
+}
