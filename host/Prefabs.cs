@@ -48,6 +48,7 @@ public static class Prefabs
         var blast = Make<TypedExplosion>("MortarExplosion");
         blast.Type = ExplosionType.PlayerMortar;
         blast.DamageTag = "Mortar";
+        blast.DamageType = DamageTypes.Explosion;
         Mortar.GetComponent<Mortar>().Explosion = blast.gameObject;
         Boosters = new[]
         {
@@ -127,17 +128,26 @@ public static class Prefabs
         return c.gameObject;
     }
 
-    // A weapon a character carries: an inventory item with its side offsets and upgrade table.
-    static GameObject Weapon(string name, bool grenade)
+    // A weapon a character carries: an inventory item with its side offsets and upgrade table; a
+    // grenade throw (explosion type given) fires a grenade that flies in an arc and blows up.
+    static GameObject Weapon(string name, ExplosionType? grenade)
     {
         var w = Make<Weapon>(name);
         B.Add<InventoryItem>(w.gameObject);
         B.Add<WeaponSideInfo>(w.gameObject);
         B.Add<AudioSource>(w.gameObject);
-        if (grenade)
+        if (grenade != null)
         {
             B.Add<Renderer>(w.gameObject);
             B.Add<DelayRender>(w.gameObject);
+            var blast = Make<TypedExplosion>(name + "Explosion");
+            blast.Type = grenade.Value;
+            blast.DamageType = DamageTypes.Explosion;
+            blast.DamageTag = "Grenade";
+            var bullet = Make<GrenadeBullet>(name + "Grenade");
+            bullet.Curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
+            bullet.Explosions = new[] { blast.gameObject };
+            w.SelectedProjectile.Prefab = bullet.gameObject;
         }
         else
         {
@@ -160,8 +170,8 @@ public static class Prefabs
         B.Add<CapsuleCollider>(go);
         B.Add<LeanOffsetManager>(go);
         B.Make<CapsuleCollider>("Guard", go.transform);
-        player.WeaponPrefab = Weapon("Weapon" + id, false);
-        player.GrenadePrefab = Weapon("GrenadeLauncher" + id, true);
+        player.WeaponPrefab = Weapon("Weapon" + id, null);
+        player.GrenadePrefab = Weapon("GrenadeLauncher" + id, ExplosionType.PlayerGrenade);
         foreach (var bone in new[] { "Spine1", "Head", "Hip", "LeftProp", "RightProp" })
         {
             B.Go(bone, go.transform);
@@ -190,7 +200,7 @@ public static class Prefabs
         B.Add<AudioSource>(go);
         var enemy = B.Add<TController>(go);
         enemy.Head = B.Go("Head", go.transform).transform;
-        enemy.WeaponPrefabs = new[] { Weapon(type + "Weapon", type == EnemyType.GrenadeMan) };
+        enemy.WeaponPrefabs = new[] { Weapon(type + "Weapon", type == EnemyType.GrenadeMan ? ExplosionType.EnemyGrenade : (ExplosionType?)null) };
         return new EnemyHost.EnemyInfo { Type = type, Prefabs = new[] { Done(enemy) } };
     }
 }
