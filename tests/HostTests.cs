@@ -7,24 +7,8 @@ using Xunit;
 /// The start: the host's own scene builders run the game from the first scene, and a player's taps
 /// go from the main menu into the level and back.
 /// </summary>
-public class HostTests : EngineTest
+public class HostTests : HostTest
 {
-    // A fresh process: English, no menu visited yet.
-    static void Launch()
-    {
-        Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
-        GlobalSettings.FirstMenu = false;
-        Program.Register();
-        SceneManager.LoadScene("Start");
-        EngineHost.Run(3);
-    }
-
-    static void Tap(string button, float seconds = 0.5f)
-    {
-        Assert.True(Display.Tap(button), button + " not on the screen:\n" + Display.Render());
-        EngineHost.Run(seconds);
-    }
-
     [Fact]
     public void StartOpensTheMainMenusStartPage()
     {

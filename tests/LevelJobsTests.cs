@@ -10,25 +10,9 @@ using Xunit;
 /// ends, the end board, one-time rewards, the HUD's items and the arena's challenge. No Animator
 /// plays states here; where the player must reach a cover, Run does what its states would.
 /// </summary>
-public class LevelJobsTests : EngineTest
+public class LevelJobsTests : HostTest
 {
     readonly Dictionary<PlayerController, bool> _Running = new Dictionary<PlayerController, bool>();
-
-    // A fresh process: English, no menu visited yet.
-    static void Launch()
-    {
-        Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
-        GlobalSettings.FirstMenu = false;
-        Program.Register();
-        SceneManager.LoadScene("Start");
-        EngineHost.Run(3);
-    }
-
-    static void Tap(string button, float seconds = 0.5f)
-    {
-        Assert.True(Display.Tap(button), button + " not on the screen:\n" + Display.Render());
-        EngineHost.Run(seconds);
-    }
 
     static StageData Stage(int id)
     {

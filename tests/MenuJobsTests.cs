@@ -7,24 +7,8 @@ using Xunit;
 /// The menu's jobs as the player does them: the game started with the host's scene builders, buttons
 /// tapped by the names the screen shows, then the Database's state read.
 /// </summary>
-public class MenuJobsTests : EngineTest
+public class MenuJobsTests : HostTest
 {
-    // A fresh process: English, no menu visited yet.
-    static void Launch()
-    {
-        Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
-        GlobalSettings.FirstMenu = false;
-        Program.Register();
-        SceneManager.LoadScene("Start");
-        EngineHost.Run(3);
-    }
-
-    static void Tap(string button, float seconds = 0.5f)
-    {
-        Assert.True(Display.Tap(button), button + " not on the screen:\n" + Display.Render());
-        EngineHost.Run(seconds);
-    }
-
     static void AssertScreen(string start)
     {
         Assert.StartsWith(start, Display.Render());

@@ -10,7 +10,7 @@ using Xunit;
 /// The jobs that reach out: free credits, the score board and its name dialog, rating and contact,
 /// the inbox and the cross-promotion page, with the game's servers answered on this machine or absent.
 /// </summary>
-public class OnlineJobsTests : EngineTest, IDisposable
+public class OnlineJobsTests : HostTest, IDisposable
 {
     public OnlineJobsTests()
     {
@@ -25,23 +25,6 @@ public class OnlineJobsTests : EngineTest, IDisposable
         Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
         AndroidUtil.Instance.Market = AndroidUtil.MarketType.GooglePlay;
         Dispose();
-    }
-
-    static void Launch(string language = null, string servers = null)
-    {
-        Environment.SetEnvironmentVariable("GAME_LANGUAGE", language);
-        Environment.SetEnvironmentVariable("GAME_SERVERS", servers);
-        GlobalSettings.FirstMenu = false;
-        Program.Register();
-        SceneManager.LoadScene("Start");
-        EngineHost.Run(3);
-    }
-
-    static string Tap(string button, float seconds = 0.5f)
-    {
-        Assert.True(Display.Tap(button), button + " not on the screen:\n" + Display.Render());
-        EngineHost.Run(seconds);
-        return Display.Render();
     }
 
     [Fact]
