@@ -13,6 +13,9 @@ public static class Display
     /// <summary> Set by each scene builder: the objects in front, the first one being the focus. </summary>
     public static Func<IEnumerable<Component>> Front = () => new Component[0];
 
+    /// <summary> Set by a scene with a 3D view: a line telling what it shows, or null. </summary>
+    public static Func<string> View = () => null;
+
     static string _Last = string.Empty;
 
     public static string Render()
@@ -37,6 +40,11 @@ public static class Display
                 }
             }
             sb.Append('\n');
+        }
+        var view = View();
+        if (view != null)
+        {
+            sb.Append(view).Append('\n');
         }
         return sb.ToString();
     }

@@ -78,6 +78,29 @@ public static class LevelScene
             board.Board.activeInHierarchy ? board.Board.transform : tutorials.IsVisible ? (Component)tutorials.TopPage
                 : pause.IsVisible ? (pause.TopDialog != null ? (Component)pause.TopDialog : pause.TopPage) : hud,
         };
+        Display.View = View;
+    }
+
+    // While a stage runs: the living enemies on the screen with the point one unit above their feet
+    // (where the game puts its marks), their health and the one picked; the HUD's health and ammo.
+    static string View()
+    {
+        var camera = Camera.main;
+        if (GameController.Instance == null || ActorManager.Player == null || camera == null)
+        {
+            return null;
+        }
+        var line = new System.Text.StringBuilder("[View]");
+        foreach (var enemy in ActorManager.AliveEnemies())
+        {
+            var point = camera.WorldToScreenPoint(enemy.transform.position + Vector3.up);
+            if (point.z > 0 && point.x >= 0 && point.x <= Screen.width && point.y >= 0 && point.y <= Screen.height)
+            {
+                line.AppendFormat("  {0} ({1:0} {2:0}) health {3:0}/{4:0}{5}", enemy.transform.name.Replace("(Clone)", string.Empty), point.x, point.y,
+                    enemy.Health.CurrentHealth, enemy.Health.MaxHealth, EnemyPicker.Instance.SelectedEnemy == enemy ? " picked" : string.Empty);
+            }
+        }
+        return line.AppendFormat("  | you: health {0:0%} ammo {1:0%}", global::Hud.Instance.HealthFill.fillAmount, global::Hud.Instance.AmmoFill.fillAmount).ToString();
     }
 
     // A location: the player's covers, two enemy spawn locations, the spawner and the opening
@@ -87,15 +110,7 @@ public static class LevelScene
         var location = B.Make<Location>("Location" + index, host);
         var origin = new Vector3(index * 60, 0, 0);
         location.PlayerCovers = Covers<CoverManager>("PlayerCovers", location, origin);
-        location.EnemyLocations = new[]
-        {
-            Covers<SpawnLocation>("EnemyLeft", location, origin + new Vector3(-8, 0, 20)),
-            Covers<SpawnLocation>("EnemyRight", location, origin + new Vector3(8, 0, 20)),
-        };
-        foreach (var spawn in location.EnemyLocations)
-        {
-            spawn.EnemyStarts = new[] { Point("Start0", spawn, new Vector3(-2, 0, 10)), Point("Start1", spawn, new Vector3(2, 0, 10)) };
-        }
+        location.EnemyLocations = new[] { Spawn("EnemyLeft", location, origin + new Vector3(-7, 0, 9)), Spawn("EnemyRight", location, origin + new Vector3(7, 0, 9)) };
         location.Spawner = B.Make<EnemySpawner>("Spawner", location);
         location.StartCutscene = B.Make<Matinee>("StartCutscene", location);
         location.StartCutscene.EndTime = 2;
@@ -104,6 +119,17 @@ public static class LevelScene
         location.SlipCover.Slip = true;
         location.SlipCover.transform.position = origin + new Vector3(12, 0, 0);
         return location;
+    }
+
+    // Enemy covers in the camera's view from the player's covers, the middle one to stand and fire
+    // from, and where enemies come in behind them.
+    static SpawnLocation Spawn(string name, Location location, Vector3 center)
+    {
+        var spawn = Covers<SpawnLocation>(name, location, center);
+        spawn.Covers[1].Direction = CoverDirection.Standing;
+        spawn.Covers[1].Posture = Posture.Standing;
+        spawn.EnemyStarts = new[] { Point("Start0", spawn, center + new Vector3(-2, 0, 5)), Point("Start1", spawn, center + new Vector3(2, 0, 5)) };
+        return spawn;
     }
 
     static T Covers<T>(string name, Component parent, Vector3 center) where T : CoverManager
@@ -188,14 +214,19 @@ public static class LevelScene
             }
             if (i == 2)
             {
+                // Passed by picking an enemy, which the page turns on.
                 page.gameObject.AddComponent<WaitForInput>().SelectEnemy = true;
+                page.gameObject.AddComponent<EnemyPickerEnable>().Enable = true;
                 ((PickEnemyTutorialPage)page).CirclePrefab = Prefabs.Circle;
+            }
+            else
+            {
+                B.Btn("Next", page, tutorials.Next);
             }
             if (i == tutorials.MaxPage + 3)
             {
                 B.Make<BoosterRewardText>("Reward", page).gameObject.AddComponent<Text>();
             }
-            B.Btn("Next", page, tutorials.Next);
             tutorials.Pages[i] = page;
         }
         return tutorials;

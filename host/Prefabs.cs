@@ -128,32 +128,42 @@ public static class Prefabs
         return c.gameObject;
     }
 
-    // A weapon a character carries: an inventory item with its side offsets and upgrade table; a
-    // grenade throw (explosion type given) fires a grenade that flies in an arc and blows up.
-    static GameObject Weapon(string name, ExplosionType? grenade)
+    // A weapon a character carries: an inventory item with its side offsets and upgrade table,
+    // firing one shot a pull (automatic) or until stopped. With a blast, it fires a projectile that
+    // explodes: a rocket flying straight for the rocket man, else a grenade flying in an arc.
+    static GameObject Weapon(string name, ExplosionType? blast, int automatic = 1)
     {
         var w = Make<Weapon>(name);
         B.Add<InventoryItem>(w.gameObject);
         B.Add<WeaponSideInfo>(w.gameObject);
         B.Add<AudioSource>(w.gameObject);
-        if (grenade != null)
+        if (blast == null)
         {
-            B.Add<Renderer>(w.gameObject);
-            B.Add<DelayRender>(w.gameObject);
-            var blast = Make<TypedExplosion>(name + "Explosion");
-            blast.Type = grenade.Value;
-            blast.DamageType = DamageTypes.Explosion;
-            blast.DamageTag = "Grenade";
-            var bullet = Make<GrenadeBullet>(name + "Grenade");
-            bullet.Curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
-            bullet.Explosions = new[] { blast.gameObject };
-            w.SelectedProjectile.Prefab = bullet.gameObject;
+            B.Add<WeaponUpgrade>(w.gameObject);
         }
         else
         {
-            B.Add<WeaponUpgrade>(w.gameObject);
-            w.Automatic = 1;
+            var explosion = Make<TypedExplosion>(name + "Explosion");
+            explosion.Type = blast.Value;
+            explosion.DamageType = DamageTypes.Explosion;
+            Bullet bullet;
+            if (blast == ExplosionType.EnemyRpg)
+            {
+                bullet = Make<Bullet>(name + "Rocket");
+            }
+            else
+            {
+                B.Add<Renderer>(w.gameObject);
+                B.Add<DelayRender>(w.gameObject);
+                explosion.DamageTag = "Grenade";
+                var grenade = Make<GrenadeBullet>(name + "Grenade");
+                grenade.Curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
+                bullet = grenade;
+            }
+            bullet.Explosions = new[] { explosion.gameObject };
+            w.SelectedProjectile.Prefab = bullet.gameObject;
         }
+        w.Automatic = automatic;
         w.SelectedProjectile.SpawnPoint = B.Go("Muzzle", w).transform;
         return Done(w);
     }
@@ -162,9 +172,10 @@ public static class Prefabs
     {
         var go = B.Prefab("Player" + id);
         var player = id == 1002 ? go.AddComponent<MarcusController>() : id == 1003 ? go.AddComponent<RobocopController>() : go.AddComponent<PlayerController>();
-        B.Add<Animator>(go);
+        B.Add<Animator>(go).runtimeAnimatorController = Animators.Player(id == 1003);
         B.Add<PlayerAnimatorManager>(go);
-        B.Add<PlayerHealth>(go);
+        var health = B.Add<PlayerHealth>(go);
+        health.InitialHealth = health.MaxHealth = 500;
         B.Add<PlayerDialog>(go);
         B.Add<Inventory>(go);
         B.Add<CapsuleCollider>(go);
@@ -190,7 +201,7 @@ public static class Prefabs
     static EnemyHost.EnemyInfo Enemy<TController, TAnimator>(EnemyType type) where TController : EnemyController where TAnimator : EnemyAnimatorManager
     {
         var go = B.Prefab(type.ToString());
-        B.Add<Animator>(go);
+        B.Add<Animator>(go).runtimeAnimatorController = Animators.Enemy(type);
         B.Add<TAnimator>(go);
         B.Add<Health>(go);
         B.Add<Inventory>(go);
@@ -200,7 +211,11 @@ public static class Prefabs
         B.Add<AudioSource>(go);
         var enemy = B.Add<TController>(go);
         enemy.Head = B.Go("Head", go.transform).transform;
-        enemy.WeaponPrefabs = new[] { Weapon(type + "Weapon", type == EnemyType.GrenadeMan ? ExplosionType.EnemyGrenade : (ExplosionType?)null) };
+        enemy.WeaponPrefabs = new[]
+        {
+            type == EnemyType.GrenadeMan ? Weapon(type + "Weapon", ExplosionType.EnemyGrenade)
+                : type == EnemyType.RpgMan ? Weapon(type + "Weapon", ExplosionType.EnemyRpg) : Weapon(type + "Weapon", null, 0),
+        };
         return new EnemyHost.EnemyInfo { Type = type, Prefabs = new[] { Done(enemy) } };
     }
 }

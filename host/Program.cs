@@ -79,6 +79,14 @@ public static class Program
                 case "back":
                     EngineHost.PressKey(KeyCode.Escape);
                     break;
+                case "touch":
+                case "swipe":
+                case "key":
+                    if (!Gesture(parts[0].ToLowerInvariant(), arg))
+                    {
+                        goto default;
+                    }
+                    break;
                 case "wait":
                     if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) && seconds > 0)
                     {
@@ -89,13 +97,51 @@ public static class Program
                     EngineHost.Reset();
                     return 0;
                 default:
-                    Console.WriteLine("(commands: tap <button>, back, wait <seconds>, quit)");
+                    Console.WriteLine("(commands: tap <button>, touch <x> <y>, swipe left|right|up|down, key <KeyCode>, back, wait <seconds>, quit)");
                     continue;
             }
             Run(0.5f);
         }
         EngineHost.Reset();
         return 0;
+    }
+
+    /// <summary>
+    /// What the touch screen and the keys get: touch (x, y) a point, swipe (left, right, up or down)
+    /// from the screen's middle, or key (a KeyCode name); false when the words are not one of these.
+    /// </summary>
+    public static bool Gesture(string command, string arg)
+    {
+        var xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        float x, y;
+        int side = Array.IndexOf(new[] { "left", "right", "down", "up" }, arg.ToLowerInvariant());
+        KeyCode key;
+        if (command == "touch" && xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+            && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+        {
+            Touch(new Vector2(x, y), Vector2.zero);
+        }
+        else if (command == "swipe" && side >= 0)
+        {
+            Touch(new Vector2(Screen.width / 2, Screen.height / 2), new Vector2(side < 2 ? side * 2 - 1 : 0, side < 2 ? 0 : side * 2 - 5) * 200);
+        }
+        else if (command == "key" && Enum.TryParse(arg, true, out key))
+        {
+            EngineHost.PressKey(key);
+        }
+        else
+        {
+            return false;
+        }
+        return true;
+    }
+
+    // A finger put on the screen at a point and lifted a frame later, moved by drag.
+    static void Touch(Vector2 point, Vector2 drag)
+    {
+        EngineHost.Touch(0, point, TouchPhase.Began);
+        EngineHost.Frame();
+        EngineHost.Touch(0, point + drag, TouchPhase.Ended);
     }
 
     // Runs the frames in half-second steps, showing the screen as it changes.

@@ -15,7 +15,8 @@ public static class StartScene
     // with the spawn count).
     static readonly object[][] Stages =
     {
-        new object[] { 11001, CombatType.Normal, BoosterType.None, 0, 100, 500, 120, "0:S2|1:S3" },
+        // The first stage: one wave, as its tutorial turns picking off at each location.
+        new object[] { 11001, CombatType.Normal, BoosterType.None, 0, 100, 500, 120, "0:S3" },
         new object[] { 11002, CombatType.Normal, BoosterType.SlowMotion, 0, 150, 600, 120, "0:S2,H1|1:S2,G1" },
         new object[] { 11003, CombatType.Normal, BoosterType.None, 1, 200, 700, 120, "0:S2,G1|1:S3,H1|0:S2,R1" },
         new object[] { 11004, CombatType.TimeLimit, BoosterType.None, 0, 250, 800, 180, "0:S3,G1|1:S2,R1" },

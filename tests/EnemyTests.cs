@@ -8,15 +8,13 @@ using Xunit;
 
 /// <summary>
 /// The fight: the level's wave spawns enemies whose behaviour trees shoot at the player, throw
-/// grenades and move; the player's shots kill them and the game counts the kills. No Animator plays
-/// states here, so Animate does what the characters' animation states would.
+/// grenades and move, through the states of the host's animator controllers; the player's shots
+/// kill them and the game counts the kills.
 /// </summary>
 public class EnemyTests : EngineTest
 {
     PlayerController _Player;
     Location _Location;
-    readonly Dictionary<Controller, int> _Lean = new Dictionary<Controller, int>();
-    readonly Dictionary<Controller, bool> _Run = new Dictionary<Controller, bool>();
 
     static GameObject Go(string name, Transform parent, Vector3 position = default(Vector3))
     {
@@ -35,10 +33,10 @@ public class EnemyTests : EngineTest
         return weapon;
     }
 
-    static GameObject Character<T>(string name) where T : Component
+    static GameObject Character<T>(string name, RuntimeAnimatorController controller) where T : Component
     {
         var go = EngineHost.NewPrefab(name);
-        go.AddComponent<Animator>();
+        go.AddComponent<Animator>().runtimeAnimatorController = controller;
         go.AddComponent<T>();
         go.AddComponent<Inventory>();
         go.AddComponent<CapsuleCollider>();
@@ -65,7 +63,8 @@ public class EnemyTests : EngineTest
     // An enemy prefab: controller, animator parameters, health and one weapon.
     static GameObject Enemy<T, TAnimator>(GameObject weapon) where T : EnemyController where TAnimator : Component
     {
-        var enemy = Character<T>(typeof(T).Name).GetComponent<T>();
+        var enemy = Character<T>(typeof(T).Name, null).GetComponent<T>();
+        enemy.GetComponent<Animator>().runtimeAnimatorController = Animators.Enemy(enemy.Type);
         enemy.gameObject.AddComponent<TAnimator>();
         enemy.gameObject.AddComponent<Health>();
         enemy.gameObject.AddComponent<Rigidbody>();
@@ -111,12 +110,14 @@ public class EnemyTests : EngineTest
         stage.Waves = new[] { new EnemyWave { MaxAlive = 1, Enemies = new[] { new EnemySpawnObject { Type = enemy.GetComponent<EnemyController>().Type, SpawnCount = count } } } };
         var character = Go("Character", database.transform).AddComponent<CharacterData>();
         character.Id = 1001;
-        var player = Character<PlayerController>("Player").GetComponent<PlayerController>();
+        var player = Character<PlayerController>("Player", Animators.Player(false)).GetComponent<PlayerController>();
         player.gameObject.AddComponent<PlayerAnimatorManager>();
         var health = player.gameObject.AddComponent<PlayerHealth>();
         health.InitialHealth = health.MaxHealth = 1000;
         player.gameObject.AddComponent<PlayerDialog>();
         player.WeaponPrefab = WeaponPrefab("Rifle");
+        player.GrenadePrefab = WeaponPrefab("Launcher");
+        player.GrenadePrefab.AddComponent<Renderer>();
         EngineHost.RegisterResource(character.PlayerCharacterPath, player.gameObject);
         var booster = Go("Booster", database.transform).AddComponent<BoosterData>();
         booster.Id = 2001;
@@ -179,17 +180,12 @@ public class EnemyTests : EngineTest
         return (EnemyController)ActorManager.GetRandomAliveEnemy();
     }
 
-    // Frames until done() holds (false after the time limit). Each frame the characters' animators
-    // do their part: run to cover, lean in and out, end a reload, throw.
-    bool Run(System.Func<bool> done, float seconds)
+    // Frames until done() holds (false after the time limit).
+    static bool Run(System.Func<bool> done, float seconds)
     {
         for (float t = 0; t < seconds; t += 1f / 30f)
         {
             EngineHost.Frame();
-            foreach (var c in Object.FindObjectsOfType<Controller>())
-            {
-                Animate(c);
-            }
             if (done())
             {
                 return true;
@@ -198,60 +194,16 @@ public class EnemyTests : EngineTest
         return false;
     }
 
-    void Animate(Controller c)
-    {
-        var animator = c.GetComponent<Animator>();
-        var state = new AnimatorStateInfo();
-        bool run = animator.GetBool("Run");
-        bool ran;
-        if (run)
-        {
-            ScriptableObject.CreateInstance<RoadieRun>().OnStateMove(animator, state, 0);
-        }
-        else if (_Run.TryGetValue(c, out ran) && ran)
-        {
-            ScriptableObject.CreateInstance<ReachedCover>().OnStateEnter(animator, state, 0);
-        }
-        _Run[c] = run;
-
-        int lean = animator.GetInteger("Lean"), was;
-        if (_Lean.TryGetValue(c, out was) && was != lean)
-        {
-            if (c is PlayerController)
-            {
-                var playerLean = ScriptableObject.CreateInstance<PlayerLean>();
-                playerLean.Lean = lean != 0;
-                playerLean.OnStateEnter(animator, state, 0);
-            }
-            else
-            {
-                var enemyLean = ScriptableObject.CreateInstance<EnemyLean>();
-                enemyLean.Lean = lean != 0;
-                enemyLean.OnStateExit(animator, state, 0);
-            }
-        }
-        _Lean[c] = lean;
-
-        if (animator.GetBool("Reload") && c is EnemyController)
-        {
-            animator.ResetTrigger("Reload");
-            ((EnemyController)c).EndReload();
-        }
-        if (animator.GetBool("Throw"))
-        {
-            animator.ResetTrigger("Throw");
-            var throwing = ScriptableObject.CreateInstance<EnemyThrowGrenade>();
-            throwing.OnStateEnter(animator, state, 0);
-            ((GrenadeController)c).Throw();
-            throwing.OnStateExit(animator, state, 0);
-        }
-    }
-
+    // Down in cover the player's guard keeps the bullets off; leaning out, they hit.
     [Fact]
-    public void SoldierShootsThePlayerInSightAndMovesWhenThePlayerTakesTheFarCover()
+    public void SoldierShootsThePlayerLeaningOutAndMovesWhenThePlayerTakesTheFarCover()
     {
         var soldier = StartLevel(Soldier());
 
+        Assert.True(Run(() => soldier.Weapon.IsFiring, 20));
+        Run(() => false, 5);
+        Assert.Equal(_Player.Health.MaxHealth, _Player.Health.CurrentHealth);
+        GameInput.ManulaDirection(GameInput.InputDirection.Up);
         Assert.True(Run(() => _Player.Health.CurrentHealth < _Player.Health.MaxHealth, 20));
         Assert.Equal("Shoot", soldier.Behavior.CurrentState.Name);
         Cover held = soldier.CurrentCover;
@@ -284,7 +236,7 @@ public class EnemyTests : EngineTest
         Run(() => soldier.Behavior != null && soldier.Behavior.CurrentState.Name == "Shoot", 10);
 
         var screen = Camera.main.WorldToScreenPoint(soldier.FireTarget);
-        InputManager.Instance.Feed(0, new Vector2(screen.x, screen.y), TouchPhase.Began);
+        EngineHost.Touch(0, new Vector2(screen.x, screen.y), TouchPhase.Began);
         GameInput.ManulaDirection(GameInput.InputDirection.Up);
         bool dead = Run(() => soldier.Health.IsDead, 10);
         Run(() => false, 0.1f);

@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -26,5 +27,36 @@ public abstract class HostTest : EngineTest
         Assert.True(Display.Tap(button), button + " not on the screen:\n" + Display.Render());
         EngineHost.Run(seconds);
         return Display.Render();
+    }
+
+    // A touch, swipe or key as the host reads it, then the time runs.
+    protected static void Gesture(string command, string arg, float seconds = 0.5f)
+    {
+        Assert.True(Program.Gesture(command, arg));
+        EngineHost.Run(seconds);
+    }
+
+    // Touches the first enemy of that name (any, when none given) that the screen's 3D view shows.
+    protected static void Pick(string enemy = "\\w+")
+    {
+        var shown = Regex.Match(Display.Render(), @"\[View\].*?" + enemy + @" \((\d+) (\d+)\)");
+        Assert.True(shown.Success, "no " + enemy + " on the screen:\n" + Display.Render());
+        Gesture("touch", shown.Groups[1] + " " + shown.Groups[2]);
+    }
+
+    // Through the tutorial pages on the screen: Next, or the enemy picked where a page asks for it.
+    protected static void PassTutorials()
+    {
+        while (Tutorials.Instance.IsVisible)
+        {
+            if (Display.Tap("Next"))
+            {
+                EngineHost.Run(0.5f);
+            }
+            else
+            {
+                Pick();
+            }
+        }
     }
 }

@@ -25,10 +25,7 @@ public class HostTests : HostTest
     static void QuitLevel()
     {
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
-        for (int i = 0; i < 6; i++)
-        {
-            Tap("Next");
-        }
+        PassTutorials();
         Tap("Pause");
         Tap("QuitLevel", 12);
         Tap("Exit", 1);
@@ -45,7 +42,7 @@ public class HostTests : HostTest
         Assert.StartsWith("[AreaSelectPage]", Display.Render());
 
         Tap("Next");
-        Assert.StartsWith("[StageSelectPage]  \"Defeat 2 waves of enemies.", Display.Render());
+        Assert.StartsWith("[StageSelectPage]  \"Defeat 1 waves of enemies.", Display.Render());
         Tap("Next");
         Assert.StartsWith("[SelectCharacterPage]  \"Soldier\"", Display.Render());
         Tap("Next");

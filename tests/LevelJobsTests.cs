@@ -7,13 +7,10 @@ using Xunit;
 
 /// <summary>
 /// The level's jobs played through the host's scenes: starting a stage, tutorials, the stage types'
-/// ends, the end board, one-time rewards, the HUD's items and the arena's challenge. No Animator
-/// plays states here; where the player must reach a cover, Run does what its states would.
+/// ends, the end board, one-time rewards, the HUD's items and the arena's challenge.
 /// </summary>
 public class LevelJobsTests : HostTest
 {
-    readonly Dictionary<PlayerController, bool> _Running = new Dictionary<PlayerController, bool>();
-
     static StageData Stage(int id)
     {
         return ((AreaData)Database.GetItem(id / 1000 - 10, ItemType.Area)).GetStage(id);
@@ -30,41 +27,9 @@ public class LevelJobsTests : HostTest
         EngineHost.Run(5);
     }
 
-    static void SkipTutorials()
-    {
-        while (Tutorials.Instance.IsVisible)
-        {
-            Tap("Next");
-        }
-    }
-
     static string Board()
     {
         return LevelScoreboard.Instance.Board.activeSelf ? Display.Render() : string.Empty;
-    }
-
-    // Frames in which each player character's animation states do their part: running to the
-    // cover picked, then reaching it.
-    void Run(float seconds)
-    {
-        for (float t = 0; t < seconds; t += 1f / 30f)
-        {
-            EngineHost.Frame();
-            foreach (var player in UnityEngine.Object.FindObjectsOfType<PlayerController>())
-            {
-                var animator = player.GetComponent<Animator>();
-                bool run = animator.GetBool("Run"), ran;
-                if (run)
-                {
-                    ScriptableObject.CreateInstance<RoadieRun>().OnStateMove(animator, new AnimatorStateInfo(), 0);
-                }
-                else if (_Running.TryGetValue(player, out ran) && ran)
-                {
-                    ScriptableObject.CreateInstance<ReachedCover>().OnStateEnter(animator, new AnimatorStateInfo(), 0);
-                }
-                _Running[player] = run;
-            }
-        }
     }
 
     [Fact]
@@ -127,7 +92,7 @@ public class LevelJobsTests : HostTest
         Launch();
         Database.AddXp(2400);
         Tap("Start", 5);
-        SkipTutorials();
+        PassTutorials();
 
         ActorManager.KillAllEnemies();
         EngineHost.Run(12);
@@ -161,9 +126,9 @@ public class LevelJobsTests : HostTest
     public void TimedStagesEndWhenTheTimeRunsOut(int stageId, bool lost, string title)
     {
         Launch();
-        Stage(stageId).Duration = 10;
+        Stage(stageId).Duration = 8;
         Play(stageId);
-        SkipTutorials();
+        PassTutorials();
 
         EngineHost.Run(5);
         Assert.False(ActorManager.Player.Health.IsDead);
@@ -181,7 +146,7 @@ public class LevelJobsTests : HostTest
         Launch();
         Play(11002);
         Assert.StartsWith("[Tutorial10]  \"Gift: the Slow Motion booster", Display.Render());
-        SkipTutorials();
+        PassTutorials();
         Assert.Matches(@">.*  Booster\b", Display.Render());
         Assert.True(Database.IsRewardedBefore(11002));
         // Its first use pays 300 to the level's score, once.
@@ -204,7 +169,7 @@ public class LevelJobsTests : HostTest
         mortar.Bought = true;
         Database.SetMortarState(mortar);
         Play(11004);
-        SkipTutorials();
+        PassTutorials();
         EngineHost.Run(11);
 
         // With no enemy picked, the first shell falls on the first one alive.
@@ -222,7 +187,7 @@ public class LevelJobsTests : HostTest
         Launch();
         Database.SetSelectedItem(Database.GetBooster(BoosterType.PlayerSpeed));
         Play(11004);
-        SkipTutorials();
+        PassTutorials();
         var player = (PlayerController)ActorManager.Player;
         float speed = player.CharacterSpeed;
 
@@ -245,14 +210,14 @@ public class LevelJobsTests : HostTest
         Database.AddToBought(1002);
         int energy = Database.GetCharacter(1002).Energy;
         Play(11004);
-        SkipTutorials();
-        Run(11);
+        PassTutorials();
+        EngineHost.Run(11);
 
         Tap("ChangeCharacter");
         Tap("Character#2");
         Assert.Contains("\"Change\"", Display.Render());
         Tap("Buy", 0);
-        Run(10);
+        EngineHost.Run(10);
 
         Assert.IsType<MarcusController>(ActorManager.Player);
         Assert.Single(UnityEngine.Object.FindObjectsOfType<PlayerController>());
@@ -296,7 +261,7 @@ public class LevelJobsTests : HostTest
     {
         Launch();
         Play(11006);
-        SkipTutorials();
+        PassTutorials();
 
         Kill("Bullet");
         Kill("Grenade");
@@ -321,7 +286,7 @@ public class LevelJobsTests : HostTest
         Database.PassMission(3001);
         Database.PassMission(3002);
         Play(11006);
-        SkipTutorials();
+        PassTutorials();
 
         ActorManager.Player.Health.Events.RaiseDamage(null, new DamageEventArgs(1));
         EngineHost.Run(0.5f);

@@ -1,7 +1,7 @@
 // Stand-in only: the part of Unity's player that the host program and the tests drive: the frame loop
 // and its messages (found by name through reflection, private and base-private ones included),
 // activation, coroutines, destruction at the frame's end, scenes, the Resources registry, stand-in web
-// handlers and key presses.
+// handlers, key presses and touches.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -54,9 +54,10 @@ namespace UnityEngine
             PlayerPrefs.Load();
         }
 
-        // One frame: Start for enabled behaviours not yet started; Update; coroutines; LateUpdate;
-        // OnAnimatorIK on objects with an Animator; objects destroyed during the frame go away; a scene
-        // asked for is loaded; key presses are cleared.
+        // One frame: Start for enabled behaviours not yet started; Update; coroutines; Start for those
+        // made since; the enabled Animators' states; LateUpdate; OnAnimatorIK on objects with an
+        // Animator; objects destroyed during the frame go away; a scene asked for is loaded; key
+        // presses are cleared.
         public static void Frame(float deltaTime = 1f / 30f)
         {
             _Busy = true;
@@ -69,6 +70,8 @@ namespace UnityEngine
                 ForEachOn(c => c._Started, c => Send(c, "Update"));
                 foreach (var co in _Coroutines.ToArray()) if (!co._Done && co.Ready) co.Step();
                 _Coroutines.RemoveAll(co => co._Done);
+                ForEachOn(c => !c._Started, c => { c._Started = true; Send(c, "Start"); });
+                ForEachOn(c => c is Animator, c => ((Animator)c).Update(Time.deltaTime));
                 ForEachOn(c => c._Started, c => Send(c, "LateUpdate"));
                 foreach (var go in _Objects.ToArray())
                     if (go._Components.Exists(c => c._On && c is Animator))
@@ -141,6 +144,11 @@ namespace UnityEngine
         }
 
         public static void PressKey(KeyCode key) { Input.Press(key); }
+
+        public static void Touch(int fingerId, Vector2 position, TouchPhase phase)
+        {
+            Input.Touch(new Touch { fingerId = fingerId, position = position, phase = phase });
+        }
 
         internal static Object FindResource(string path) => path != null && _Resources.TryGetValue(path, out var asset) ? asset : null;
 

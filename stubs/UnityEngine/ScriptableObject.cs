@@ -9,5 +9,8 @@ namespace UnityEngine
             o._Name = "";
             return o;
         }
+
+        // A copy with the same field values, as Unity makes of an asset's behaviours for each user.
+        internal ScriptableObject Copy() { return (ScriptableObject)MemberwiseClone(); }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for Unity's UnityEngine.StateMachineBehaviour. There is no state machine: these
-// callbacks run only where the host or a test calls them.
+// Stand-in for Unity's UnityEngine.StateMachineBehaviour: the callbacks an Animator calls for the
+// state it sits on (see Animator).
 namespace UnityEngine
 {
     public abstract class StateMachineBehaviour : ScriptableObject

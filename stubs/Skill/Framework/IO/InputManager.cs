@@ -1,6 +1,5 @@
-// Stand-in for the framework's Skill.Framework.IO.InputManager: the touches of the current frame
-// (the host feeds them with Feed; none by default), handed to the gesture detectors by priority and
-// listed by phase. Touches are dropped after the frame.
+// Stand-in for the framework's Skill.Framework.IO.InputManager: each frame hands the screen's touches
+// (UnityEngine.Input) to the gesture detectors by priority, and lists them by phase.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,7 +8,6 @@ namespace Skill.Framework.IO
     public class InputManager : MonoBehaviour
     {
         private static readonly List<GestureDetector> _Detectors = new List<GestureDetector>();
-        private readonly List<TouchInfo> _Touches = new List<TouchInfo>();
 
         public static InputManager Instance { get; private set; }
 
@@ -33,34 +31,30 @@ namespace Skill.Framework.IO
             }
         }
 
-        // A touch of this frame: the detectors see it at once, Update callers through GetTouches.
-        public void Feed(int fingerId, Vector2 position, TouchPhase phase)
+        void Update()
         {
-            var touch = new TouchInfo() { FingerId = fingerId, Position = position, Phase = phase };
-            _Touches.Add(touch);
-            foreach (var detector in _Detectors.ToArray())
+            foreach (var touch in GetTouches(null))
             {
-                if (detector.Process(touch) && detector.LockTouches)
+                foreach (var detector in _Detectors.ToArray())
                 {
-                    break;
+                    if (detector.Process(touch) && detector.LockTouches)
+                    {
+                        break;
+                    }
                 }
             }
         }
 
-        public IEnumerable<TouchInfo> GetTouches(TouchPhase phase)
+        public IEnumerable<TouchInfo> GetTouches(TouchPhase? phase)
         {
-            foreach (var touch in _Touches.ToArray())
+            for (int i = 0; i < Input.touchCount; i++)
             {
-                if (touch.Phase == phase)
+                var touch = Input.GetTouch(i);
+                if (phase == null || touch.phase == phase)
                 {
-                    yield return touch;
+                    yield return new TouchInfo() { FingerId = touch.fingerId, Position = touch.position, Phase = touch.phase };
                 }
             }
-        }
-
-        void LateUpdate()
-        {
-            _Touches.Clear();
         }
     }
 }
