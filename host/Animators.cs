@@ -41,8 +41,8 @@ public static class Animators
         var injure = State(layer, "Injure", 0.8f);
         injure.AddStateMachineBehaviour<PlayerCancelInjure>();
         layer.AddAnyStateTransition(State(layer, "Dead", 2)).AddCondition(AnimatorConditionMode.If, 0, "Dead");
-        To(cover, slip, AnimatorConditionMode.If, "Slip");
-        To(cover, swat, AnimatorConditionMode.If, "Swat");
+        To(cover, slip, AnimatorConditionMode.If, "Run").AddCondition(AnimatorConditionMode.If, 0, "Slip");
+        To(cover, swat, AnimatorConditionMode.If, "Run").AddCondition(AnimatorConditionMode.If, 0, "Swat");
         To(cover, run, AnimatorConditionMode.If, "Run");
         foreach (var state in new[] { run, swat, slip })
         {
@@ -126,9 +126,9 @@ public static class Animators
         return state;
     }
 
-    static void To(AnimatorState from, AnimatorState to, AnimatorConditionMode mode, string parameter)
+    static AnimatorStateTransition To(AnimatorState from, AnimatorState to, AnimatorConditionMode mode, string parameter)
     {
-        from.AddTransition(to).AddCondition(mode, 0, parameter);
+        return from.AddTransition(to).AddCondition(mode, 0, parameter);
     }
 
     // Out of cover while the parameter says so (EnemyLean tells the controller as the move out

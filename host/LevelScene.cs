@@ -121,11 +121,12 @@ public static class LevelScene
         return location;
     }
 
-    // Enemy covers in the camera's view from the player's covers, the middle one to stand and fire
-    // from, and where enemies come in behind them.
+    // Enemy covers in the camera's view from the player's covers, none handed out first, the middle
+    // one to stand and fire from, and where enemies come in behind them.
     static SpawnLocation Spawn(string name, Location location, Vector3 center)
     {
         var spawn = Covers<SpawnLocation>(name, location, center);
+        spawn.StartCover = null;
         spawn.Covers[1].Direction = CoverDirection.Standing;
         spawn.Covers[1].Posture = Posture.Standing;
         spawn.EnemyStarts = new[] { Point("Start0", spawn, center + new Vector3(-2, 0, 5)), Point("Start1", spawn, center + new Vector3(2, 0, 5)) };

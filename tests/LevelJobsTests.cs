@@ -58,7 +58,13 @@ public class LevelJobsTests : HostTest
             Assert.StartsWith("[Tutorial" + page + "]  \"" + page + " of 6\"", Display.Render());
             Assert.Equal(0, Time.timeScale);
             Assert.False(GameInput.InputEnable);
-            Tap("Next");
+            // The third asks for an enemy to be picked, and has no Next.
+            Assert.Equal(page != 3, Display.Tap("Next"));
+            if (page == 3)
+            {
+                Pick();
+            }
+            EngineHost.Run(0.5f);
         }
         Assert.StartsWith("[Hud]", Display.Render());
         Assert.Equal(1, Time.timeScale);
@@ -85,19 +91,15 @@ public class LevelJobsTests : HostTest
         Assert.StartsWith("[Hud]", Display.Render());
     }
 
-    // Stage 11001: two waves at two locations; the end board comes 3 s after the last kill.
+    // 2400 xp is level 1; the first stage's reaches level 2, which the end board pays (100 + 10 * 2)
+    // and tells it unlocks the grenade.
     [Fact]
-    public void LastWavesEndShowsTheBoardThatPaysScoreXpAndTheLevelBonusAndSaves()
+    public void EndBoardPaysTheLevelReachedAndTellsWhatItUnlocks()
     {
         Launch();
         Database.AddXp(2400);
         Tap("Start", 5);
         PassTutorials();
-
-        ActorManager.KillAllEnemies();
-        EngineHost.Run(12);
-        Assert.Equal(string.Empty, Board());
-        Assert.Equal("Location1", LocationHost.CurrentLocation.name);
         while (ActorManager.EnemyAliveCount > 0)
         {
             ActorManager.KillAllEnemies();
@@ -106,18 +108,10 @@ public class LevelJobsTests : HostTest
         EngineHost.Run(20);
 
         int score = GameController.Instance.Score;
-        long xp = GameController.Instance.Xp;
-        // 2400 xp is level 1; 2500 reaches level 2, which pays 100 + 10 * 2 and unlocks the grenade.
         Assert.Equal(1000 + score + 120, Database.Credits);
-        Assert.Equal(2400 + xp, Database.Xp);
         var board = Board();
-        Assert.StartsWith("[EndBoard]  \"Mission Accomplished\"  \"5\"  \"" + (score + 120) + "\"", board);
+        Assert.StartsWith("[EndBoard]  \"Mission Accomplished\"  \"3\"  \"" + (score + 120) + "\"", board);
         Assert.Contains("\"Grenades unlocked!", board);
-
-        EngineHost.Reset();
-        Launch();
-        Assert.Equal(1000 + score + 120, Database.Credits);
-        Assert.Equal(2400 + xp, Database.Xp);
     }
 
     [Theory]

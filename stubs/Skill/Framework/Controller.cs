@@ -1,5 +1,6 @@
 // Replacement of the Skill framework's Controller: a character behaviour with its Health, event hub,
-// Rigidbody and behaviour tree (ticked by the subclass, not here); told to the IControllerManagers.
+// Rigidbody and behaviour tree (ticked by the subclass, not here); told to the IControllerManagers
+// from its Start to its OnDestroy.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -21,6 +22,12 @@ namespace Skill.Framework
             // Animator parameters must exist before a subclass reads them right after base.Awake.
             foreach (var am in GetComponents<AnimatorManager>()) am.Initialize();
             base.Awake();
+        }
+
+        // Told once it starts, so a copy whose behaviours are turned off at once (a ghost) never is.
+        protected override void Start()
+        {
+            base.Start();
             Alive.Add(this);
             Global.ControllerChanged(this, true);
         }
