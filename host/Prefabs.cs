@@ -56,6 +56,7 @@ public static class Prefabs
             Make<PlayerSpeedBooster>("PlayerSpeedBooster").gameObject, Make<ExplosionBlockBooster>("ExplosionBlockBooster").gameObject,
             Make<FakeEnemiesBooster>("FakeEnemiesBooster").gameObject,
         };
+        Boosters[0].GetComponent<SlowMotionBooster>().IgnoreTimeScale = true;
         Boosters[3].GetComponent<ExplosionBlockBooster>().BarrierPrefab = Barrier;
         Mission = Make<EnemyCounterMission>("Mission").gameObject;
         MortarItem = Make<MortarItem>("MortarItem").gameObject;
@@ -130,7 +131,8 @@ public static class Prefabs
 
     // A weapon a character carries: an inventory item with its side offsets and upgrade table,
     // firing one shot a pull (automatic) or until stopped. With a blast, it fires a projectile that
-    // explodes: a rocket flying straight for the rocket man, else a grenade flying in an arc.
+    // explodes: a rocket flying straight for the rocket man, else a grenade flying in an arc that
+    // blows up 3 s after the throw.
     static GameObject Weapon(string name, ExplosionType? blast, int automatic = 1)
     {
         var w = Make<Weapon>(name);
@@ -157,6 +159,7 @@ public static class Prefabs
                 B.Add<DelayRender>(w.gameObject);
                 explosion.DamageTag = "Grenade";
                 var grenade = Make<GrenadeBullet>(name + "Grenade");
+                grenade.LifeTime = 3;
                 grenade.Curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
                 bullet = grenade;
             }

@@ -175,23 +175,37 @@ public class LevelJobsTests : HostTest
         Assert.Equal("Mortar", target.Health.LastCausedDamageTag);
     }
 
-    [Fact]
-    public void BoosterFromTheHudRunsForItsDuration()
+    // Each booster from the HUD is on for its time, throws nothing, and leaves the player the one in
+    // play (the fake enemies' ghost of the player is no player); the speed booster quickens him.
+    [Theory]
+    [InlineData(BoosterType.SlowMotion)]
+    [InlineData(BoosterType.RechargeLife)]
+    [InlineData(BoosterType.PlayerSpeed)]
+    [InlineData(BoosterType.ExplosionBlock)]
+    [InlineData(BoosterType.FakeEnemies)]
+    public void BoosterFromTheHudRunsForItsDuration(BoosterType type)
     {
         Launch();
-        Database.SetSelectedItem(Database.GetBooster(BoosterType.PlayerSpeed));
+        Database.SetSelectedItem(Database.GetBooster(type));
         Play(11004);
         PassTutorials();
         var player = (PlayerController)ActorManager.Player;
         float speed = player.CharacterSpeed;
+        string thrown = null;
+        Application.logMessageReceived += (text, trace, kind) => thrown = kind == LogType.Exception ? text : thrown;
 
         Tap("Booster", 1);
         Assert.True(Hud.Instance.BoosterIndicator.activeSelf);
-        Assert.Equal(speed * 1.1f, player.CharacterSpeed, 3);
-        EngineHost.Run(4.5f);
+        Assert.Equal(type == BoosterType.PlayerSpeed ? speed * 1.1f : speed, player.CharacterSpeed, 3);
+        for (int i = 0; i < 60 && Hud.Instance.BoosterIndicator.activeSelf; i++)
+        {
+            EngineHost.Run(0.5f);
+        }
 
         Assert.False(Hud.Instance.BoosterIndicator.activeSelf);
         Assert.Equal(speed, player.CharacterSpeed);
+        Assert.Same(player, ActorManager.Player);
+        Assert.Null(thrown);
     }
 
     [Fact]
@@ -272,7 +286,8 @@ public class LevelJobsTests : HostTest
         Assert.Equal(3002, next[0]);
     }
 
-    // Challenge 3003 forbids taking damage: one hit fails it, and later kills don't win it.
+    // Challenge 3003 forbids taking damage: the first hit, out of cover, fails it, and later kills
+    // don't win it; the arena ends when the player dies there.
     [Fact]
     public void ArenaChallengeFailsOnWhatItForbids()
     {
@@ -282,8 +297,12 @@ public class LevelJobsTests : HostTest
         Play(11006);
         PassTutorials();
 
-        ActorManager.Player.Health.Events.RaiseDamage(null, new DamageEventArgs(1));
-        EngineHost.Run(0.5f);
+        var health = ActorManager.Player.Health;
+        Gesture("swipe", "up");
+        for (int i = 0; i < 60 && health.CurrentHealth == health.MaxHealth; i++)
+        {
+            EngineHost.Run(0.5f);
+        }
         Assert.True(ChallengeShown(false));
         for (int i = 0; i < 5; i++)
         {
@@ -291,7 +310,17 @@ public class LevelJobsTests : HostTest
         }
         Assert.False(Hud.Instance.MissionState.Root.activeSelf);
 
-        Quit();
+        // Out of cover again once the next wave's location is reached, until killed.
+        for (int i = 0; i < 240 && !health.IsDead; i++)
+        {
+            if (GameInput.InputEnable && !((PlayerController)ActorManager.Player).Lean)
+            {
+                Gesture("swipe", "up");
+            }
+            EngineHost.Run(0.5f);
+        }
+        EngineHost.Run(12);
+        Assert.StartsWith("[EndBoard]  \"Achievements\"", Board());
         var next = new int[1];
         Database.GetMissionsId(ref next);
         Assert.Equal(3003, next[0]);

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Skill.Framework;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -16,11 +17,15 @@ public class StagePlayTests : HostTest
         return ((AreaData)Database.GetItem(id / 1000 - 10, ItemType.Area)).GetStage(id);
     }
 
-    // The stage started as the menu's last page does, with only this enemy in its one wave.
-    static void Play(int stageId, EnemyType enemy)
+    // The stage started as the menu's last page does (with only this enemy in its one wave, when
+    // one is given), past its tutorials.
+    static void Play(int stageId, EnemyType? enemy = null)
     {
         var stage = Stage(stageId);
-        stage.Waves = new[] { new EnemyWave { Enemies = new[] { new EnemySpawnObject { Type = enemy, SpawnCount = 1 } } } };
+        if (enemy != null)
+        {
+            stage.Waves = new[] { new EnemyWave { Enemies = new[] { new EnemySpawnObject { Type = enemy.Value, SpawnCount = 1 } } } };
+        }
         Database.SetSelectedItem(stage.Area);
         Database.SetSelectedItem(stage);
         UnityEngine.Object.FindObjectOfType<MainMenuManager>().StartLevel();
@@ -40,6 +45,24 @@ public class StagePlayTests : HostTest
             }
         }
         return false;
+    }
+
+    // Turns of picking an enemy shown, leaning out to fire at it and back, until the wave is down.
+    static void Fight()
+    {
+        for (int turn = 0; turn < 40 && !GameController.Instance.IsWaveEnded; turn++)
+        {
+            if (Regex.IsMatch(Display.Render(), @"\[View\].*\(\d+ \d+\)"))
+            {
+                Pick();
+                Gesture("swipe", "up", 1.5f);
+                Gesture("swipe", "down", 1);
+            }
+            else
+            {
+                EngineHost.Run(1);
+            }
+        }
     }
 
     static string Board()
@@ -67,20 +90,15 @@ public class StagePlayTests : HostTest
         Assert.False(Player.IsSwitchingCover);
 
         var clip = Player.Weapon.SelectedProjectile;
-        for (int turn = 0; turn < 20 && ActorManager.EnemyAliveCount > 0; turn++)
-        {
-            Pick();
-            Gesture("swipe", "up", 1.5f);
-            Gesture("swipe", "down", 1);
-            if (turn == 0)
-            {
-                Assert.True(clip.ClipAmmo < clip.ClipSize);
-                Gesture("key", "R", 0.5f);
-                Assert.True(Player.IsReloading);
-                EngineHost.Run(3);
-                Assert.Equal(clip.ClipSize, clip.ClipAmmo);
-            }
-        }
+        Pick();
+        Gesture("swipe", "up", 1.5f);
+        Gesture("swipe", "down", 1);
+        Assert.True(clip.ClipAmmo < clip.ClipSize);
+        Gesture("key", "R", 0.5f);
+        Assert.True(Player.IsReloading);
+        EngineHost.Run(3);
+        Assert.Equal(clip.ClipSize, clip.ClipAmmo);
+        Fight();
         EngineHost.Run(15);
 
         int score = GameController.Instance.Score;
@@ -147,5 +165,57 @@ public class StagePlayTests : HostTest
             Gesture("swipe", "up");
         }
         Assert.True(Until(() => enemy.Health.IsDead, 20));
+    }
+
+    // A stage of two waves: the first fought down, the player goes on to the next location, where
+    // the second comes into view to be picked.
+    [Fact]
+    public void SecondWaveComesAtTheNextLocation()
+    {
+        Launch();
+        Play(11002);
+        Fight();
+        Assert.True(Until(() => LocationHost.CurrentLocation.name == "Location1" && ActorManager.EnemyAliveCount > 0 && GameInput.InputEnable, 30));
+
+        EngineHost.Run(3);
+        Pick();
+        Assert.NotNull(EnemyPicker.Instance.SelectedEnemy);
+    }
+
+    // The HUD's grenade, once bought: thrown at the enemy picked, whose blast hurts it.
+    [Fact]
+    public void GrenadeFromTheHudBlastsThePickedEnemy()
+    {
+        Launch();
+        var grenade = Database.GetGrenadeState();
+        grenade.Bought = true;
+        Database.SetGrenadeState(grenade);
+        Play(11002, EnemyType.Soldier);
+        var enemy = (EnemyController)ActorManager.AliveEnemies().First();
+        Until(() => GameController.Instance.GrenadeItem.IsReady && !enemy.IsSwitchingCover, 20);
+
+        Pick();
+        Tap("Grenade", 4);
+        Assert.Equal("Grenade", enemy.Health.LastCausedDamageTag);
+    }
+
+    // Pause holds the fight (time and the enemies stop); Resume lets it go on.
+    [Fact]
+    public void PauseHoldsTheStageUntilResumed()
+    {
+        Launch();
+        Tap("Start", 5);
+        PassTutorials();
+        var enemy = ActorManager.AliveEnemies().First();
+        float time = Time.time;
+
+        Assert.StartsWith("[PausePage]", Tap("Pause", 3));
+        Assert.Equal(time, Time.time, 1);
+        var position = enemy.transform.position;
+        EngineHost.Run(2);
+        Assert.Equal(position, enemy.transform.position);
+
+        Assert.StartsWith("[Hud]", Tap("Resume", 2));
+        Assert.True(Time.time > time + 1);
     }
 }

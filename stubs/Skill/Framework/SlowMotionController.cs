@@ -1,5 +1,5 @@
 // Replacement of the Skill framework's SlowMotionController: drives Time.timeScale for a slow-motion
-// request (after a freeze in real time, if asked), then restores it.
+// request for its duration in real time (after a freeze, if asked), then restores it.
 using UnityEngine;
 
 namespace Skill.Framework
@@ -41,7 +41,7 @@ namespace Skill.Framework
         private void StartSlow()
         {
             Time.timeScale = _Info.TimeScale;
-            _SlowTW.Begin(_Info.Duration);
+            _SlowTW.Begin(_Info.Duration, true);
         }
 
         void Update()
