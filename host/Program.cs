@@ -98,12 +98,24 @@ public static class Program
         return 0;
     }
 
-    // Runs the frames in half-second steps, showing the screen as it changes.
+    static string _Scene;
+
+    // Runs the frames in half-second steps, showing the screen as it changes, and after the first
+    // frame of each scene loaded, which a loading scene may not outlast.
     static void Run(float seconds)
     {
         for (float t = 0; t < seconds && !EngineHost.QuitRequested; t += 0.5f)
         {
-            EngineHost.Run(Math.Min(0.5f, seconds - t));
+            for (float f = 0; f < Math.Min(0.5f, seconds - t) - 0.0001f; f += 1f / 30f)
+            {
+                var scene = SceneManager.GetActiveScene().name;
+                EngineHost.Frame();
+                if (scene != _Scene)
+                {
+                    _Scene = scene;
+                    Display.Show(true);
+                }
+            }
             Display.Show(t + 0.5f >= seconds);
         }
     }
