@@ -45,11 +45,12 @@ public class StartGamePage : MenuPage
             PriceText[i].text = TextManager.GetText(_LocalPrices[i]);
         }
 
-        // Utilities left active from the last run are charged again on every Show. Any the player
-        // can no longer afford are switched off.
+        // Utilities left active from the last run are charged once, at the first Show for the new
+        // run. Any the player can no longer afford are switched off.
+        bool charge = _Utilities == null;
         _Utilities = Database.GetUtilities();
 
-        for(int i = 0; i < _Utilities.Length; i++)
+        for(int i = 0; charge && i < _Utilities.Length; i++)
         {
             if (_Utilities[i])
             {

@@ -183,17 +183,22 @@ public class MenuJobsTests : HostTest
         Assert.True(Database.IsBougthById(2002));
     }
 
-    [Fact]
-    public void APreStageUtilityIsChargedWhenOnAndRefundedWhenOff()
+    // Every stage before the arena done; the arena's first-visit invite is put off; on to its last page.
+    static void ToArenaStartPage(int extraCredits)
     {
-        // Every stage before the arena done; the arena's first-visit invite is put off.
-        LaunchPlayed(5, 14000);
+        LaunchPlayed(5, extraCredits);
         Tap("Start");
         Tap("Next", 1);
         Tap("Later");
         Tap("Next");
         Tap("Next");
         Tap("Next");
+    }
+
+    [Fact]
+    public void APreStageUtilityIsChargedWhenOnAndRefundedWhenOff()
+    {
+        ToArenaStartPage(14000);
         AssertScreen("[StartGamePage]  \"Enable\"  \"82500\"  \"Enable\"  \"5000\"  \"Enable\"  \"10000\"  \"Enable\"  \"150000\"");
 
         Tap("Utility4");
@@ -207,6 +212,17 @@ public class MenuJobsTests : HostTest
 
         Tap("Start", 2);
         Assert.Equal(new[] { false, false, true, false }, Database.GetUtilities());
+    }
+
+    [Fact]
+    public void AUtilityIsPaidOnceThoughItsPageIsShownAgain()
+    {
+        ToArenaStartPage(19000);
+        Tap("Utility3");
+        Assert.Equal(10000, Database.Credits);
+        Tap("Back");
+        Assert.Contains("\"Enable\"  \"5000\"  \"Disable\"  \"10000\"", Tap("Next"));
+        Assert.Equal(10000, Database.Credits);
     }
 
     [Fact]
