@@ -15,6 +15,7 @@ public class GameClock : MonoBehaviour
     public void SetGameStartDateTime(DateTime dt)
     {
         var save = Database.SaveTime;
+        _GameStartDateTime = dt;
 
         if (save.Year > 0 && dt > save)
         {
@@ -37,7 +38,6 @@ public class GameClock : MonoBehaviour
                 }
 
                 _LastSaveTime = Time.realtimeSinceStartup;
-                _GameStartDateTime = dt;
                 Database.SaveTime = dt;
                 Database.SaveGame();
 
@@ -98,8 +98,7 @@ public class GameClock : MonoBehaviour
 
     public void SaveGameTime()
     {
-        // Save time is the start time plus seconds since launch, so it stays correct only if
-        // _GameStartDateTime was set.
+        // Save time is the start time plus seconds since launch.
         Database.SaveTime = _GameStartDateTime.AddSeconds(Time.realtimeSinceStartup);
     }
 

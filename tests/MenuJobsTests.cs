@@ -226,6 +226,24 @@ public class MenuJobsTests : HostTest
     }
 
     [Fact]
+    public void ARestartWithinAnEnergyIntervalRefillsNoEnergy()
+    {
+        Launch();
+        var soldier = Database.GetCharacter(1001);
+        soldier.Energy = 1;
+        Database.SetCharacter(soldier);
+        // Quit, start again within minutes, quit again: each quit saves the time.
+        for (int i = 0; i < 2; i++)
+        {
+            Tap("Quit");
+            Tap("Later", 3);
+            EngineHost.Reset();
+            Launch();
+        }
+        Assert.Equal(1, Database.GetCharacter(1001).Energy);
+    }
+
+    [Fact]
     public void BuyingAChallengeSkipsItForItsPrice()
     {
         Launch();
