@@ -53,7 +53,9 @@ public class WeaponUpgradePge : MenuPage
 
         if (_CurrentCharacter != null)
         {
-            // Levels from the upgrade widgets are written back and saved on every Hide.
+            // Levels from the upgrade widgets are written onto the character as it now stands (its
+            // energy may have been refilled meanwhile) on every Hide.
+            _Data = Database.GetCharacter(_CurrentCharacter.Id);
             _Data.EnergyLevel = Energy.Level;
 
             _Data.WPPowerLevel = WPPower.Level;

@@ -244,6 +244,21 @@ public class MenuJobsTests : HostTest
     }
 
     [Fact]
+    public void EnergyRefilledWhileTheUpgradePageIsOpenIsKept()
+    {
+        LaunchPlayed(1);
+        var soldier = Database.GetCharacter(1001);
+        soldier.Energy = 1;
+        Database.SetCharacter(soldier);
+        ToCharacters();
+        Tap("Buy");
+        // One energy interval passes with the page open.
+        EngineHost.Run(300, 1);
+        Tap("Back");
+        Assert.Equal(2, Database.GetCharacter(1001).Energy);
+    }
+
+    [Fact]
     public void BuyingAChallengeSkipsItForItsPrice()
     {
         Launch();
