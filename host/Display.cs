@@ -6,7 +6,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The screen and the touch: what the player sees now (the page, dialog or panel each scene says is
-/// in front) with its visible texts and the names of its active, interactable buttons, toggles and sliders.
+/// in front) with its visible texts and the names of its active, interactable buttons, toggles, sliders
+/// and input fields.
 /// </summary>
 public static class Display
 {
@@ -32,8 +33,10 @@ public static class Display
                 {
                     var toggle = w.Value as Toggle;
                     var slider = w.Value as Slider;
+                    var field = w.Value as InputField;
                     sb.Append("  ").Append(w.Key).Append(toggle != null ? (toggle.isOn ? "[on]" : "[off]")
-                        : slider != null ? "[" + slider.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + "]+-" : string.Empty);
+                        : slider != null ? "[" + slider.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + "]+-"
+                        : field != null ? "[\"" + field.text + "\"]" : string.Empty);
                 }
             }
             sb.Append('\n');
@@ -66,33 +69,59 @@ public static class Display
     /// </summary>
     public static bool Tap(string name)
     {
+        var slider = name.Length > 1 ? Find(name.Substring(0, name.Length - 1)) as Slider : null;
+        if (slider != null)
+        {
+            float step = slider.wholeNumbers ? 1 : (slider.maxValue - slider.minValue) / 10;
+            slider.value += name.EndsWith("-") ? -step : name.EndsWith("+") ? step : 0;
+            return true;
+        }
+        var widget = Find(name);
+        var toggle = widget as Toggle;
+        var button = widget as Button;
+        if (toggle != null)
+        {
+            toggle.isOn = !toggle.isOn;
+            return true;
+        }
+        if (button != null)
+        {
+            button.onClick.Invoke();
+            return true;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Types text into the input field shown with this name and ends the edit, as a phone keyboard's
+    /// Done does; false when there is none such.
+    /// </summary>
+    public static bool Type(string name, string text)
+    {
+        var field = Find(name) as InputField;
+        if (field == null)
+        {
+            return false;
+        }
+        field.text = text;
+        field.onEndEdit.Invoke(field.text);
+        return true;
+    }
+
+    // The widget shown with this name, or null.
+    static Selectable Find(string name)
+    {
         foreach (var panel in Panels())
         {
             foreach (var w in panel.Widgets)
             {
-                var slider = w.Value as Slider;
-                if (slider != null && name.Length > 1 && string.Equals(w.Key, name.Substring(0, name.Length - 1), StringComparison.OrdinalIgnoreCase))
-                {
-                    float step = slider.wholeNumbers ? 1 : (slider.maxValue - slider.minValue) / 10;
-                    slider.value += name.EndsWith("-") ? -step : name.EndsWith("+") ? step : 0;
-                    return true;
-                }
                 if (string.Equals(w.Key, name, StringComparison.OrdinalIgnoreCase))
                 {
-                    var toggle = w.Value as Toggle;
-                    if (toggle != null)
-                    {
-                        toggle.isOn = !toggle.isOn;
-                    }
-                    else if (slider == null)
-                    {
-                        ((Button)w.Value).onClick.Invoke();
-                    }
-                    return slider == null;
+                    return w.Value;
                 }
             }
         }
-        return false;
+        return null;
     }
 
     class Panel
@@ -155,7 +184,7 @@ public static class Display
             texts.Add(text.text);
         }
         var w = t.GetComponent<Selectable>();
-        if (w != null && w.enabled && w.interactable && (w is Button || w is Toggle || w is Slider))
+        if (w != null && w.enabled && w.interactable && (w is Button || w is Toggle || w is Slider || w is InputField))
         {
             widgets.Add(w);
         }

@@ -65,6 +65,7 @@ public static class MenuScene
         B.Btn("Close", checkServer.Buttons.transform, checkServer.Cancel);
         var getName = Dialog<GetNameDialog>("GetNameDialog", menu, null);
         getName.Input = B.Make<InputField>("Name", getName);
+        getName.Input.onEndEdit.AddListener(text => getName.EndEdit());
         B.Btn("Ok", getName, getName.Ok);
         B.Btn("Cancel", getName, getName.Cancel);
 

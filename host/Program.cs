@@ -76,6 +76,13 @@ public static class Program
                         Debug.LogException(e);
                     }
                     break;
+                case "type":
+                    var field = arg.Split(new[] { ' ' }, 2);
+                    if (!Display.Type(field[0], field.Length > 1 ? field[1] : string.Empty))
+                    {
+                        Console.WriteLine("(no field " + field[0] + " on the screen)");
+                    }
+                    break;
                 case "back":
                     EngineHost.PressKey(KeyCode.Escape);
                     break;

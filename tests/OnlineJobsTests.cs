@@ -69,28 +69,25 @@ public class OnlineJobsTests : HostTest, IDisposable
     }
 
     [Fact]
-    public void NameDialogStoresTheNameButThePostStopsWithoutTheSecret()
+    public void ATypedNameIsConvertedAndStoredButThePostStopsWithoutTheSecret()
     {
-        // No server: the board's own answer (a name it knows for this device) stays out of it.
+        // No server: the score page shows the stored name in the player's own row.
         Launch("Persian", "none");
         Tap("Scoreboard");
-        Tap("EnterName");
-        var dialog = UnityEngine.Object.FindObjectOfType<GetNameDialog>();
-        Assert.Equal(TextManager.GetText("User"), dialog.Input.text);
+        Assert.Contains("Name[\"" + TextManager.GetText("User") + "\"]", Tap("EnterName"));
 
-        // An empty name is stored as empty, not as the default, and refused before any post.
-        dialog.Input.text = string.Empty;
+        // An empty name is refused before any post.
+        Assert.True(Display.Type("Name", string.Empty));
         Assert.Contains(TextManager.GetText("InvalidName"), Tap("Ok"));
-        Tap("EnterName");
-        Assert.Equal(string.Empty, dialog.Input.text);
-        GlobalSettings.MyInstance.SavedName = null;
-        Assert.True(PlayerPrefs.HasKey("SAVEDNAME") && GlobalSettings.MyInstance.SavedName == string.Empty);
 
-        // The post signs its fields with the hidden secret, which this build doesn't have: the tap
-        // fails there (Unity logs it), after the name is stored.
-        dialog.Input.text = "Kian";
+        // Typed on a Latin keyboard, the name ends in Persian letters (those of the same keys). The post
+        // signs its fields with the hidden secret, which this build doesn't have: the tap fails there
+        // (Unity logs it), after the name is stored.
+        Tap("EnterName");
+        Assert.True(Display.Type("Name", "kian"));
+        Assert.Contains("Name[\"نهشد\"]", Display.Render());
         Assert.Throws<NullReferenceException>(() => Display.Tap("Ok"));
-        Assert.Equal("Kian", GlobalSettings.MyInstance.SavedName);
+        Assert.StartsWith("[GameScoreboardPage]  \"---\"  \"نهشد\"  \"---\"", Tap("Refresh"));
     }
 
     [Fact]
