@@ -4,9 +4,10 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Sign-in and cloud save, as the first menu entry starts them when the player asked for cloud save.
+/// Sign-in and cloud save, as the first menu entry starts them when the player asked for cloud save,
+/// and as the start page's sign-in does.
 /// </summary>
-public class CloudSaveTests : EngineTest
+public class CloudSaveTests : HostTest
 {
     // A fresh start on this device: the Database, then the first main menu entry.
     static void StartGame()
@@ -34,21 +35,24 @@ public class CloudSaveTests : EngineTest
     }
 
     [Fact]
-    public void ProgressSavedToTheCloudIsMergedIntoAFreshDevice()
+    public void ProgressSavedToTheCloudComesBackOnASecondDevice()
     {
-        Environment.SetEnvironmentVariable(PlayGamesPlatform.LocalPlayerSetting, "Player" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable(PlayGamesPlatform.LocalPlayerSetting, "Kian");
         try
         {
-            StartGame();
-            Assert.True(Database.Authenticated);
+            Launch();
             Database.Sell(500);
-            Database.SaveGame();
-            Database.SaveGoogle();
+            Tap("SignIn", 1);
+            // Back in the menu from a stage, the progress goes to the cloud.
+            Tap("Start", 4);
+            QuitLevel();
             EngineHost.Run(1);
 
+            // Another device: a save folder of its own, the same player.
+            Environment.SetEnvironmentVariable("GAME_PREFS_DIR", Environment.GetEnvironmentVariable("GAME_PREFS_DIR") + "-second-device");
             EngineHost.Reset();
-            PlayerPrefs.DeleteAll();
-            StartGame();
+            Launch();
+            Tap("SignIn", 1);
             Assert.Equal(1500, Database.Credits);
         }
         finally

@@ -5,8 +5,9 @@ using UnityEngine;
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Base of every test that runs game code: one PlayerPrefs folder of the tests' own, and an engine
-/// that starts empty, as after a fresh start of the game.
+/// Base of every test that runs game code: one PlayerPrefs folder of the tests' own, the services'
+/// folders (cloud) of their own and empty, and an engine that starts empty, as after a
+/// fresh start of the game.
 /// </summary>
 public abstract class EngineTest : IDisposable
 {
@@ -15,6 +16,15 @@ public abstract class EngineTest : IDisposable
     protected EngineTest()
     {
         Environment.SetEnvironmentVariable("GAME_PREFS_DIR", PrefsFolder);
+        foreach (var service in new[] { "GAME_CLOUD_DIR" })
+        {
+            var folder = Path.Combine(PrefsFolder + "-services", service);
+            Environment.SetEnvironmentVariable(service, folder);
+            if (Directory.Exists(folder))
+            {
+                Directory.Delete(folder, true);
+            }
+        }
         EngineHost.Reset();
         PlayerPrefs.DeleteAll();
         PlayerPrefs.Save();

@@ -27,4 +27,18 @@ public abstract class HostTest : EngineTest
         EngineHost.Run(seconds);
         return Display.Render();
     }
+
+    // Through the tutorial of the first stage, then the pause menu's quit and the end board's exit.
+    protected static void QuitLevel()
+    {
+        Assert.Equal("Level1", SceneManager.GetActiveScene().name);
+        for (int i = 0; i < 6; i++)
+        {
+            Tap("Next");
+        }
+        Tap("Pause");
+        Tap("QuitLevel", 12);
+        Tap("Exit", 1);
+        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+    }
 }

@@ -21,20 +21,6 @@ public class HostTests : HostTest
         Assert.Contains("[Credits]  \"1,000\"", screen);
     }
 
-    // Through the tutorial of the first stage, then the pause menu's quit and the end board's exit.
-    static void QuitLevel()
-    {
-        Assert.Equal("Level1", SceneManager.GetActiveScene().name);
-        for (int i = 0; i < 6; i++)
-        {
-            Tap("Next");
-        }
-        Tap("Pause");
-        Tap("QuitLevel", 12);
-        Tap("Exit", 1);
-        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
-    }
-
     [Fact]
     public void PlayerGoesThroughThePagesIntoTheLevelAndBack()
     {

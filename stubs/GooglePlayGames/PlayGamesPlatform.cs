@@ -1,10 +1,11 @@
 // Stand-in for Google Play Games' GooglePlayGames.PlayGamesPlatform: the social platform that Activate
 // makes Social.Active. Callbacks come a frame later, as the SDK's do. Sign-in answers "not signed in"
 // unless the start setting GAME_LOCAL_PLAYER (an environment variable) names a local player; then saved
-// games live in a local folder and reported scores are kept. The leaderboard and achievements UI open
-// nothing. No network.
+// games are kept in the service's folder on this machine (GAME_CLOUD_DIR), which every save folder
+// shares, and reported scores are kept. The leaderboard and achievements UI open nothing. No network.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames.BasicApi;
@@ -15,6 +16,7 @@ namespace GooglePlayGames
     public class PlayGamesPlatform : ISocialPlatform
     {
         public const string LocalPlayerSetting = "GAME_LOCAL_PLAYER";
+        public const string CloudFolderSetting = "GAME_CLOUD_DIR";
 
         public static bool DebugLogEnabled;
         public static PlayGamesPlatform Instance { get; private set; }
@@ -42,6 +44,17 @@ namespace GooglePlayGames
             InitializeInstance(null);
             Social.Active = Instance;
             return Instance;
+        }
+
+        // The service's side on this machine: the folder GAME_CLOUD_DIR names, by default one beside
+        // (not inside) the default save folder.
+        internal static string CloudFolder
+        {
+            get
+            {
+                var dir = Environment.GetEnvironmentVariable(CloudFolderSetting);
+                return string.IsNullOrEmpty(dir) ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "game-cloud") : dir;
+            }
         }
 
         public ILocalUser localUser

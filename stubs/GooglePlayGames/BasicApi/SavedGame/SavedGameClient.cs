@@ -1,9 +1,9 @@
 // Stand-in for Google Play Games' saved-game client (the SDK's ISavedGameClient): the signed-in local
-// player's saved games are files in <Application.persistentDataPath>/SavedGames/<player>/. Answers
-// come through the callbacks a frame later; without a signed-in player, opening fails.
+// player's saved games are files in <the service's folder, GAME_CLOUD_DIR>/SavedGames/<player>/, shared
+// by every save folder as the service's are by every device. Answers come through the callbacks a frame
+// later; without a signed-in player, opening fails.
 using System;
 using System.IO;
-using UnityEngine;
 
 namespace GooglePlayGames.BasicApi.SavedGame
 {
@@ -24,7 +24,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
                 _Platform.Later(() => callback(SavedGameRequestStatus.AuthenticationError, null));
                 return;
             }
-            string path = Path.Combine(Application.persistentDataPath, "SavedGames", user.userName, filename);
+            string path = Path.Combine(PlayGamesPlatform.CloudFolder, "SavedGames", user.userName, filename);
             var game = new Metadata(path, filename, null);
             _Platform.Later(() => callback(SavedGameRequestStatus.Success, game));
         }
