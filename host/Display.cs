@@ -92,6 +92,20 @@ public static class Display
         return false;
     }
 
+    /// <summary> The device's back key: it closes a service's screen in front, else the game gets it. </summary>
+    public static void Back()
+    {
+        var platform = GooglePlayGames.PlayGamesPlatform.Instance;
+        if (platform != null && platform.LeaderboardScreen != null)
+        {
+            platform.CloseLeaderboardUI();
+        }
+        else
+        {
+            EngineHost.PressKey(KeyCode.Escape);
+        }
+    }
+
     /// <summary>
     /// Types text into the input field shown with this name and ends the edit, as a phone keyboard's
     /// Done does; false when there is none such.
@@ -137,7 +151,9 @@ public static class Display
     {
         var panels = new List<Panel>();
         var count = new Dictionary<string, int>();
-        foreach (var root in Front())
+        // A service's own screen (the Play Games leaderboard) covers the game's while it is open.
+        var service = GooglePlayGames.PlayGamesPlatform.Instance?.LeaderboardScreen;
+        foreach (var root in service != null ? new Component[] { service.transform } : Front())
         {
             if (root != null && root.gameObject.activeInHierarchy)
             {

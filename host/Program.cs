@@ -84,7 +84,7 @@ public static class Program
                     }
                     break;
                 case "back":
-                    EngineHost.PressKey(KeyCode.Escape);
+                    Display.Back();
                     break;
                 case "wait":
                     if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) && seconds > 0)

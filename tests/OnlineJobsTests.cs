@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using GooglePlayGames;
 using Skill.Ads;
 using Skill.Android;
 using UnityEngine;
@@ -23,6 +24,7 @@ public class OnlineJobsTests : HostTest, IDisposable
     {
         Environment.SetEnvironmentVariable("GAME_SERVERS", null);
         Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
+        Environment.SetEnvironmentVariable(PlayGamesPlatform.LocalPlayerSetting, null);
         AndroidUtil.Instance.Market = AndroidUtil.MarketType.GooglePlay;
         Dispose();
     }
@@ -88,6 +90,28 @@ public class OnlineJobsTests : HostTest, IDisposable
         Assert.Contains("Name[\"نهشد\"]", Display.Render());
         Assert.Throws<NullReferenceException>(() => Display.Tap("Ok"));
         Assert.StartsWith("[GameScoreboardPage]  \"---\"  \"نهشد\"  \"---\"", Tap("Refresh"));
+    }
+
+    [Fact]
+    public void EnglishScoreboardIsTheServicesBoardOfTheReportedScoresUntilTheBackKey()
+    {
+        // The first tap signs the player in, the next reports the XP and opens the service's board.
+        Environment.SetEnvironmentVariable(PlayGamesPlatform.LocalPlayerSetting, "Sara");
+        Launch();
+        Tap("Scoreboard");
+        Assert.StartsWith("[Leaderboard]  \"1\"  \"Sara\"  \"0\"\n", Tap("Scoreboard"));
+
+        EngineHost.Reset();
+        Environment.SetEnvironmentVariable(PlayGamesPlatform.LocalPlayerSetting, "Kian");
+        Launch();
+        // Signed in, the player has a profile of their own on this device.
+        Tap("Scoreboard");
+        Database.AddXp(2500);
+        Database.SaveGame();
+        Assert.Equal("[Leaderboard]  \"1\"  \"Kian\"  \"2500\"  \"2\"  \"Sara\"  \"0\"\n", Tap("Scoreboard"));
+        Display.Back();
+        EngineHost.Run(0.5f);
+        Assert.StartsWith("[StartPage]", Display.Render());
     }
 
     [Fact]
