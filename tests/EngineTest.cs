@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// Base of every test that runs game code: one PlayerPrefs folder of the tests' own, the services'
-/// folders (cloud) of their own and empty, and an engine that starts empty, as after a
+/// folders (cloud, game servers) of their own and empty, and an engine that starts empty, as after a
 /// fresh start of the game.
 /// </summary>
 public abstract class EngineTest : IDisposable
@@ -16,7 +16,7 @@ public abstract class EngineTest : IDisposable
     protected EngineTest()
     {
         Environment.SetEnvironmentVariable("GAME_PREFS_DIR", PrefsFolder);
-        foreach (var service in new[] { "GAME_CLOUD_DIR" })
+        foreach (var service in new[] { "GAME_CLOUD_DIR", "GAME_SERVERS_DIR" })
         {
             var folder = Path.Combine(PrefsFolder + "-services", service);
             Environment.SetEnvironmentVariable(service, folder);

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using GooglePlayGames;
 using Skill.Ads;
@@ -112,6 +113,29 @@ public class OnlineJobsTests : HostTest, IDisposable
         Display.Back();
         EngineHost.Run(0.5f);
         Assert.StartsWith("[StartPage]", Display.Render());
+    }
+
+    // A start of the game in a process of its own: the host reading these typed lines; what it printed.
+    static string StartHost(string input)
+    {
+        var start = new ProcessStartInfo("dotnet", "\"" + typeof(Program).Assembly.Location + "\"") { RedirectStandardInput = true, RedirectStandardOutput = true };
+        using (var host = Process.Start(start))
+        {
+            host.StandardInput.Write(input);
+            host.StandardInput.Close();
+            var output = host.StandardOutput.ReadToEnd();
+            host.WaitForExit();
+            return output;
+        }
+    }
+
+    [Fact]
+    public void PersianScoreboardListsAtTheNextStartTheScoresTheServerKept()
+    {
+        Launch("Persian");
+        OtherPlayerPosts("other-1", "Sara", 400);
+        OtherPlayerPosts("other-2", "Ali", 900);
+        Assert.Contains("[GameScoreboardPage]  \"1\"  \"Ali\"  \"900\"  \"2\"  \"Sara\"  \"400\"", StartHost("tap Scoreboard\nwait 1\nquit\n"));
     }
 
     [Fact]
