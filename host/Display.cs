@@ -50,12 +50,30 @@ public static class Display
     /// </summary>
     public static void Show(bool settled)
     {
+        Opened("share sheet: ", NativeShare.Shared);
+        Opened(string.Empty, Skill.Android.AndroidUtil.Instance.Calls);
+        Opened("OpenURL ", EngineHost.OpenedUrls);
         var s = Render();
         if (s != _Last && (settled || Shape(s) != Shape(_Last)))
         {
             Console.Write(s);
             _Last = s;
         }
+    }
+
+    static readonly Dictionary<List<string>, int> _Opened = new Dictionary<List<string>, int>();
+
+    // What the device would open (the share sheet, a market or rate page, a mail, a URL), printed once
+    // from the stand-ins' records.
+    static void Opened(string what, List<string> records)
+    {
+        int n;
+        _Opened.TryGetValue(records, out n);
+        for (; n < records.Count; n++)
+        {
+            Console.WriteLine("(device opens) " + what + records[n].Replace("\n", " / "));
+        }
+        _Opened[records] = n;
     }
 
     static string Shape(string s)

@@ -143,7 +143,7 @@ public class OnlineJobsTests : HostTest, IDisposable
     {
         Launch();
         Tap("ContactUs");
-        Assert.Contains("EmailUs " + TextManager.GetText("Email"), AndroidUtil.Instance.Calls);
+        Assert.StartsWith("EmailUs " + TextManager.GetText("Email") + "\nSubject: " + TextManager.GetText("EmailSubject") + "\n" + TextManager.GetText("WriteHere"), Assert.Single(AndroidUtil.Instance.Calls));
 
         // Leaving the game asks for a rating first.
         AndroidUtil.Instance.Market = AndroidUtil.MarketType.Bazzar;

@@ -1,5 +1,6 @@
 // Stand-in for the device wrapper Skill.Android.AndroidUtil (market pages, rate page, e-mail, package
-// and login checks, the cracking-tool check): nothing is opened; each request is recorded in Calls.
+// and login checks, the cracking-tool check): nothing is opened; each request is recorded in Calls
+// (a mail with its address, subject and body), which the host prints.
 // The device is clean (CheckLP false), no package is installed, no market login.
 using System.Collections.Generic;
 
@@ -24,7 +25,7 @@ namespace Skill.Android
 
         public static void EmailUs(string to, string subject, string body)
         {
-            Instance.Calls.Add("EmailUs " + to);
+            Instance.Calls.Add("EmailUs " + to + "\nSubject: " + subject + "\n" + body);
         }
 
         public bool CheckLP()
