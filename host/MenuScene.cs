@@ -262,7 +262,7 @@ public static class MenuScene
         inbox.ScrollView.ItemTemplate = Prefabs.NotificationItem;
         var view = B.Make<NotificationItemView>("Item", inbox);
         inbox.ItemView = B.Add<RectTransform>(view.gameObject);
-        view.LinkButton = B.Btn("OpenLink", view, view.OpenLink);
+        view.LinkButton = B.Btn("OpenLink", view);
 
         B.Btn("Open", ad, ad.OpenPage);
 
