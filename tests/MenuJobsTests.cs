@@ -35,6 +35,14 @@ public class MenuJobsTests : HostTest
         AssertScreen("[SelectCharacterPage]  \"Soldier\"");
     }
 
+    // The soldier's energy, as a save would hold it.
+    static void SoldierEnergy(int energy)
+    {
+        var soldier = Database.GetCharacter(1001);
+        soldier.Energy = energy;
+        Database.SetCharacter(soldier);
+    }
+
     static void ToEquipment()
     {
         ToCharacters();
@@ -117,9 +125,7 @@ public class MenuJobsTests : HostTest
     public void TooLittleEnergyForTheStageIsBoughtOnTheEnergyPage()
     {
         LaunchPlayed(1);
-        var soldier = Database.GetCharacter(1001);
-        soldier.Energy = 1;
-        Database.SetCharacter(soldier);
+        SoldierEnergy(1);
         ToCharacters();
 
         // The stage needs 2: the no-energy dialog offers the energy page.
@@ -229,9 +235,7 @@ public class MenuJobsTests : HostTest
     public void ARestartWithinAnEnergyIntervalRefillsNoEnergy()
     {
         Launch();
-        var soldier = Database.GetCharacter(1001);
-        soldier.Energy = 1;
-        Database.SetCharacter(soldier);
+        SoldierEnergy(1);
         // Quit, start again within minutes, quit again: each quit saves the time.
         for (int i = 0; i < 2; i++)
         {
@@ -247,9 +251,7 @@ public class MenuJobsTests : HostTest
     public void EnergyRefilledWhileTheUpgradePageIsOpenIsKept()
     {
         LaunchPlayed(1);
-        var soldier = Database.GetCharacter(1001);
-        soldier.Energy = 1;
-        Database.SetCharacter(soldier);
+        SoldierEnergy(1);
         ToCharacters();
         Tap("Buy");
         // One energy interval passes with the page open.
