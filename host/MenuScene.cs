@@ -65,6 +65,7 @@ public static class MenuScene
         B.Btn("Close", checkServer.Buttons.transform, checkServer.Cancel);
         var getName = Dialog<GetNameDialog>("GetNameDialog", menu, null);
         getName.Input = B.Make<InputField>("Name", getName);
+        getName.Input.onEndEdit.AddListener(text => getName.EndEdit());
         B.Btn("Ok", getName, getName.Ok);
         B.Btn("Cancel", getName, getName.Cancel);
 
@@ -261,7 +262,7 @@ public static class MenuScene
         inbox.ScrollView.ItemTemplate = Prefabs.NotificationItem;
         var view = B.Make<NotificationItemView>("Item", inbox);
         inbox.ItemView = B.Add<RectTransform>(view.gameObject);
-        view.LinkButton = B.Btn("OpenLink", view, view.OpenLink);
+        view.LinkButton = B.Btn("OpenLink", view);
 
         B.Btn("Open", ad, ad.OpenPage);
 

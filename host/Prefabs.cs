@@ -99,7 +99,7 @@ public static class Prefabs
         CharacterItem = Done(character);
         Circle = Done(Make<RectTransform>("Circle"));
         var notification = Ui<Skill.Ads.NotificationItem>("Notification");
-        B.On(B.Add<UnityEngine.UI.Button>(notification.gameObject), notification.Select);
+        B.Add<UnityEngine.UI.Button>(notification.gameObject);
         NotificationItem = Done(notification);
     }
 

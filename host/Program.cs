@@ -76,8 +76,15 @@ public static class Program
                         Debug.LogException(e);
                     }
                     break;
+                case "type":
+                    var field = arg.Split(new[] { ' ' }, 2);
+                    if (!Display.Type(field[0], field.Length > 1 ? field[1] : string.Empty))
+                    {
+                        Console.WriteLine("(no field " + field[0] + " on the screen)");
+                    }
+                    break;
                 case "back":
-                    EngineHost.PressKey(KeyCode.Escape);
+                    Display.Back();
                     break;
                 case "touch":
                 case "swipe":
@@ -97,7 +104,7 @@ public static class Program
                     EngineHost.Reset();
                     return 0;
                 default:
-                    Console.WriteLine("(commands: tap <button>, touch <x> <y>, swipe left|right|up|down, key <KeyCode>, back, wait <seconds>, quit)");
+                    Console.WriteLine("(commands: tap <button>, type <field> <text>, touch <x> <y>, swipe left|right|up|down, key <KeyCode>, back, wait <seconds>, quit)");
                     continue;
             }
             Run(0.5f);
@@ -144,12 +151,24 @@ public static class Program
         EngineHost.Touch(0, point + drag, TouchPhase.Ended);
     }
 
-    // Runs the frames in half-second steps, showing the screen as it changes.
+    static string _Scene;
+
+    // Runs the frames in half-second steps, showing the screen as it changes, and after the first
+    // frame of each scene loaded, which a loading scene may not outlast.
     static void Run(float seconds)
     {
         for (float t = 0; t < seconds && !EngineHost.QuitRequested; t += 0.5f)
         {
-            EngineHost.Run(Math.Min(0.5f, seconds - t));
+            for (float f = 0; f < Math.Min(0.5f, seconds - t) - 0.0001f; f += 1f / 30f)
+            {
+                var scene = SceneManager.GetActiveScene().name;
+                EngineHost.Frame();
+                if (scene != _Scene)
+                {
+                    _Scene = scene;
+                    Display.Show(true);
+                }
+            }
             Display.Show(t + 0.5f >= seconds);
         }
     }

@@ -59,4 +59,15 @@ public abstract class HostTest : EngineTest
             }
         }
     }
+
+    // Through the tutorial of the first stage, then the pause menu's quit and the end board's exit.
+    protected static void QuitLevel()
+    {
+        Assert.Equal("Level1", SceneManager.GetActiveScene().name);
+        PassTutorials();
+        Tap("Pause");
+        Tap("QuitLevel", 12);
+        Tap("Exit", 1);
+        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+    }
 }

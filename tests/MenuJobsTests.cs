@@ -35,6 +35,14 @@ public class MenuJobsTests : HostTest
         AssertScreen("[SelectCharacterPage]  \"Soldier\"");
     }
 
+    // The soldier's energy, as a save would hold it.
+    static void SoldierEnergy(int energy)
+    {
+        var soldier = Database.GetCharacter(1001);
+        soldier.Energy = energy;
+        Database.SetCharacter(soldier);
+    }
+
     static void ToEquipment()
     {
         ToCharacters();
@@ -117,9 +125,7 @@ public class MenuJobsTests : HostTest
     public void TooLittleEnergyForTheStageIsBoughtOnTheEnergyPage()
     {
         LaunchPlayed(1);
-        var soldier = Database.GetCharacter(1001);
-        soldier.Energy = 1;
-        Database.SetCharacter(soldier);
+        SoldierEnergy(1);
         ToCharacters();
 
         // The stage needs 2: the no-energy dialog offers the energy page.
@@ -183,17 +189,22 @@ public class MenuJobsTests : HostTest
         Assert.True(Database.IsBougthById(2002));
     }
 
-    [Fact]
-    public void APreStageUtilityIsChargedWhenOnAndRefundedWhenOff()
+    // Every stage before the arena done; the arena's first-visit invite is put off; on to its last page.
+    static void ToArenaStartPage(int extraCredits)
     {
-        // Every stage before the arena done; the arena's first-visit invite is put off.
-        LaunchPlayed(5, 14000);
+        LaunchPlayed(5, extraCredits);
         Tap("Start");
         Tap("Next", 1);
         Tap("Later");
         Tap("Next");
         Tap("Next");
         Tap("Next");
+    }
+
+    [Fact]
+    public void APreStageUtilityIsChargedWhenOnAndRefundedWhenOff()
+    {
+        ToArenaStartPage(14000);
         AssertScreen("[StartGamePage]  \"Enable\"  \"82500\"  \"Enable\"  \"5000\"  \"Enable\"  \"10000\"  \"Enable\"  \"150000\"");
 
         Tap("Utility4");
@@ -207,6 +218,46 @@ public class MenuJobsTests : HostTest
 
         Tap("Start", 2);
         Assert.Equal(new[] { false, false, true, false }, Database.GetUtilities());
+    }
+
+    [Fact]
+    public void AUtilityIsPaidOnceThoughItsPageIsShownAgain()
+    {
+        ToArenaStartPage(19000);
+        Tap("Utility3");
+        Assert.Equal(10000, Database.Credits);
+        Tap("Back");
+        Assert.Contains("\"Enable\"  \"5000\"  \"Disable\"  \"10000\"", Tap("Next"));
+        Assert.Equal(10000, Database.Credits);
+    }
+
+    [Fact]
+    public void ARestartWithinAnEnergyIntervalRefillsNoEnergy()
+    {
+        Launch();
+        SoldierEnergy(1);
+        // Quit, start again within minutes, quit again: each quit saves the time.
+        for (int i = 0; i < 2; i++)
+        {
+            Tap("Quit");
+            Tap("Later", 3);
+            EngineHost.Reset();
+            Launch();
+        }
+        Assert.Equal(1, Database.GetCharacter(1001).Energy);
+    }
+
+    [Fact]
+    public void EnergyRefilledWhileTheUpgradePageIsOpenIsKept()
+    {
+        LaunchPlayed(1);
+        SoldierEnergy(1);
+        ToCharacters();
+        Tap("Buy");
+        // One energy interval passes with the page open.
+        EngineHost.Run(300, 1);
+        Tap("Back");
+        Assert.Equal(2, Database.GetCharacter(1001).Energy);
     }
 
     [Fact]

@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using GooglePlayGames;
 using Skill.Ads;
 using Skill.Android;
 using UnityEngine;
@@ -23,6 +25,7 @@ public class OnlineJobsTests : HostTest, IDisposable
     {
         Environment.SetEnvironmentVariable("GAME_SERVERS", null);
         Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
+        Environment.SetEnvironmentVariable(PlayGamesPlatform.LocalPlayerSetting, null);
         AndroidUtil.Instance.Market = AndroidUtil.MarketType.GooglePlay;
         Dispose();
     }
@@ -69,28 +72,70 @@ public class OnlineJobsTests : HostTest, IDisposable
     }
 
     [Fact]
-    public void NameDialogStoresTheNameButThePostStopsWithoutTheSecret()
+    public void ATypedNameIsConvertedAndStoredButThePostStopsWithoutTheSecret()
     {
-        // No server: the board's own answer (a name it knows for this device) stays out of it.
+        // No server: the score page shows the stored name in the player's own row.
         Launch("Persian", "none");
         Tap("Scoreboard");
-        Tap("EnterName");
-        var dialog = UnityEngine.Object.FindObjectOfType<GetNameDialog>();
-        Assert.Equal(TextManager.GetText("User"), dialog.Input.text);
+        Assert.Contains("Name[\"" + TextManager.GetText("User") + "\"]", Tap("EnterName"));
 
-        // An empty name is stored as empty, not as the default, and refused before any post.
-        dialog.Input.text = string.Empty;
+        // An empty name is refused before any post.
+        Assert.True(Display.Type("Name", string.Empty));
         Assert.Contains(TextManager.GetText("InvalidName"), Tap("Ok"));
-        Tap("EnterName");
-        Assert.Equal(string.Empty, dialog.Input.text);
-        GlobalSettings.MyInstance.SavedName = null;
-        Assert.True(PlayerPrefs.HasKey("SAVEDNAME") && GlobalSettings.MyInstance.SavedName == string.Empty);
 
-        // The post signs its fields with the hidden secret, which this build doesn't have: the tap
-        // fails there (Unity logs it), after the name is stored.
-        dialog.Input.text = "Kian";
+        // Typed on a Latin keyboard, the name ends in Persian letters (those of the same keys). The post
+        // signs its fields with the hidden secret, which this build doesn't have: the tap fails there
+        // (Unity logs it), after the name is stored.
+        Tap("EnterName");
+        Assert.True(Display.Type("Name", "kian"));
+        Assert.Contains("Name[\"نهشد\"]", Display.Render());
         Assert.Throws<NullReferenceException>(() => Display.Tap("Ok"));
-        Assert.Equal("Kian", GlobalSettings.MyInstance.SavedName);
+        Assert.StartsWith("[GameScoreboardPage]  \"---\"  \"نهشد\"  \"---\"", Tap("Refresh"));
+    }
+
+    [Fact]
+    public void EnglishScoreboardIsTheServicesBoardOfTheReportedScoresUntilTheBackKey()
+    {
+        // The first tap signs the player in, the next reports the XP and opens the service's board.
+        Environment.SetEnvironmentVariable(PlayGamesPlatform.LocalPlayerSetting, "Sara");
+        Launch();
+        Tap("Scoreboard");
+        Assert.StartsWith("[Leaderboard]  \"1\"  \"Sara\"  \"0\"\n", Tap("Scoreboard"));
+
+        EngineHost.Reset();
+        Environment.SetEnvironmentVariable(PlayGamesPlatform.LocalPlayerSetting, "Kian");
+        Launch();
+        // Signed in, the player has a profile of their own on this device.
+        Tap("Scoreboard");
+        Database.AddXp(2500);
+        Database.SaveGame();
+        Assert.Equal("[Leaderboard]  \"1\"  \"Kian\"  \"2500\"  \"2\"  \"Sara\"  \"0\"\n", Tap("Scoreboard"));
+        Display.Back();
+        EngineHost.Run(0.5f);
+        Assert.StartsWith("[StartPage]", Display.Render());
+    }
+
+    // A start of the game in a process of its own: the host reading these typed lines; what it printed.
+    static string StartHost(string input)
+    {
+        var start = new ProcessStartInfo("dotnet", "\"" + typeof(Program).Assembly.Location + "\"") { RedirectStandardInput = true, RedirectStandardOutput = true };
+        using (var host = Process.Start(start))
+        {
+            host.StandardInput.Write(input);
+            host.StandardInput.Close();
+            var output = host.StandardOutput.ReadToEnd();
+            host.WaitForExit();
+            return output;
+        }
+    }
+
+    [Fact]
+    public void PersianScoreboardListsAtTheNextStartTheScoresTheServerKept()
+    {
+        Launch("Persian");
+        OtherPlayerPosts("other-1", "Sara", 400);
+        OtherPlayerPosts("other-2", "Ali", 900);
+        Assert.Contains("[GameScoreboardPage]  \"1\"  \"Ali\"  \"900\"  \"2\"  \"Sara\"  \"400\"", StartHost("tap Scoreboard\nwait 1\nquit\n"));
     }
 
     [Fact]
@@ -98,7 +143,7 @@ public class OnlineJobsTests : HostTest, IDisposable
     {
         Launch();
         Tap("ContactUs");
-        Assert.Contains("EmailUs " + TextManager.GetText("Email"), AndroidUtil.Instance.Calls);
+        Assert.StartsWith("EmailUs " + TextManager.GetText("Email") + "\nSubject: " + TextManager.GetText("EmailSubject") + "\n" + TextManager.GetText("WriteHere"), Assert.Single(AndroidUtil.Instance.Calls));
 
         // Leaving the game asks for a rating first.
         AndroidUtil.Instance.Market = AndroidUtil.MarketType.Bazzar;
