@@ -29,6 +29,28 @@ public abstract class HostTest : EngineTest
         return Display.Render();
     }
 
+    protected static StageData Stage(int id)
+    {
+        return ((AreaData)Database.GetItem(id / 1000 - 10, ItemType.Area)).GetStage(id);
+    }
+
+    // The menu starts the stage picked, as its last page does; the run ends as the first location's
+    // cutscene is over and a tutorial, if any, is on the screen.
+    protected static void Play(int stageId)
+    {
+        var stage = Stage(stageId);
+        Database.SetSelectedItem(stage.Area);
+        Database.SetSelectedItem(stage);
+        UnityEngine.Object.FindObjectOfType<MainMenuManager>().StartLevel();
+        EngineHost.Run(5);
+    }
+
+    // The stage's end board on the screen, or nothing while it is not up.
+    protected static string Board()
+    {
+        return LevelScoreboard.Instance.Board.activeSelf ? Display.Render() : string.Empty;
+    }
+
     // A touch, swipe or key as the host reads it, then the time runs.
     protected static void Gesture(string command, string arg, float seconds = 0.5f)
     {

@@ -11,27 +11,6 @@ using Xunit;
 /// </summary>
 public class LevelJobsTests : HostTest
 {
-    static StageData Stage(int id)
-    {
-        return ((AreaData)Database.GetItem(id / 1000 - 10, ItemType.Area)).GetStage(id);
-    }
-
-    // The menu starts the stage picked, as its last page does; the run ends as the first location's
-    // cutscene is over and a tutorial, if any, is on the screen.
-    static void Play(int stageId)
-    {
-        var stage = Stage(stageId);
-        Database.SetSelectedItem(stage.Area);
-        Database.SetSelectedItem(stage);
-        UnityEngine.Object.FindObjectOfType<MainMenuManager>().StartLevel();
-        EngineHost.Run(5);
-    }
-
-    static string Board()
-    {
-        return LevelScoreboard.Instance.Board.activeSelf ? Display.Render() : string.Empty;
-    }
-
     [Fact]
     public void StartGoesThroughTheLoadingSceneIntoTheStageAndChargesTheCharactersEnergy()
     {

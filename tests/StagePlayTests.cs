@@ -12,24 +12,11 @@ using Xunit;
 /// </summary>
 public class StagePlayTests : HostTest
 {
-    static StageData Stage(int id)
+    // The stage with only this enemy in its one wave, past its tutorials.
+    static void Play(int stageId, EnemyType enemy)
     {
-        return ((AreaData)Database.GetItem(id / 1000 - 10, ItemType.Area)).GetStage(id);
-    }
-
-    // The stage started as the menu's last page does (with only this enemy in its one wave, when
-    // one is given), past its tutorials.
-    static void Play(int stageId, EnemyType? enemy = null)
-    {
-        var stage = Stage(stageId);
-        if (enemy != null)
-        {
-            stage.Waves = new[] { new EnemyWave { Enemies = new[] { new EnemySpawnObject { Type = enemy.Value, SpawnCount = 1 } } } };
-        }
-        Database.SetSelectedItem(stage.Area);
-        Database.SetSelectedItem(stage);
-        UnityEngine.Object.FindObjectOfType<MainMenuManager>().StartLevel();
-        EngineHost.Run(5);
+        Stage(stageId).Waves = new[] { new EnemyWave { Enemies = new[] { new EnemySpawnObject { Type = enemy, SpawnCount = 1 } } } };
+        Play(stageId);
         PassTutorials();
     }
 
@@ -63,11 +50,6 @@ public class StagePlayTests : HostTest
                 EngineHost.Run(1);
             }
         }
-    }
-
-    static string Board()
-    {
-        return LevelScoreboard.Instance.Board.activeSelf ? Display.Render() : string.Empty;
     }
 
     static PlayerController Player
@@ -174,6 +156,7 @@ public class StagePlayTests : HostTest
     {
         Launch();
         Play(11002);
+        PassTutorials();
         Fight();
         Assert.True(Until(() => LocationHost.CurrentLocation.name == "Location1" && ActorManager.EnemyAliveCount > 0 && GameInput.InputEnable, 30));
 
