@@ -175,23 +175,9 @@ public class EnemyTests : EngineTest
         picker.QualityCamera = camera.AddComponent<Skill.Framework.Modules.ScreenQualityCamera>();
         level.SetActive(true);
 
-        Run(() => ActorManager.EnemyAliveCount > 0, 5);
+        Until(() => ActorManager.EnemyAliveCount > 0, 5);
         _Player = ActorManager.Player;
         return (EnemyController)ActorManager.GetRandomAliveEnemy();
-    }
-
-    // Frames until done() holds (false after the time limit).
-    static bool Run(System.Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds; t += 1f / 30f)
-        {
-            EngineHost.Frame();
-            if (done())
-            {
-                return true;
-            }
-        }
-        return false;
     }
 
     // Down in cover the player's guard keeps the bullets off; leaning out, they hit.
@@ -200,16 +186,16 @@ public class EnemyTests : EngineTest
     {
         var soldier = StartLevel(Soldier());
 
-        Assert.True(Run(() => soldier.Weapon.IsFiring, 20));
-        Run(() => false, 5);
+        Assert.True(Until(() => soldier.Weapon.IsFiring, 20));
+        Until(() => false, 5);
         Assert.Equal(_Player.Health.MaxHealth, _Player.Health.CurrentHealth);
         GameInput.ManulaDirection(GameInput.InputDirection.Up);
-        Assert.True(Run(() => _Player.Health.CurrentHealth < _Player.Health.MaxHealth, 20));
+        Assert.True(Until(() => _Player.Health.CurrentHealth < _Player.Health.MaxHealth, 20));
         Assert.Equal("Shoot", soldier.Behavior.CurrentState.Name);
         Cover held = soldier.CurrentCover;
 
         GameInput.ManulaDirection(GameInput.InputDirection.Right);
-        Assert.True(Run(() => soldier.CurrentCover != held, 20));
+        Assert.True(Until(() => soldier.CurrentCover != held, 20));
         Assert.Equal(_Location.PlayerCovers.Covers[2], _Player.CurrentCover);
     }
 
@@ -217,7 +203,7 @@ public class EnemyTests : EngineTest
     public void SoldierStopsFiringAtOnceWhenThePlayerDies()
     {
         var soldier = StartLevel(Soldier());
-        Assert.True(Run(() => soldier.Weapon.IsFiring, 20));
+        Assert.True(Until(() => soldier.Weapon.IsFiring, 20));
 
         GameController.Instance.KillPlayer();
         EngineHost.Frame();
@@ -233,13 +219,13 @@ public class EnemyTests : EngineTest
         int killed = 0;
         GameEvents.EnemyKilledEventHandler count = args => killed++;
         GameEvents.EnemyKilled += count;
-        Run(() => soldier.Behavior != null && soldier.Behavior.CurrentState.Name == "Shoot", 10);
+        Until(() => soldier.Behavior != null && soldier.Behavior.CurrentState.Name == "Shoot", 10);
 
         var screen = Camera.main.WorldToScreenPoint(soldier.FireTarget);
         EngineHost.Touch(0, new Vector2(screen.x, screen.y), TouchPhase.Began);
         GameInput.ManulaDirection(GameInput.InputDirection.Up);
-        bool dead = Run(() => soldier.Health.IsDead, 10);
-        Run(() => false, 0.1f);
+        bool dead = Until(() => soldier.Health.IsDead, 10);
+        Until(() => false, 0.1f);
         GameEvents.EnemyKilled -= count;
 
         Assert.True(dead);
@@ -253,16 +239,16 @@ public class EnemyTests : EngineTest
     public void WaveSpawnsTheNextSoldierOnlyWhenTheFirstIsDead()
     {
         StartLevel(Soldier(), 2);
-        Run(() => false, 3);
+        Until(() => false, 3);
         Assert.Equal(1, ActorManager.EnemyAliveCount);
 
         ActorManager.KillAllEnemies();
-        Run(() => false, 1);
+        Until(() => false, 1);
         Assert.Equal(1, ActorManager.EnemyAliveCount);
         Assert.False(PauseMenu.Instance.PlayerQuit);
 
         ActorManager.KillAllEnemies();
-        Run(() => false, 1);
+        Until(() => false, 1);
         Assert.True(PauseMenu.Instance.PlayerQuit);
         Assert.Equal(2, GameController.Instance.DeadCount);
     }
@@ -272,7 +258,7 @@ public class EnemyTests : EngineTest
     {
         var enemy = StartLevel(GrenadeMan());
 
-        Assert.True(Run(() => _Player.Health.CurrentHealth < _Player.Health.MaxHealth, 20));
+        Assert.True(Until(() => _Player.Health.CurrentHealth < _Player.Health.MaxHealth, 20));
         Assert.Equal("Shoot", enemy.Behavior.CurrentState.Name);
         Assert.Equal(_Player.Health.MaxHealth - 110, _Player.Health.CurrentHealth);
     }

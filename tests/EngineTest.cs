@@ -30,6 +30,20 @@ public abstract class EngineTest : IDisposable
         PlayerPrefs.Save();
     }
 
+    // Frames until done() holds; false when the seconds run out first.
+    protected static bool Until(Func<bool> done, float seconds)
+    {
+        for (float t = 0; t < seconds; t += 1f / 30f)
+        {
+            EngineHost.Frame();
+            if (done())
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
     public void Dispose()
     {
         EngineHost.Reset();

@@ -20,20 +20,6 @@ public class StagePlayTests : HostTest
         PassTutorials();
     }
 
-    // Frames until done() holds; false when the seconds run out first.
-    static bool Until(Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds; t += 1f / 30f)
-        {
-            EngineHost.Frame();
-            if (done())
-            {
-                return true;
-            }
-        }
-        return false;
-    }
-
     // Turns of picking an enemy shown, leaning out to fire at it and back, until the wave is down.
     static void Fight()
     {

@@ -66,11 +66,12 @@ namespace UnityEngine
                 Input.BeginFrame();
                 Time.Advance(deltaTime);
                 ProcessDestroys();
-                ForEachOn(c => !c._Started, c => { c._Started = true; Send(c, "Start"); });
+                Action<Component> start = c => { c._Started = true; Send(c, "Start"); };
+                ForEachOn(c => !c._Started, start);
                 ForEachOn(c => c._Started, c => Send(c, "Update"));
                 foreach (var co in _Coroutines.ToArray()) if (!co._Done && co.Ready) co.Step();
                 _Coroutines.RemoveAll(co => co._Done);
-                ForEachOn(c => !c._Started, c => { c._Started = true; Send(c, "Start"); });
+                ForEachOn(c => !c._Started, start);
                 ForEachOn(c => c is Animator, c => ((Animator)c).Update(Time.deltaTime));
                 ForEachOn(c => c._Started, c => Send(c, "LateUpdate"));
                 foreach (var go in _Objects.ToArray())
