@@ -194,7 +194,6 @@ public class Tutorials : MenuManager
         Clear();
 
         IsVisible = false;
-        gameObject.SetActive(false);
     }
     
     int _PageIndex;

@@ -70,6 +70,21 @@ public class LevelJobsTests : HostTest
         Assert.StartsWith("[Hud]", Display.Render());
     }
 
+    // Change character newly unlocked and the mortar given by 11005 in the same play: both pages.
+    [Fact]
+    public void APagePendingBehindAnotherShowsWhenThatOneIsPassed()
+    {
+        Launch();
+        var change = Database.GetChangeCharState();
+        change.Bought = true;
+        Database.SetChangeCharState(change);
+
+        Play(11005);
+        Assert.StartsWith("[Tutorial9]", Display.Render());
+        Tap("Next", 2);
+        Assert.StartsWith("[Tutorial12]", Display.Render());
+    }
+
     // 2400 xp is level 1; the first stage's reaches level 2, which the end board pays (100 + 10 * 2)
     // and tells it unlocks the grenade.
     [Fact]
