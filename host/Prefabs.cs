@@ -4,13 +4,13 @@ using Skill.Framework.Weapons;
 using UnityEngine;
 
 /// <summary>
-/// The prefabs the code instantiates (characters, enemies, level items, boosters, missions and the
+/// The prefabs the code instantiates (characters, enemies, level items, boosters and the
 /// menu's list items) and the Resources it loads by name. Built once: prefabs outlive scenes.
 /// </summary>
 public static class Prefabs
 {
     public static GameObject[] Boosters;
-    public static GameObject Mission, MortarItem, GrenadeItem, ArmorItem, ChangeCharItem, Mortar, Barrier;
+    public static GameObject MortarItem, GrenadeItem, ArmorItem, ChangeCharItem, Mortar, Barrier;
     public static GameObject AreaButton, StageItem, BoosterItem, CreditsPackage, ScoreItem, CharacterItem, Circle, NotificationItem, AdManager, Music;
     public static EnemyHost.EnemyInfo[] Enemies;
 
@@ -58,7 +58,6 @@ public static class Prefabs
         };
         Boosters[0].GetComponent<SlowMotionBooster>().IgnoreTimeScale = true;
         Boosters[3].GetComponent<ExplosionBlockBooster>().BarrierPrefab = Barrier;
-        Mission = Make<EnemyCounterMission>("Mission").gameObject;
         MortarItem = Make<MortarItem>("MortarItem").gameObject;
         GrenadeItem = Make<GrenadeItem>("GrenadeItem").gameObject;
         ArmorItem = Make<ArmorItem>("ArmorItem").gameObject;

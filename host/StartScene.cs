@@ -22,6 +22,11 @@ public static class StartScene
         new object[] { 11004, CombatType.TimeLimit, BoosterType.None, 0, 250, 800, 180, "0:S3,G1|1:S2,R1" },
         new object[] { 11005, CombatType.Resistance, BoosterType.None, 2, 300, 900, 300, "0:S1,G1,R1,H1" },
         new object[] { 11006, CombatType.Arena, BoosterType.None, 0, 0, 0, 120, "0:S1,G1,R1,H1,M1" },
+        new object[] { 11007, CombatType.Normal, BoosterType.None, 0, 300, 900, 120, "0:S2,H1|1:S2,R1" },
+        new object[] { 11008, CombatType.TimeLimit, BoosterType.None, 0, 300, 900, 180, "0:S3,H1|1:S2,G1" },
+        new object[] { 11009, CombatType.Normal, BoosterType.None, 0, 350, 1000, 120, "0:S2,G1|1:S2,M1" },
+        new object[] { 11010, CombatType.Resistance, BoosterType.None, 0, 350, 1000, 300, "0:S1,G1,R1,H1" },
+        new object[] { 11011, CombatType.Normal, BoosterType.None, 0, 400, 1100, 120, "0:S3,R1|1:S2,H1,M1" },
         new object[] { 12001, CombatType.Normal, BoosterType.RechargeLife, 0, 300, 1000, 120, "0:S3,H1|1:S2,M1" },
         new object[] { 12002, CombatType.TimeLimit, BoosterType.None, 0, 350, 1100, 240, "0:S3,R1|1:H2,M1" },
         new object[] { 12003, CombatType.Resistance, BoosterType.None, 0, 400, 1200, 300, "0:S1,G1,R1,M1" },
@@ -140,7 +145,10 @@ public static class StartScene
             m.Grenade = i != 1;
             m.CanDamage = i != 2;
             m.CanCover = i != 3;
-            m.PrefabData = Prefabs.Mission;
+            // Its prefab pays the XP its entry shows.
+            var mission = B.Add<EnemyCounterMission>(B.Prefab("Mission" + m.Id));
+            mission.Xp = m.XP;
+            m.PrefabData = mission.gameObject;
         }
     }
 

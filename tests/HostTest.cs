@@ -67,13 +67,14 @@ public abstract class HostTest : EngineTest
     }
 
     // Through the tutorial pages on the screen: Next, or the enemy picked where a page asks for it.
+    // A page that Next leaves pending shows a second later.
     protected static void PassTutorials()
     {
         while (Tutorials.Instance.IsVisible)
         {
             if (Display.Tap("Next"))
             {
-                EngineHost.Run(0.5f);
+                EngineHost.Run(1.5f);
             }
             else
             {

@@ -258,6 +258,7 @@ public class LevelJobsTests : HostTest
     }
 
     // The arena's first challenge (3001): three enemies killed by grenades; other kills don't count.
+    // It pays the 100 XP its page shows.
     [Fact]
     public void ArenaChallengeIsWonByTheKillsItAllowsAndPaysItsXp()
     {
@@ -274,7 +275,7 @@ public class LevelJobsTests : HostTest
 
         long xp = GameController.Instance.Xp;
         Quit();
-        Assert.Equal(xp + 20, GameController.Instance.Xp);
+        Assert.Equal(xp + 100, GameController.Instance.Xp);
         var next = new int[1];
         Database.GetMissionsId(ref next);
         Assert.Equal(3002, next[0]);

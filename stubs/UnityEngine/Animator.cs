@@ -4,7 +4,7 @@
 // passed, then takes the first transition that holds (Any State first, never into the state it is
 // in; the triggers it tests are consumed) with OnStateExit and OnStateEnter, or else calls
 // OnStateUpdate and OnStateMove. No blending, curves, root motion or IK: layer weights and look-at
-// calls do nothing.
+// calls do nothing. A behaviour's exception is logged and passed over.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -97,8 +97,8 @@ namespace UnityEngine
                     Enter(i, transition.destinationState, 0);
                     continue;
                 }
-                foreach (var b in Behaviours(state)) b.OnStateUpdate(this, Info(i), i);
-                foreach (var b in Behaviours(state)) if (_State[i] == state) b.OnStateMove(this, Info(i), i);
+                foreach (var b in Behaviours(state)) Call(() => b.OnStateUpdate(this, Info(i), i));
+                foreach (var b in Behaviours(state)) if (_State[i] == state) Call(() => b.OnStateMove(this, Info(i), i));
             }
         }
 
@@ -167,13 +167,20 @@ namespace UnityEngine
         {
             _State[layer] = state;
             _Time[layer] = time;
-            foreach (var b in Behaviours(state)) if (_State[layer] == state) b.OnStateEnter(this, Info(layer), layer);
+            foreach (var b in Behaviours(state)) if (_State[layer] == state) Call(() => b.OnStateEnter(this, Info(layer), layer));
+        }
+
+        // A behaviour's exception is logged and the step goes on, as the engine does.
+        static void Call(System.Action callback)
+        {
+            try { callback(); }
+            catch (System.Exception e) { Debug.LogException(e); }
         }
 
         void Exit(int layer)
         {
             var state = _State[layer];
-            foreach (var b in Behaviours(state)) b.OnStateExit(this, Info(layer), layer);
+            foreach (var b in Behaviours(state)) Call(() => b.OnStateExit(this, Info(layer), layer));
         }
     }
 }
