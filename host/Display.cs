@@ -6,8 +6,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The screen and the touch: what the player sees now (the page, dialog or panel each scene says is
-/// in front) with its visible texts and the names of its active, interactable buttons, toggles, sliders
-/// and input fields.
+/// in front) with its visible texts, its lit marks and the names of its active, interactable buttons,
+/// toggles, sliders and input fields.
 /// </summary>
 public static class Display
 {
@@ -27,7 +27,7 @@ public static class Display
             sb.Append('[').Append(panel.Root.name).Append(']');
             foreach (var t in panel.Texts)
             {
-                sb.Append("  \"").Append(t.Replace("\n", " / ")).Append('"');
+                sb.Append("  ").Append(t);
             }
             if (panel.Widgets.Count > 0)
             {
@@ -213,7 +213,10 @@ public static class Display
         return w.name.Replace("(Clone)", string.Empty);
     }
 
-    // An active child named Block… covers its siblings, as a modal panel does.
+    // The marks the game lights as images or objects, shown by name while lit.
+    static readonly string[] Marks = { "Success", "Failed", "Unread" };
+
+    // An active child named Block… covers its siblings, as a modal panel does. Texts are quoted.
     static void Walk(Transform t, List<string> texts, List<Selectable> widgets)
     {
         if (!t.gameObject.activeInHierarchy)
@@ -223,7 +226,12 @@ public static class Display
         var text = t.GetComponent<Text>();
         if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
         {
-            texts.Add(text.text);
+            texts.Add("\"" + text.text.Replace("\n", " / ") + "\"");
+        }
+        var image = t.GetComponent<Image>();
+        if (Array.IndexOf(Marks, t.name) >= 0 && (image == null || image.enabled))
+        {
+            texts.Add("<" + t.name + ">");
         }
         var w = t.GetComponent<Selectable>();
         if (w != null && w.enabled && w.interactable && (w is Button || w is Toggle || w is Slider || w is InputField))

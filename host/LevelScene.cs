@@ -168,6 +168,8 @@ public static class LevelScene
         hud.MissionState = B.Make<MissionStateHud>("MissionState", hud);
         hud.MissionState.Root = B.Hidden("Challenge", hud.MissionState);
         hud.MissionState.Text = B.Label("Text", hud.MissionState.Root.transform);
+        hud.MissionState.Success = B.Make<Image>("Success", hud.MissionState.Root.transform);
+        hud.MissionState.Failed = B.Make<Image>("Failed", hud.MissionState.Root.transform);
         var manual = B.Make<ManualController>("ManualController", hud);
         B.Btn("Up", manual, manual.Up);
         B.Btn("Down", manual, manual.Down);

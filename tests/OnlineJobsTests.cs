@@ -159,26 +159,18 @@ public class OnlineJobsTests : HostTest, IDisposable
         Assert.True(EngineHost.QuitRequested);
     }
 
-    static NotificationItem Item(string title)
-    {
-        return Array.Find(UnityEngine.Object.FindObjectsOfType<NotificationItem>(), i => i.Notification.Title == title);
-    }
-
+    // The newest one opens at once; the other shows its unread mark until it is read, and after a restart.
     [Fact]
     public void InboxListsTheServersNotificationsAndKeepsWhatWasRead()
     {
         Launch();
-        // The newest one opens at once.
-        Assert.StartsWith("[NotificationListPage]  \"Welcome\"  \"New version\"  \"New version\"  \"A new version", Tap("Inbox"));
-        Assert.True(Item("Welcome").Unread.activeSelf);
-        Tap("Notification#1");
-        Assert.False(Item("Welcome").Unread.activeSelf);
+        Assert.StartsWith("[NotificationListPage]  \"Welcome\"  <Unread>  \"New version\"  \"New version\"  \"A new version", Tap("Inbox"));
+        Assert.StartsWith("[NotificationListPage]  \"Welcome\"  \"New version\"  \"Welcome\"", Tap("Notification#1"));
         Tap("Back");
 
         EngineHost.Reset();
         Launch();
-        Tap("Inbox");
-        Assert.False(Item("Welcome").Unread.activeSelf);
+        Assert.StartsWith("[NotificationListPage]  \"Welcome\"  \"New version\"", Tap("Inbox"));
     }
 
     [Fact]
