@@ -109,8 +109,8 @@ public static class LevelScene
     {
         var location = B.Make<Location>("Location" + index, host);
         var origin = new Vector3(index * 60, 0, 0);
-        location.PlayerCovers = Covers<CoverManager>("PlayerCovers", location, origin);
-        location.EnemyLocations = new[] { Spawn("EnemyLeft", location, origin + new Vector3(-7, 0, 9)), Spawn("EnemyRight", location, origin + new Vector3(7, 0, 9)) };
+        location.PlayerCovers = Covers<CoverManager>("PlayerCovers", location, origin, 6);
+        location.EnemyLocations = new[] { Spawn("EnemyLeft", location, origin + new Vector3(-5, 0, 9)), Spawn("EnemyRight", location, origin + new Vector3(5, 0, 9)) };
         location.Spawner = B.Make<EnemySpawner>("Spawner", location);
         location.StartCutscene = B.Make<Matinee>("StartCutscene", location);
         location.StartCutscene.EndTime = 2;
@@ -125,7 +125,7 @@ public static class LevelScene
     // one to stand and fire from, and where enemies come in behind them.
     static SpawnLocation Spawn(string name, Location location, Vector3 center)
     {
-        var spawn = Covers<SpawnLocation>(name, location, center);
+        var spawn = Covers<SpawnLocation>(name, location, center, 3);
         spawn.StartCover = null;
         spawn.Covers[1].Direction = CoverDirection.Standing;
         spawn.Covers[1].Posture = Posture.Standing;
@@ -133,14 +133,16 @@ public static class LevelScene
         return spawn;
     }
 
-    static T Covers<T>(string name, Component parent, Vector3 center) where T : CoverManager
+    // Three covers gap apart; the player's are far enough apart that a move to a one-sided cover,
+    // which stops 2 units beside it, still goes the way it was asked.
+    static T Covers<T>(string name, Component parent, Vector3 center, float gap) where T : CoverManager
     {
         var manager = B.Make<T>(name, parent);
         manager.Covers = new Cover[3];
         for (int i = 0; i < 3; i++)
         {
             manager.Covers[i] = B.Make<Cover>("Cover" + i, manager);
-            manager.Covers[i].transform.position = center + new Vector3((i - 1) * 4, 0, 0);
+            manager.Covers[i].transform.position = center + new Vector3((i - 1) * gap, 0, 0);
             manager.Covers[i].Direction = i == 0 ? CoverDirection.Left : CoverDirection.Right;
         }
         manager.StartCover = manager.Covers[1];

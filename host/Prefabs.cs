@@ -218,6 +218,13 @@ public static class Prefabs
             type == EnemyType.GrenadeMan ? Weapon(type + "Weapon", ExplosionType.EnemyGrenade)
                 : type == EnemyType.RpgMan ? Weapon(type + "Weapon", ExplosionType.EnemyRpg) : Weapon(type + "Weapon", null, 0),
         };
+        if (type == EnemyType.MmgMan)
+        {
+            // A burst long enough for his sweep, from a cover beside the player's, to reach the far one.
+            var projectile = enemy.WeaponPrefabs[0].GetComponent<Weapon>().SelectedProjectile;
+            projectile.ClipSize = projectile.ClipAmmo = 60;
+            projectile.FireInterval = 0.15f;
+        }
         return new EnemyHost.EnemyInfo { Type = type, Prefabs = new[] { Done(enemy) } };
     }
 }
