@@ -82,7 +82,8 @@ public static class LevelScene
     }
 
     // While a stage runs: the living enemies on the screen with the point one unit above their feet
-    // (where the game puts its marks), their health and the one picked; the HUD's health and ammo.
+    // (where the game puts its marks), their health and the one picked; each grenade the game marks
+    // in flight with its point; the HUD's health and ammo.
     static string View()
     {
         var camera = Camera.main;
@@ -91,16 +92,29 @@ public static class LevelScene
             return null;
         }
         var line = new System.Text.StringBuilder("[View]");
+        Vector3 point;
         foreach (var enemy in ActorManager.AliveEnemies())
         {
-            var point = camera.WorldToScreenPoint(enemy.transform.position + Vector3.up);
-            if (point.z > 0 && point.x >= 0 && point.x <= Screen.width && point.y >= 0 && point.y <= Screen.height)
+            if (OnScreen(camera, enemy.transform.position + Vector3.up, out point))
             {
                 line.AppendFormat("  {0} ({1:0} {2:0}) health {3:0}/{4:0}{5}", enemy.transform.name.Replace("(Clone)", string.Empty), point.x, point.y,
                     enemy.Health.CurrentHealth, enemy.Health.MaxHealth, EnemyPicker.Instance.SelectedEnemy == enemy ? " picked" : string.Empty);
             }
         }
+        foreach (var mark in Object.FindObjectsOfType<GrenadeExpUI>())
+        {
+            if (mark.isActiveAndEnabled && OnScreen(camera, mark.transform.position, out point))
+            {
+                line.AppendFormat("  <Grenade> ({0:0} {1:0})", point.x, point.y);
+            }
+        }
         return line.AppendFormat("  | you: health {0:0%} ammo {1:0%}", global::Hud.Instance.HealthFill.fillAmount, global::Hud.Instance.AmmoFill.fillAmount).ToString();
+    }
+
+    static bool OnScreen(Camera camera, Vector3 position, out Vector3 point)
+    {
+        point = camera.WorldToScreenPoint(position);
+        return point.z > 0 && point.x >= 0 && point.x <= Screen.width && point.y >= 0 && point.y <= Screen.height;
     }
 
     // A location: the player's covers, two enemy spawn locations, the spawner and the opening

@@ -160,6 +160,14 @@ public static class Prefabs
                 var grenade = Make<GrenadeBullet>(name + "Grenade");
                 grenade.LifeTime = 3;
                 grenade.Curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
+                if (blast == ExplosionType.EnemyGrenade)
+                {
+                    // The game's marker of a grenade coming, pulsing faster as its fuse burns; its
+                    // blast doesn't reach the next cover.
+                    B.Add<GrenadeExpUI>(grenade.gameObject).ScaleCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+                    explosion.Radius = 1.5f;
+                    explosion.FalloffRadius = 3;
+                }
                 bullet = grenade;
             }
             bullet.Explosions = new[] { explosion.gameObject };
@@ -177,7 +185,7 @@ public static class Prefabs
         B.Add<Animator>(go).runtimeAnimatorController = Animators.Player(id == 1003);
         B.Add<PlayerAnimatorManager>(go);
         var health = B.Add<PlayerHealth>(go);
-        health.InitialHealth = health.MaxHealth = 500;
+        health.InitialHealth = health.MaxHealth = 1000;
         B.Add<PlayerDialog>(go);
         B.Add<Inventory>(go);
         B.Add<CapsuleCollider>(go);
@@ -218,12 +226,19 @@ public static class Prefabs
             type == EnemyType.GrenadeMan ? Weapon(type + "Weapon", ExplosionType.EnemyGrenade)
                 : type == EnemyType.RpgMan ? Weapon(type + "Weapon", ExplosionType.EnemyRpg) : Weapon(type + "Weapon", null, 0),
         };
+        // Their rifles and shotguns fire 4 rounds a second; the MMG man's burst is long enough for
+        // his sweep, from a cover beside the player's, to reach the far one.
+        var projectile = enemy.WeaponPrefabs[0].GetComponent<Weapon>().SelectedProjectile;
         if (type == EnemyType.MmgMan)
         {
-            // A burst long enough for his sweep, from a cover beside the player's, to reach the far one.
-            var projectile = enemy.WeaponPrefabs[0].GetComponent<Weapon>().SelectedProjectile;
             projectile.ClipSize = projectile.ClipAmmo = 60;
             projectile.FireInterval = 0.15f;
+            projectile.InstantHitDamage = 3;
+        }
+        else if (type != EnemyType.GrenadeMan && type != EnemyType.RpgMan)
+        {
+            projectile.FireInterval = 0.25f;
+            projectile.InstantHitDamage = 2;
         }
         return new EnemyHost.EnemyInfo { Type = type, Prefabs = new[] { Done(enemy) } };
     }

@@ -12,7 +12,7 @@ public static class StartScene
 
     // Stage: id, combat type, booster reward, grenade/mortar reward (1/2), xp, score, duration,
     // waves ("location:enemies|…", enemies S Soldier, G GrenadeMan, R RpgMan, M MmgMan, H ShotgunMan
-    // with the spawn count).
+    // with the spawn count, in Arena and Resistance the most alive at once).
     static readonly object[][] Stages =
     {
         // The first stage: one wave, as its tutorial turns picking off at each location.
@@ -176,6 +176,7 @@ public static class StartScene
                 {
                     Type = (EnemyType)"SGRMH".IndexOf(enemies[e][0]),
                     SpawnCount = enemies[e][1] - '0',
+                    MaxAlive = enemies[e][1] - '0',
                 };
             }
         }

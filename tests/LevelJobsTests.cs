@@ -306,7 +306,7 @@ public class LevelJobsTests : HostTest
         Assert.False(Hud.Instance.MissionState.Root.activeSelf);
 
         // Out of cover again once the next wave's location is reached, until killed.
-        for (int i = 0; i < 240 && !health.IsDead; i++)
+        for (int i = 0; i < 600 && !health.IsDead; i++)
         {
             if (GameInput.InputEnable && !((PlayerController)ActorManager.Player).Lean)
             {

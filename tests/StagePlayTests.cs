@@ -83,16 +83,18 @@ public class StagePlayTests : HostTest
         Assert.False(Database.IsStageNotCompletedBefore(Stage(11001)));
     }
 
-    // Out of cover the enemies' bullets reach the player; staying there ends the stage lost.
+    // Out of cover the enemies' bullets reach the player; staying there against a long wave ends the
+    // stage lost.
     [Fact]
     public void StayingLeanedOutUnderFireLosesTheStage()
     {
         Launch();
+        Stage(11001).Waves[0].Enemies[0].SpawnCount = 30;
         Tap("Start", 5);
         PassTutorials();
         Gesture("swipe", "up");
 
-        Assert.True(Until(() => Player.Health.IsDead, 90));
+        Assert.True(Until(() => Player.Health.IsDead, 180));
         EngineHost.Run(5);
         Assert.StartsWith("[EndBoard]  \"Mission Failed\"", Board());
     }
