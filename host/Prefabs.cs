@@ -131,7 +131,7 @@ public static class Prefabs
     // A weapon a character carries: an inventory item with its side offsets and upgrade table,
     // firing one shot a pull (automatic) or until stopped. With a blast, it fires a projectile that
     // explodes: a rocket flying straight for the rocket man, else a grenade flying in an arc that
-    // blows up 3 s after the throw.
+    // blows up 3 s after the throw (the enemies': 4 s, marked on the screen).
     static GameObject Weapon(string name, ExplosionType? blast, int automatic = 1)
     {
         var w = Make<Weapon>(name);
@@ -162,9 +162,11 @@ public static class Prefabs
                 grenade.Curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
                 if (blast == ExplosionType.EnemyGrenade)
                 {
-                    // The game's marker of a grenade coming, pulsing faster as its fuse burns; its
-                    // blast doesn't reach the next cover.
+                    // The game's marker of a grenade coming, pulsing faster as its fuse burns; a
+                    // second longer, and a blast that doesn't reach the next cover, let a player
+                    // who sees it get away.
                     B.Add<GrenadeExpUI>(grenade.gameObject).ScaleCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+                    grenade.LifeTime = 4;
                     explosion.Radius = 1.5f;
                     explosion.FalloffRadius = 3;
                 }
@@ -185,7 +187,7 @@ public static class Prefabs
         B.Add<Animator>(go).runtimeAnimatorController = Animators.Player(id == 1003);
         B.Add<PlayerAnimatorManager>(go);
         var health = B.Add<PlayerHealth>(go);
-        health.InitialHealth = health.MaxHealth = 1000;
+        health.InitialHealth = health.MaxHealth = 1250;
         B.Add<PlayerDialog>(go);
         B.Add<Inventory>(go);
         B.Add<CapsuleCollider>(go);
