@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using GooglePlayGames;
-using Skill.Ads;
 using Skill.Android;
 using UnityEngine;
 using UnityEngine.SceneManagement;
