@@ -263,7 +263,7 @@ public class LevelJobsTests : HostTest
     public void ArenaChallengeIsWonByTheKillsItAllowsAndPaysItsXp()
     {
         Launch();
-        Play(11006);
+        Play(11012);
         PassTutorials();
 
         Kill("Bullet");
@@ -289,7 +289,7 @@ public class LevelJobsTests : HostTest
         Launch();
         Database.PassMission(3001);
         Database.PassMission(3002);
-        Play(11006);
+        Play(11012);
         PassTutorials();
 
         var health = ActorManager.Player.Health;

@@ -192,7 +192,7 @@ public class MenuJobsTests : HostTest
     // Every stage before the arena done; the arena's first-visit invite is put off; on to its last page.
     static void ToArenaStartPage(int extraCredits)
     {
-        LaunchPlayed(5, extraCredits);
+        LaunchPlayed(11, extraCredits);
         Tap("Start");
         Tap("Next", 1);
         Tap("Later");
