@@ -56,6 +56,7 @@ public class ProductsPage : MenuPage
             }
 
             GameImage.sprite = _Sprite;
+            GameImage.enabled = true;
 
             NoProducts.SetActive(false);
         }

@@ -188,4 +188,19 @@ public class OnlineJobsTests : HostTest, IDisposable
         Tap("Market");
         Assert.Contains("OpenPage com.example.racer", AndroidUtil.Instance.Calls);
     }
+
+    // Started without the servers: once they answer, the list comes with the retry 200 s on.
+    [Fact]
+    public void ProductsPageShowsTheGameOfAListThatCameLate()
+    {
+        Launch(null, "none");
+        Tap("MoreGames");
+        var page = UnityEngine.Object.FindObjectOfType<ProductsPage>();
+        Assert.True(page.NoProducts.activeSelf);
+
+        Environment.SetEnvironmentVariable("GAME_SERVERS", null);
+        EngineHost.Run(200);
+        Assert.StartsWith("[ProductsPage]\n   >  Market  Next  Back", Tap("Next"));
+        Assert.True(page.GameImage.enabled);
+    }
 }
