@@ -10,12 +10,14 @@ public class Dialog : MenuPage
     {
         // The dialog closes before the handler runs, so the handler can open another page.
         Menu.Back();
-        if (_AcceptHandler != null)
-        {
-            _AcceptHandler();
-        }
-        // Cleared so that a later Accept cannot run a stale handler again.
+        var handler = _AcceptHandler;
+        // Cleared before it runs, so that a later Accept cannot run a stale handler again while a
+        // handler that shows this dialog again keeps the one it sets.
         _AcceptHandler = null;
+        if (handler != null)
+        {
+            handler();
+        }
     }
 
     public void Cancel()
