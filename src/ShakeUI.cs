@@ -27,9 +27,12 @@ public class ShakeUI : MonoBehaviour
     public void BeginShake()
     {
         // The anchors are recorded at the start so they can be restored exactly when the shake
-        // ends.
-        _AnchorMin = Transform.anchorMin;
-        _AnchorMax = Transform.anchorMax;
+        // ends; a shake begun while one runs keeps them, as the current ones are offset.
+        if (!_TW.IsEnabled)
+        {
+            _AnchorMin = Transform.anchorMin;
+            _AnchorMax = Transform.anchorMax;
+        }
         _TW.Begin(Duration, false);
 
         this.enabled = true;
