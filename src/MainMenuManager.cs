@@ -113,7 +113,7 @@ public class MainMenuManager : MenuManager
             // dispatch below.
             _QuitTW.Begin(FadingImage.Fading.FadeOutTime + 0.5f);
             FadingImage.Fading.FadeToOne(false);
-            if (_Music != null && EditorMusic)
+            if (_Music != null && (EditorMusic || !Application.isEditor))
             {
                 _Music["End"].Set();
             }
@@ -219,7 +219,7 @@ public class MainMenuManager : MenuManager
     {
         // Low, High and End are kept mutually exclusive; each call sets one and resets the other
         // two.
-        if (_Music != null && EditorMusic)
+        if (_Music != null && (EditorMusic || !Application.isEditor))
         {
             _Music["Low"].Set();
             _Music["High"].Reset();
@@ -229,7 +229,7 @@ public class MainMenuManager : MenuManager
 
     public void HighMusic()
     {
-        if (_Music != null && EditorMusic)
+        if (_Music != null && (EditorMusic || !Application.isEditor))
         {
             _Music["High"].Set();
             _Music["Low"].Reset();
@@ -239,7 +239,7 @@ public class MainMenuManager : MenuManager
 
     public void EndMusic()
     {
-        if (_Music != null && EditorMusic)
+        if (_Music != null && (EditorMusic || !Application.isEditor))
         {
             _Music["High"].Reset();
             _Music["Low"].Reset();
