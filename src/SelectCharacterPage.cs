@@ -447,7 +447,7 @@ public class SelectCharacterPage : MenuPage
                     if (TextManager.MyInstance.Persian)
                         Menu.DefaultDialog.Show(ConfirmBuy, TextManager.GetText("AYS"), string.Format("{0} : {1}    {2}", TextManager.GetText(price), TextManager.GetText("Price"), TextManager.GetText(_CurrentCharacter.KeyName)));
                     else
-                        Menu.DefaultDialog.Show(ConfirmBuy, TextManager.GetText("AYS"), string.Format("{0} : {1}    {2}", price, Localization.Instance.GetText(_CurrentCharacter.KeyName), TextManager.GetText("Price")));
+                        Menu.DefaultDialog.Show(ConfirmBuy, TextManager.GetText("AYS"), string.Format("{1}    {2} : {0}", price, Localization.Instance.GetText(_CurrentCharacter.KeyName), TextManager.GetText("Price")));
                 }
                 else
                 {
