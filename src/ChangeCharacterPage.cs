@@ -118,7 +118,7 @@ public class ChangeCharacterPage : MenuPage
                     if (((TextManager)Skill.Framework.Localization.Instance).Persian)
                         Menu.DefaultDialog.Show(ConfirmBuy, TextManager.GetText("AYS"), string.Format("{0} : {1}    {2}", TextManager.GetText(price), TextManager.GetText("Price"), TextManager.GetText(_SelectedCharacter.Data.KeyName)));
                     else
-                        Menu.DefaultDialog.Show(ConfirmBuy, TextManager.GetText("AYS"), string.Format("{0} : {1}    {2}", price, Skill.Framework.Localization.Instance.GetText(_SelectedCharacter.Data.KeyName, 2), TextManager.GetText("Price")));
+                        Menu.DefaultDialog.Show(ConfirmBuy, TextManager.GetText("AYS"), string.Format("{1}    {2} : {0}", price, Skill.Framework.Localization.Instance.GetText(_SelectedCharacter.Data.KeyName, 2), TextManager.GetText("Price")));
                 }
             }
             else
