@@ -15,7 +15,6 @@ public class GoogleCloudSaveManager
     private const string LeaderboardId = "YOUR_LEADERBOARD_ID";
 
     private bool _Authenticating;
-    private bool _Saving;
 
     /// <summary>
     /// Replaced by the opened file's name after a load, so later saves go to that file.
@@ -158,13 +157,12 @@ public class GoogleCloudSaveManager
         {
             _SavedProfile = savedProfile;
             Debug.Log("Saving progress to the cloud...");
-            // Save and load share SavedGameOpened, and this flag tells it to commit rather than
-            // read.
-            _Saving = true;
+            // Save and load share SavedGameOpened, and each open tells it whether to commit or
+            // read, so an open still pending keeps its own purpose.
             //Open the saved game using automatic conflict resolution
             ((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution(_AutoSaveName,
                 DataSource.ReadCacheOrNetwork,
-                ConflictResolutionStrategy.UseLongestPlaytime, SavedGameOpened);
+                ConflictResolutionStrategy.UseLongestPlaytime, (status, game) => SavedGameOpened(status, game, true));
         }
     }
 
@@ -212,13 +210,11 @@ public class GoogleCloudSaveManager
         {
             //we are not saving
             Debug.Log("Loading game progress from the cloud.");
-            // Cleared so that SavedGameOpened reads the file instead of writing to it.
-            _Saving = false;
 
             //Open the saved game using automatic conflict resolution
             ((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution(_AutoSaveName,
             DataSource.ReadCacheOrNetwork,
-                ConflictResolutionStrategy.UseLongestPlaytime, SavedGameOpened);
+                ConflictResolutionStrategy.UseLongestPlaytime, (status, game) => SavedGameOpened(status, game, false));
         }
         else
         {
@@ -231,12 +227,12 @@ public class GoogleCloudSaveManager
 
     /* HELPER METHODS */
     // delegates
-    public void SavedGameOpened(SavedGameRequestStatus status, ISavedGameMetadata game)
+    public void SavedGameOpened(SavedGameRequestStatus status, ISavedGameMetadata game, bool saving)
     {
         if (status == SavedGameRequestStatus.Success)
         {
             //if we are saving then continue
-            if (_Saving && !string.IsNullOrEmpty(_SavedProfile))
+            if (saving && !string.IsNullOrEmpty(_SavedProfile))
             {
                 //then we are saving
                 var totalTime = Database.TotalTimePlayed;
@@ -264,9 +260,6 @@ public class GoogleCloudSaveManager
 
                 ((PlayGamesPlatform)Social.Active).SavedGame.ReadBinaryData(game, SavedGameLoaded);
             }
-
-            // Cleared after every successful open, so a later open never recommits an old profile.
-            _SavedProfile = null;
         }
         else
         {
