@@ -253,6 +253,7 @@ namespace Skill.Ads
 						{
 							Debug.LogException(ex);
 							_NewGameList = null;
+							_IsDownloadCompleted = false;
 						}
 					}
 					else
@@ -325,6 +326,7 @@ namespace Skill.Ads
 								{
 									if (!Utility.SaveTextureToFile(oTexture, Utility.GetSmallBannerImageFile(g.ImageName)))
 										_IsDownloadCompleted = false;
+									Destroy(oTexture);
 								}
 								else
 									_IsDownloadCompleted = false;
@@ -351,6 +353,7 @@ namespace Skill.Ads
 									{
 										if (!Utility.SaveTextureToFile(oTexture, Utility.GetLandscapeImageFile(g.ImageName)))
 											_IsDownloadCompleted = false;
+										Destroy(oTexture);
 									}
 									else
 										_IsDownloadCompleted = false;
@@ -377,6 +380,7 @@ namespace Skill.Ads
 									{
 										if (!Utility.SaveTextureToFile(oTexture, Utility.GetPortraitImageFile(g.ImageName)))
 											_IsDownloadCompleted = false;
+										Destroy(oTexture);
 									}
 									else
 										_IsDownloadCompleted = false;
@@ -397,10 +401,18 @@ namespace Skill.Ads
 							{
 								if (movieWWW.bytes.Length >= 1024)
 								{
-									var moivePath = Utility.GetMovieFile(g.ImageName);
-									if (File.Exists(moivePath))
-										File.Delete(moivePath);
-									File.WriteAllBytes(moivePath, movieWWW.bytes);
+									try
+									{
+										var moivePath = Utility.GetMovieFile(g.ImageName);
+										if (File.Exists(moivePath))
+											File.Delete(moivePath);
+										File.WriteAllBytes(moivePath, movieWWW.bytes);
+									}
+									catch (Exception ex)
+									{
+										Debug.LogException(ex);
+										_IsDownloadCompleted = false;
+									}
 								}
 							}
 

@@ -241,6 +241,7 @@ namespace Skill.Ads
                     catch (Exception ex)
                     {
                         Debug.LogException(ex);
+                        _IsDownloadCompleted = false;
                     }
                 }
                 else
@@ -273,6 +274,7 @@ namespace Skill.Ads
                                     {
                                         _IsDownloadCompleted = false;
                                     }
+                                    Destroy(tex);
                                 }
                                 else
                                 {
