@@ -2,12 +2,13 @@ using UnityEngine;
 using Skill.Framework;
 
 /// <summary>
-/// Low-health boost, applied once when current health drops to MaxHealth * HealthPercent or below.
-/// For example, 100 max at 0.25 triggers at 25.
+/// Low-health boost, applied once when current health drops to MaxHealth * HealthPercent or below,
+/// and ended Duration seconds later. For example, 100 max at 0.25 triggers at 25.
 /// </summary>
 public abstract class BaseUtility : MonoBehaviour
 {
     private bool _Applied;
+    private TimeWatch _DurationTW;
 
     public float Duration = 5;
 
@@ -34,8 +35,15 @@ public abstract class BaseUtility : MonoBehaviour
                     Apply();
                     _Applied = true;
                     enabled = true;
+                    _DurationTW.Begin(Duration);
                 }
             }
+
+        if (_DurationTW.IsEnabledAndOver)
+        {
+            _DurationTW.End();
+            End();
+        }
     }
 
     protected abstract float HealthPercent { get; }

@@ -2,7 +2,8 @@ using UnityEngine;
 using Skill.Framework;
 
 /// <summary>
-/// Triggers at 75% health and scales player speed and selected projectile damage by BoostFactor.
+/// Triggers at 75% health and raises player speed and selected projectile damage by BoostFactor
+/// (0.15 is 15% more).
 /// </summary>
 public class OverClockUtility : BaseUtility
 {
@@ -23,8 +24,8 @@ public class OverClockUtility : BaseUtility
             _PreSpeed = ActorManager.Player.CharacterSpeed;
             _PreDamage = ActorManager.Player.Weapon.SelectedProjectile.InstantHitDamage;
 
-            ActorManager.Player.CharacterSpeed *= BoostFactor;
-            ActorManager.Player.Weapon.SelectedProjectile.InstantHitDamage *= BoostFactor;
+            ActorManager.Player.CharacterSpeed *= 1 + BoostFactor;
+            ActorManager.Player.Weapon.SelectedProjectile.InstantHitDamage *= 1 + BoostFactor;
         }
     }
 

@@ -202,6 +202,37 @@ public class LevelJobsTests : HostTest
         Assert.Null(thrown);
     }
 
+    // The utilities left on in the profile, each for its 5 s: the overclock at 75 % health raises
+    // the player's speed and hit damage by 15 %, the barriers at 25 % stand on his three covers.
+    [Fact]
+    public void UtilitiesHelpThePlayerAtLowHealthForTheirDuration()
+    {
+        Launch();
+        Database.SetUtilities(new[] { false, true, true, false });
+        Stage(11001).Waves[0].Enemies[0].SpawnCount = 30;
+        Tap("Start", 5);
+        PassTutorials();
+        var player = (PlayerController)ActorManager.Player;
+        var projectile = player.Weapon.SelectedProjectile;
+        float speed = player.CharacterSpeed, damage = projectile.InstantHitDamage;
+        int barriers = UnityEngine.Object.FindObjectsOfType<BlockPart>().Length;
+        Gesture("swipe", "up");
+
+        Assert.True(Until(() => player.Health.CurrentHealth <= player.Health.MaxHealth * 0.75f, 120));
+        EngineHost.Run(0.1f);
+        Assert.Equal(speed * 1.15f, player.CharacterSpeed, 3);
+        Assert.Equal(damage * 1.15f, projectile.InstantHitDamage, 3);
+        EngineHost.Run(5);
+        Assert.Equal(speed, player.CharacterSpeed);
+        Assert.Equal(damage, projectile.InstantHitDamage);
+
+        Assert.True(Until(() => player.Health.CurrentHealth <= player.Health.MaxHealth * 0.25f, 240));
+        EngineHost.Run(0.1f);
+        Assert.Equal(barriers + 3, UnityEngine.Object.FindObjectsOfType<BlockPart>().Length);
+        EngineHost.Run(5);
+        Assert.Equal(barriers, UnityEngine.Object.FindObjectsOfType<BlockPart>().Length);
+    }
+
     [Fact]
     public void ChangingCharacterFromTheHudSwapsThePlayerAndChargesTheNewOne()
     {
