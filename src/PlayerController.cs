@@ -911,6 +911,7 @@ public class PlayerController : Controller, IActor
         _BackToCoverTW.End();
         CancelInjure();
         IsSwitchingCover = true;
+        _TargetCover = null;
         _LeanState.End();
         CancleReload();
         float oldCoverDirection = AnimatorManager.CoverDirection.Value;

@@ -83,6 +83,22 @@ public class StagePlayTests : HostTest
         Assert.False(Database.IsStageNotCompletedBefore(Stage(11001)));
     }
 
+    // The HUD's arrows show the ways on from the cover being moved to: from the rightmost cover
+    // (left only) back to the middle one (both ways), while the move runs.
+    [Fact]
+    public void HudArrowsFollowTheCoverBeingMovedTo()
+    {
+        Launch();
+        Tap("Start", 5);
+        PassTutorials();
+        Gesture("swipe", "right", 3);
+        Assert.Same(Hud.Instance.LeftDirection, Hud.Instance.Direction.sprite);
+
+        Gesture("swipe", "left");
+        Assert.True(Player.IsSwitchingCover);
+        Assert.Same(Hud.Instance.BothDirection, Hud.Instance.Direction.sprite);
+    }
+
     // Out of cover the enemies' bullets reach the player; staying there against a long wave ends the
     // stage lost.
     [Fact]
