@@ -105,7 +105,7 @@ public class GameTimer : MonoBehaviour
 
     public void Resume()
     {
-        if (gameObject.activeSelf && !_TW.IsEnabled)
+        if (gameObject.activeSelf && !_TW.IsEnabled && !_DisableTW.IsEnabled)
         {
             _TW.Begin(_TimePauseLeft);
         }
