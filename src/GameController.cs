@@ -676,7 +676,7 @@ public class GameController : DynamicBehaviour {
                 LocationHost.CurrentLocation.Spawner.SpawnCount = 0;
             } else {
                 // Difficulty rises only from the second wave on.
-                if(EnemySpawnerFeed.Instance.WaveNumber > 1) {
+                if(EnemySpawnerFeed.Instance.WaveNumber >= 1) {
                     Statics.NextLevel(_Area.XpFactor, _Area.ScoreFactor);
                 }
 
@@ -841,7 +841,7 @@ public class GameController : DynamicBehaviour {
         Vector2 offset = UnityEngine.Random.insideUnitCircle * 10;
 
         Vector3 targetPosition =
-            actor.CurrentCover.transform.position + camDir * 15f + new Vector3(offset.x, 0, offset.y);
+            actor.CurrentCover.transform.position + camDir.normalized * 15f + new Vector3(offset.x, 0, offset.y);
 
         MortarLauncher.SpawnMortar(targetPosition);
     }

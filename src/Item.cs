@@ -25,8 +25,8 @@ public abstract class Item : MonoBehaviour
     {
         get
         {
-            // The comparison is strict, so the timer must go past Period, not just reach it.
-            return _Timer > Period;
+            // The timer must reach Period.
+            return _Timer >= Period;
         }
     }
 

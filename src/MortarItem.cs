@@ -107,7 +107,7 @@ public class MortarItem : Item
                     var dir = Camera.main.transform.forward;
                     dir.y = 0;
                     var rand = Random.insideUnitCircle * 7f;
-                    var pos = player.CurrentCover.transform.position + dir * 15f + new Vector3(rand.x, 0f, rand.y);
+                    var pos = player.CurrentCover.transform.position + dir.normalized * 15f + new Vector3(rand.x, 0f, rand.y);
                     MortarLauncher.SpawnMortar(pos);
                 }
             }

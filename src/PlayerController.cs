@@ -323,7 +323,6 @@ public class PlayerController : Controller, IActor
         //
         Events.Damage += Events_Damage;
         // The enemy-killed subscription exists only when a slow-motion controller is present.
-        // UnhookEvents does not remove it.
         if (SlowMotionController.Instance != null)
         {
             GameEvents.EnemyKilled += GameEvents_EnemyKilled;
@@ -343,6 +342,7 @@ public class PlayerController : Controller, IActor
         // Unsubscribe from player events
         //
         Events.Damage -= Events_Damage;
+        GameEvents.EnemyKilled -= GameEvents_EnemyKilled;
     }
 
     protected override void Update()
@@ -422,7 +422,7 @@ public class PlayerController : Controller, IActor
                 }
 
                 // Start Custom Slow motion
-                if (Input.GetKeyDown(KeyCode.T) && !SlowMotionController.Instance.IsSlowingMotion)
+                if (Input.GetKeyDown(KeyCode.T) && SlowMotionController.Instance != null && !SlowMotionController.Instance.IsSlowingMotion)
                 {
                     Global.RaiseSlowMotion(this, new SlowMotionInfo()
                     {
