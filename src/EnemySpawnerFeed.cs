@@ -86,7 +86,8 @@ public class EnemySpawnerFeed : SpawnerFeed
 
     public override SpawnData GetNextSpawnObjectFor(Spawner spawner)
     {
-        if (_EnemyCount > 0)
+        // While every cover is taken nothing is spawned; the spawner asks again on a later frame.
+        if (_EnemyCount > 0 && LocationHost.CurrentLocation.EnemyLocations.Any(l => IsLocationValid(l, false)))
         {
             var spawnData = new SpawnData();
 
@@ -148,14 +149,12 @@ public class EnemySpawnerFeed : SpawnerFeed
             }
 
             // The flag is inverted when passed: enemies that are not fast movers need locations
-            // with 3 or more covers. GetFreeLocation may return null, which makes the next lines
-            // throw.
-            bool forceMultiCover = EnemyHost.GetEnemy(enemy.Type).GetComponent<EnemyController>().FastMover;
-            location = GetFreeLocation(!forceMultiCover);
+            // with 3 or more covers, or any free one when no such location is free.
+            var prefab = EnemyHost.GetEnemy(enemy.Type);
+            bool forceMultiCover = prefab.GetComponent<EnemyController>().FastMover;
+            location = GetFreeLocation(!forceMultiCover) ?? GetFreeLocation(false);
 
-            // A fresh random pick, which can be a different prefab from the one checked for
-            // FastMover.
-            spawnData.Prefab = EnemyHost.GetEnemy(enemy.Type);
+            spawnData.Prefab = prefab;
             var b = location.EnemyStarts[Random.Range(0, location.EnemyStarts.Length)];
             spawnData.Position = b.position;
             spawnData.Rotation = b.rotation;

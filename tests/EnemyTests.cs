@@ -94,10 +94,15 @@ public class EnemyTests : EngineTest
         return Enemy<GrenadeController, GrenadeAnimatorManager>(hand);
     }
 
+    static GameObject MmgMan()
+    {
+        return Enemy<MmgController, MmgAnimatorManager>(WeaponPrefab("Mmg"));
+    }
+
     // The level as its scene holds it: one stage of one wave of these enemies, one alive at a time,
-    // the player's covers at z 0 and the enemies' covers at z 20, the enemies starting at z 30.
-    // Returns the first enemy once it is spawned.
-    EnemyController StartLevel(GameObject enemy, int count = 1)
+    // the player's covers at z 0 and the enemies' covers at z 20 (at x -4, 0 and 4 unless given), the
+    // enemies starting at z 30. Returns the first enemy once it is spawned.
+    EnemyController StartLevel(GameObject enemy, int count = 1, params float[] enemyCovers)
     {
         new GameObject("Global").AddComponent<GlobalSettings>();
         new GameObject("Strings").AddComponent<TextManager>();
@@ -147,9 +152,9 @@ public class EnemyTests : EngineTest
         var host = Go("LocationHost", level.transform).AddComponent<LocationHost>();
         _Location = Go("Location", host.transform).AddComponent<Location>();
         _Location.PlayerCovers = Covers<CoverManager>("PlayerCovers", _Location.transform, 0, -6, -2, 6);
-        var enemyCovers = Covers<SpawnLocation>("EnemyCovers", _Location.transform, 20, -4, 0, 4);
-        enemyCovers.EnemyStarts = new[] { Go("Start", enemyCovers.transform, new Vector3(0, 0, 30)).transform };
-        _Location.EnemyLocations = new[] { enemyCovers };
+        var spawn = Covers<SpawnLocation>("EnemyCovers", _Location.transform, 20, enemyCovers.Length > 0 ? enemyCovers : new float[] { -4, 0, 4 });
+        spawn.EnemyStarts = new[] { Go("Start", spawn.transform, new Vector3(0, 0, 30)).transform };
+        _Location.EnemyLocations = new[] { spawn };
         _Location.Spawner = Go("Spawner", _Location.transform).AddComponent<EnemySpawner>();
         _Location.StartCutscene = Go("Cutscene", _Location.transform).AddComponent<Skill.Framework.Sequence.Matinee>();
         _Location.PlayerStartPoint = Go("PlayerStart", _Location.transform, new Vector3(-2, 0, -2)).transform;
@@ -261,5 +266,17 @@ public class EnemyTests : EngineTest
         Assert.True(Until(() => _Player.Health.CurrentHealth < _Player.Health.MaxHealth, 20));
         Assert.Equal("Shoot", enemy.Behavior.CurrentState.Name);
         Assert.Equal(_Player.Health.MaxHealth - 110, _Player.Health.CurrentHealth);
+    }
+
+    // A slow mover (the MMG man) is sent where three covers are; where no location has three, he
+    // comes to one of two and fires from it.
+    [Fact]
+    public void MmgManComesToALocationOfTwoCoversAndFires()
+    {
+        var mmg = StartLevel(MmgMan(), 1, -4, 4);
+
+        Assert.NotNull(mmg);
+        Assert.True(Until(() => mmg.Weapon.IsFiring, 20));
+        Assert.NotNull(mmg.CurrentCover);
     }
 }

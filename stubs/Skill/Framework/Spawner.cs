@@ -1,7 +1,7 @@
 // Stand-in for the framework's Skill.Framework.Spawner: while enabled, spawns what its Feed gives
-// (at most one per frame) until SpawnCount objects were spawned since it was enabled, keeping no more
-// than MaxAlive alive; counts the living ones (not destroyed, Health not dead) and raises AllDead
-// once, when everything was spawned and none lives.
+// (at most one per frame; nothing while it gives null) until SpawnCount objects were spawned since
+// it was enabled, keeping no more than MaxAlive alive; counts the living ones (not destroyed, Health
+// not dead) and raises AllDead once, when everything was spawned and none lives.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -16,14 +16,13 @@ namespace Skill.Framework
 
         private readonly List<GameObject> _Alive = new List<GameObject>();
         private int _Spawned;
-        private bool _FeedEmpty;
         private bool _AllDeadRaised;
 
         public event EventHandler AllDead;
 
         public bool IsCompleted
         {
-            get { return _FeedEmpty || _Spawned >= SpawnCount; }
+            get { return _Spawned >= SpawnCount; }
         }
 
         public IEnumerable<GameObject> AliveObjects
@@ -38,7 +37,6 @@ namespace Skill.Framework
         void OnEnable()
         {
             _Spawned = 0;
-            _FeedEmpty = false;
             _AllDeadRaised = false;
         }
 
@@ -48,11 +46,7 @@ namespace Skill.Framework
             if (!IsCompleted && _Alive.Count < MaxAlive && Feed != null)
             {
                 SpawnData data = Feed.GetNextSpawnObjectFor(this);
-                if (data == null || data.Prefab == null)
-                {
-                    _FeedEmpty = true;
-                }
-                else
+                if (data != null && data.Prefab != null)
                 {
                     var obj = (GameObject)Instantiate(data.Prefab, data.Position, data.Rotation);
                     _Alive.Add(obj);
