@@ -102,10 +102,19 @@ public class GrenadeBullet : Bullet
         k3.time = duration;
         k3.value = destY;
 
-        // Keys are moved in place when they already exist, because the curve is reused each throw.
+        // Keys are moved in place when they already exist, because the curve is reused each throw;
+        // a peak at or past the old end waits for the end to move first, so no move reorders them.
         AddKey(0, k1);
-        AddKey(1, k2);
-        AddKey(2, k3);
+        if (k2.time < Curve[2].time)
+        {
+            AddKey(1, k2);
+            AddKey(2, k3);
+        }
+        else
+        {
+            AddKey(2, k3);
+            AddKey(1, k2);
+        }
 
         Curve.SmoothTangents(0, 1f);
         Curve.SmoothTangents(2, 1f);

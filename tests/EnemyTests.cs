@@ -78,8 +78,9 @@ public class EnemyTests : EngineTest
         return Enemy<SoldierController, SoldierAnimatorManager>(WeaponPrefab("SoldierRifle"));
     }
 
-    // A grenade man whose grenade flies in an arc to its target and blows up 2 s after the throw.
-    static GameObject GrenadeMan()
+    // A grenade man whose grenade flies in an arc to its target (at speed units a second) and blows
+    // up 2 s after the throw.
+    static GameObject GrenadeMan(float speed = 20)
     {
         var explosion = EngineHost.NewPrefab("GrenadeExplosion").AddComponent<TypedExplosion>();
         explosion.Type = ExplosionType.EnemyGrenade;
@@ -88,6 +89,7 @@ public class EnemyTests : EngineTest
         grenade.Curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
         grenade.Explosions = new[] { explosion.gameObject };
         grenade.LifeTime = 2;
+        grenade.Speed = speed;
         var hand = WeaponPrefab("GrenadeHand");
         hand.AddComponent<Skill.Framework.Behaviors.DelayRender>();
         hand.GetComponent<Weapon>().SelectedProjectile.Prefab = grenade.gameObject;
@@ -266,6 +268,29 @@ public class EnemyTests : EngineTest
         Assert.True(Until(() => _Player.Health.CurrentHealth < _Player.Health.MaxHealth, 20));
         Assert.Equal("Shoot", enemy.Behavior.CurrentState.Name);
         Assert.Equal(_Player.Health.MaxHealth - 110, _Player.Health.CurrentHealth);
+    }
+
+    // Thrown from afar (2 s in the air), the grenade flies highest midway between the thrower and
+    // the player's cover.
+    [Fact]
+    public void GrenadeThrownFromAfarFliesHighestMidway()
+    {
+        var enemy = StartLevel(GrenadeMan(10));
+        GrenadeBullet grenade = null;
+        Assert.True(Until(() => (grenade = Object.FindObjectOfType<GrenadeBullet>()) != null, 20));
+        float middle = (enemy.transform.position.z + grenade.Target.Value.z) / 2;
+
+        Vector3 top = grenade.transform.position;
+        Until(() =>
+        {
+            if (grenade == null)
+            {
+                return true;
+            }
+            top = grenade.transform.position.y > top.y ? grenade.transform.position : top;
+            return false;
+        }, 3);
+        Assert.InRange(top.z, middle - 1, middle + 1);
     }
 
     // A slow mover (the MMG man) is sent where three covers are; where no location has three, he
