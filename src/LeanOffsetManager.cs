@@ -49,7 +49,7 @@ public class LeanOffsetManager : StaticBehaviour
     {
         if (enabled)
         {
-            transform.position = Vector3.Slerp(_StartOffset, _DestOffset, _Percent);
+            transform.position = Vector3.Lerp(_StartOffset, _DestOffset, _Percent);
         }
     }
 }

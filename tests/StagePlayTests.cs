@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Skill.Framework;
@@ -97,6 +98,26 @@ public class StagePlayTests : HostTest
         Assert.True(Until(() => Player.Health.IsDead, 180));
         EngineHost.Run(5);
         Assert.StartsWith("[EndBoard]  \"Mission Failed\"", Board());
+    }
+
+    // Leaning out moves the player straight from where he stands beside the cover to its lean
+    // point, for a cover off the line through the world's origin too.
+    [Fact]
+    public void LeaningOutMovesThePlayerStraightToTheLeanPoint()
+    {
+        Launch();
+        Play(11002, EnemyType.Soldier);
+        var cover = LocationHost.CurrentLocation.PlayerCovers.Covers[2];
+        cover.transform.position += new Vector3(0, 0, 3);
+        Gesture("swipe", "right", 3);
+        Assert.Equal(cover, Player.CurrentCover);
+
+        var path = new List<Vector3> { Player.transform.position };
+        Assert.True(Program.Gesture("swipe", "up"));
+        Until(() => { path.Add(Player.transform.position); return false; }, 1);
+        var line = (path[path.Count - 1] - path[0]).normalized;
+        Assert.NotEqual(Vector3.zero, line);
+        Assert.All(path, p => Assert.InRange(Vector3.Cross(p - path[0], line).magnitude, 0, 0.01f));
     }
 
     // Each enemy type in a later stage reaches a cover and attacks from it in its own way (the state
