@@ -464,12 +464,13 @@ public abstract class EnemyController : Controller, IActor, IEnemy
 	public virtual bool GoTowardCover(bool forward, float smoothingFactor)
 	{
 		
-		if(_Path.corners == null || _Path.corners.Length == 0)
+		// A failed path (index -1) is asked for again, and the old corners are not walked.
+		if(_PathIndex < 0 || _Path.corners == null || _Path.corners.Length == 0)
 		{
 
 		
 			UpdatePath();
-			if(_Path.corners == null || _Path.corners.Length == 0)
+			if(_PathIndex < 0 || _Path.corners == null || _Path.corners.Length == 0)
 			{
 				return false;
 			}
