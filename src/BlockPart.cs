@@ -16,6 +16,6 @@ public class BlockPart : StaticBehaviour
         // A hit turns the block into a falling physics body pushed along the hit normal.
         _Rigidbody.isKinematic = false;
         _Rigidbody.useGravity = true;
-        _Rigidbody.AddForce(args.Normal, ForceMode.Impulse);
+        _Rigidbody.AddForce(args.Normal * Force, ForceMode.Impulse);
     }
 }
