@@ -122,8 +122,9 @@ public class SoldierController : EnemyController
 
     public void LeanUp()
     {
-        // IsInLeanState is set inversely here and in LeanDown, so the line-of-fire checks run
-        // while the actor is down behind cover.
+        // IsInLeanState is cleared here (and set in LeanDown) until the lean state's EnemyLean
+        // callback reports the move done, which the behavior's Lean action waits for; so it holds
+        // while the actor is leaned out.
         _SoldierAnimatorManager.Lean.Value = (int)CurrentCover.LeanPosture;
         IsInLeanState = false;
         _LookWeight.Target = 1.0f;
