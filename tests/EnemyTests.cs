@@ -78,8 +78,9 @@ public class EnemyTests : EngineTest
         return Enemy<SoldierController, SoldierAnimatorManager>(WeaponPrefab("SoldierRifle"));
     }
 
-    // A grenade man whose grenade flies in an arc to its target and blows up 2 s after the throw.
-    static GameObject GrenadeMan()
+    // A grenade man whose grenade flies in an arc to its target (at speed units a second) and blows
+    // up 2 s after the throw.
+    static GameObject GrenadeMan(float speed = 20)
     {
         var explosion = EngineHost.NewPrefab("GrenadeExplosion").AddComponent<TypedExplosion>();
         explosion.Type = ExplosionType.EnemyGrenade;
@@ -88,16 +89,22 @@ public class EnemyTests : EngineTest
         grenade.Curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
         grenade.Explosions = new[] { explosion.gameObject };
         grenade.LifeTime = 2;
+        grenade.Speed = speed;
         var hand = WeaponPrefab("GrenadeHand");
         hand.AddComponent<Skill.Framework.Behaviors.DelayRender>();
         hand.GetComponent<Weapon>().SelectedProjectile.Prefab = grenade.gameObject;
         return Enemy<GrenadeController, GrenadeAnimatorManager>(hand);
     }
 
+    static GameObject MmgMan()
+    {
+        return Enemy<MmgController, MmgAnimatorManager>(WeaponPrefab("Mmg"));
+    }
+
     // The level as its scene holds it: one stage of one wave of these enemies, one alive at a time,
-    // the player's covers at z 0 and the enemies' covers at z 20, the enemies starting at z 30.
-    // Returns the first enemy once it is spawned.
-    EnemyController StartLevel(GameObject enemy, int count = 1)
+    // the player's covers at z 0 and the enemies' covers at z 20 (at x -4, 0 and 4 unless given), the
+    // enemies starting at z 30. Returns the first enemy once it is spawned.
+    EnemyController StartLevel(GameObject enemy, int count = 1, params float[] enemyCovers)
     {
         new GameObject("Global").AddComponent<GlobalSettings>();
         new GameObject("Strings").AddComponent<TextManager>();
@@ -147,9 +154,9 @@ public class EnemyTests : EngineTest
         var host = Go("LocationHost", level.transform).AddComponent<LocationHost>();
         _Location = Go("Location", host.transform).AddComponent<Location>();
         _Location.PlayerCovers = Covers<CoverManager>("PlayerCovers", _Location.transform, 0, -6, -2, 6);
-        var enemyCovers = Covers<SpawnLocation>("EnemyCovers", _Location.transform, 20, -4, 0, 4);
-        enemyCovers.EnemyStarts = new[] { Go("Start", enemyCovers.transform, new Vector3(0, 0, 30)).transform };
-        _Location.EnemyLocations = new[] { enemyCovers };
+        var spawn = Covers<SpawnLocation>("EnemyCovers", _Location.transform, 20, enemyCovers.Length > 0 ? enemyCovers : new float[] { -4, 0, 4 });
+        spawn.EnemyStarts = new[] { Go("Start", spawn.transform, new Vector3(0, 0, 30)).transform };
+        _Location.EnemyLocations = new[] { spawn };
         _Location.Spawner = Go("Spawner", _Location.transform).AddComponent<EnemySpawner>();
         _Location.StartCutscene = Go("Cutscene", _Location.transform).AddComponent<Skill.Framework.Sequence.Matinee>();
         _Location.PlayerStartPoint = Go("PlayerStart", _Location.transform, new Vector3(-2, 0, -2)).transform;
@@ -261,5 +268,40 @@ public class EnemyTests : EngineTest
         Assert.True(Until(() => _Player.Health.CurrentHealth < _Player.Health.MaxHealth, 20));
         Assert.Equal("Shoot", enemy.Behavior.CurrentState.Name);
         Assert.Equal(_Player.Health.MaxHealth - 110, _Player.Health.CurrentHealth);
+    }
+
+    // Thrown from afar (2 s in the air), the grenade flies highest midway between the thrower and
+    // the player's cover.
+    [Fact]
+    public void GrenadeThrownFromAfarFliesHighestMidway()
+    {
+        var enemy = StartLevel(GrenadeMan(10));
+        GrenadeBullet grenade = null;
+        Assert.True(Until(() => (grenade = Object.FindObjectOfType<GrenadeBullet>()) != null, 20));
+        float middle = (enemy.transform.position.z + grenade.Target.Value.z) / 2;
+
+        Vector3 top = grenade.transform.position;
+        Until(() =>
+        {
+            if (grenade == null)
+            {
+                return true;
+            }
+            top = grenade.transform.position.y > top.y ? grenade.transform.position : top;
+            return false;
+        }, 3);
+        Assert.InRange(top.z, middle - 1, middle + 1);
+    }
+
+    // A slow mover (the MMG man) is sent where three covers are; where no location has three, he
+    // comes to one of two and fires from it.
+    [Fact]
+    public void MmgManComesToALocationOfTwoCoversAndFires()
+    {
+        var mmg = StartLevel(MmgMan(), 1, -4, 4);
+
+        Assert.NotNull(mmg);
+        Assert.True(Until(() => mmg.Weapon.IsFiring, 20));
+        Assert.NotNull(mmg.CurrentCover);
     }
 }
