@@ -35,12 +35,15 @@ public class MenuJobsTests : HostTest
         AssertScreen("[SelectCharacterPage]  \"Soldier\"");
     }
 
-    // The soldier's energy, as a save would hold it.
+    // The soldier's energy, as a save made just now would hold it: the next refill is a whole interval
+    // away, whatever the wall clock's minute.
     static void SoldierEnergy(int energy)
     {
         var soldier = Database.GetCharacter(1001);
         soldier.Energy = energy;
         Database.SetCharacter(soldier);
+        Database.SaveTime = DateTime.Now;
+        GameClock.Instance.SetGameStartDateTime(DateTime.Now);
     }
 
     static void ToEquipment()
