@@ -26,24 +26,24 @@ public class FaceSun : MonoBehaviour {
 
 	[ContextMenu("Face")]
 	public void Face() {
-		Transform transform = FindLight();
-		if (transform != null) {
-			this.transform.forward = transform.forward;
+		Transform lightTransform = FindLight();
+		if (lightTransform != null) {
+			this.transform.forward = lightTransform.forward;
 		}
 	}
 
 	[ContextMenu("Opposite")]
 	public void Opposite() {
-		Transform transform = FindLight();
-		if (transform != null) {
-			Vector3 pos = transform.position;
+		Transform lightTransform = FindLight();
+		if (lightTransform != null) {
+			Vector3 pos = lightTransform.position;
 			// Rotates the light position 180° around the point 10 units ahead at the light's
 			// height. The object then faces that point.
-			Vector3 forwardPoint = transform.position + (transform.forward * 10);
-			Vector3 zero = forwardPoint;
-			zero.y = pos.y;
+			Vector3 forwardPoint = lightTransform.position + (lightTransform.forward * 10);
+			Vector3 pivot = forwardPoint;
+			pivot.y = pos.y;
 			
-            pos = MathHelper.RotatePointAroundPivot(pos, zero, new Vector3(0, 180, 0));
+            pos = MathHelper.RotatePointAroundPivot(pos, pivot, new Vector3(0, 180, 0));
 			
 			this.transform.forward = (forwardPoint - pos).normalized;
 		}
