@@ -26,7 +26,7 @@ public class ExplosionBlockBooster : BoosterItem
             _Guards = new GameObject[LocationHost.CurrentLocation.PlayerCovers.Covers.Length];
             for (int i = 0; i < _Guards.Length; i++)
             {
-                _Guards[i] = (GameObject)Instantiate(BarrierPrefab);
+                _Guards[i] = Instantiate(BarrierPrefab);
                 _Guards[i].transform.position
                     = LocationHost.CurrentLocation.PlayerCovers.Covers[i].transform.position;
             }

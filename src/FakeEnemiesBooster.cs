@@ -75,7 +75,7 @@ public class FakeEnemiesBooster : BoosterItem
     /// </summary>
     private void CreateGhost()
     {
-        _Ghost = (GameObject)Instantiate(ActorManager.Player.gameObject);
+        _Ghost = Instantiate(ActorManager.Player.gameObject);
         var comps = _Ghost.GetComponentsInChildren<Component>();
         foreach (var c in comps)
         {
