@@ -34,8 +34,8 @@ public class GameMusicPlayer : MonoBehaviour {
 		if (_Controller != null)
 			Destroy(_Controller.gameObject);
 		// _Prefabs must not be empty, and the prefab needs an AudioController.
-		var obj = (GameObject)Instantiate(_Prefabs[Random.Range(0, _Prefabs.Length)]);
-		_Controller = obj.GetComponent<AudioController>();
+		var musicObject = Instantiate(_Prefabs[Random.Range(0, _Prefabs.Length)]);
+		_Controller = musicObject.GetComponent<AudioController>();
 		_Controller["Start"].Set();
 	}
 
