@@ -22,10 +22,10 @@ public class FootStepSoundManager : MonoBehaviour {
 			DontDestroyOnLoad(gameObject);
 			// Order must match PlayerGround values, which index this array.
 			_Steps = new AudioClip[4][];
-			_Steps[0] = DirtSteps;
-			_Steps[1] = WaterSteps;
-			_Steps[2] = MetalSteps;
-			_Steps[3] = WoodSteps;
+			_Steps[(int)GroundMaterial.Dirt] = DirtSteps;
+			_Steps[(int)GroundMaterial.Water] = WaterSteps;
+			_Steps[(int)GroundMaterial.Metal] = MetalSteps;
+			_Steps[(int)GroundMaterial.Wood] = WoodSteps;
 		}
 	}
 
