@@ -28,9 +28,9 @@ public abstract class BaseUtility : MonoBehaviour
         if (!_Applied)
             if (ActorManager.Player != null)
             {
-                float value = ActorManager.Player.Health.MaxHealth * HealthPercent;
+                float threshold = ActorManager.Player.Health.MaxHealth * HealthPercent;
 
-                if (ActorManager.Player.Health.CurrentHealth <= value)
+                if (ActorManager.Player.Health.CurrentHealth <= threshold)
                 {
                     Apply();
                     _Applied = true;
