@@ -212,7 +212,7 @@ public class PlayerController : Controller, IActor
         //
         if (WeaponPrefab != null)
         {
-            GameObject weaponObj = GameObject.Instantiate(WeaponPrefab) as GameObject;
+            GameObject weaponObj = GameObject.Instantiate(WeaponPrefab);
             InventoryItem item = weaponObj.GetComponent<InventoryItem>();
             _Inventory.Pickup(item);
             _Weapon = weaponObj.GetComponent<Weapon>();
@@ -222,7 +222,7 @@ public class PlayerController : Controller, IActor
         //
         if (GrenadePrefab != null)
         {
-            GameObject grenaObj = GameObject.Instantiate(GrenadePrefab) as GameObject;
+            GameObject grenaObj = GameObject.Instantiate(GrenadePrefab);
             InventoryItem item = grenaObj.GetComponent<InventoryItem>();
             _Inventory.Pickup(item);
             _GrenadeLauncher = grenaObj.GetComponent<Weapon>();
