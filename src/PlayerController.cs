@@ -1064,12 +1064,12 @@ public class PlayerController : Controller, IActor
             }
             else if (AnimatorManager.CoverDirection.Value == -1)
             {
-                Vector3 right = -transform.right;
-                right = Vector3.RotateTowards(right, new Vector3(sensor.x, 0, sensor.z).normalized, RotationSpeed * Time.unscaledDeltaTime * Mathf.Deg2Rad, 1);
+                Vector3 left = -transform.right;
+                left = Vector3.RotateTowards(left, new Vector3(sensor.x, 0, sensor.z).normalized, RotationSpeed * Time.unscaledDeltaTime * Mathf.Deg2Rad, 1);
                 // For cover direction -1, the left side turns toward the path and the result is
                 // written back negated.
-                transform.right = -right;
-                angle = Mathf.Abs(Vector3.Angle(right, sensor));
+                transform.right = -left;
+                angle = Mathf.Abs(Vector3.Angle(left, sensor));
             }
         }
         // The player only moves once facing within 45° of the corner, so it turns before walking.
