@@ -1079,10 +1079,10 @@ public class PlayerController : Controller, IActor
         }
 
         // corner distance
-        float _CornerDistance = Vector3.Distance(cornerPos, transform.position);
+        float cornerDistance = Vector3.Distance(cornerPos, transform.position);
         // Arrival is 0.3 units from the final corner only. Intermediate corners never stick the
         // player to cover.
-        if (_CornerDistance < 0.3f && _PathIndex == _Path.corners.Length - 1)
+        if (cornerDistance < 0.3f && _PathIndex == _Path.corners.Length - 1)
         {
             StickToCover();
             return true;
