@@ -829,10 +829,10 @@ public class PlayerController : Controller, IActor
         //
         // Talk
         //
-        var enemy2 = ActorManager.GetRandomAliveEnemy();
-        if(enemy2 != null)
+        var randomEnemy = ActorManager.GetRandomAliveEnemy();
+        if(randomEnemy != null)
         {
-            EnemyDialog.Instance.Play(enemy2.Audio, enemy2.PersonId, EnemyDialogType.IncomingGrenade);
+            EnemyDialog.Instance.Play(randomEnemy.Audio, randomEnemy.PersonId, EnemyDialogType.IncomingGrenade);
         }
     }
     /// <summary>
