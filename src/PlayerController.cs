@@ -956,7 +956,7 @@ public class PlayerController : Controller, IActor
         }
 
         // Only change cover when we swith between two
-        var cover2 = CurrentCover;
+        var preCover = CurrentCover;
         if (CurrentCover == null)
         {
             CurrentCover = cover;
@@ -970,17 +970,17 @@ public class PlayerController : Controller, IActor
 
         // Zoom for from prev
         // Only change cover when swith between two
-        if (CurrentCover != null && cover2 != null && cover2 != CurrentCover && CurrentCover.UnleanMotion != null)
+        if (CurrentCover != null && preCover != null && preCover != CurrentCover && CurrentCover.UnleanMotion != null)
         {
             float unleanMotionTime = CurrentCover.UnleanMotion.MotionTime;
             // The camera unlean time is stretched to match the run. Example: 6 units at Speed 3
             // gives 6 / 3 × 1.2 = 2.4 s. A side change adds 0.6 s. The original time is restored
             // after ZoomOut reads it.
-            CurrentCover.UnleanMotion.MotionTime = Vector3.Distance(cover2.transform.position, CurrentCover.transform.position) / Speed * 1.2f;
+            CurrentCover.UnleanMotion.MotionTime = Vector3.Distance(preCover.transform.position, CurrentCover.transform.position) / Speed * 1.2f;
             // Extra time for swap side while move
-            if (cover2 != null)
+            if (preCover != null)
             {
-                int side = cover2.Plane.GetSide(CurrentCover.transform.position) ? -1 : 1;
+                int side = preCover.Plane.GetSide(CurrentCover.transform.position) ? -1 : 1;
                 if (oldCoverDirection != side)
                 {
                     CurrentCover.UnleanMotion.MotionTime += 0.6f;
