@@ -1247,7 +1247,7 @@ public class PlayerController : Controller, IActor
     {
         _Dialog.Play(PlayerDialogType.SwatEnd);
     }
-    #region Interface temp
+    #region Interface
     Transform IActor.transform
     {
         get { return transform; }
