@@ -212,7 +212,7 @@ public class PlayerController : Controller, IActor
         //
         if (WeaponPrefab != null)
         {
-            GameObject weaponObj = GameObject.Instantiate(WeaponPrefab) as GameObject;
+            GameObject weaponObj = GameObject.Instantiate(WeaponPrefab);
             InventoryItem item = weaponObj.GetComponent<InventoryItem>();
             _Inventory.Pickup(item);
             _Weapon = weaponObj.GetComponent<Weapon>();
@@ -222,7 +222,7 @@ public class PlayerController : Controller, IActor
         //
         if (GrenadePrefab != null)
         {
-            GameObject grenaObj = GameObject.Instantiate(GrenadePrefab) as GameObject;
+            GameObject grenaObj = GameObject.Instantiate(GrenadePrefab);
             InventoryItem item = grenaObj.GetComponent<InventoryItem>();
             _Inventory.Pickup(item);
             _GrenadeLauncher = grenaObj.GetComponent<Weapon>();
@@ -829,10 +829,10 @@ public class PlayerController : Controller, IActor
         //
         // Talk
         //
-        var enemy2 = ActorManager.GetRandomAliveEnemy();
-        if(enemy2 != null)
+        var randomEnemy = ActorManager.GetRandomAliveEnemy();
+        if(randomEnemy != null)
         {
-            EnemyDialog.Instance.Play(enemy2.Audio, enemy2.PersonId, EnemyDialogType.IncomingGrenade);
+            EnemyDialog.Instance.Play(randomEnemy.Audio, randomEnemy.PersonId, EnemyDialogType.IncomingGrenade);
         }
     }
     /// <summary>
@@ -956,7 +956,7 @@ public class PlayerController : Controller, IActor
         }
 
         // Only change cover when we swith between two
-        var cover2 = CurrentCover;
+        var preCover = CurrentCover;
         if (CurrentCover == null)
         {
             CurrentCover = cover;
@@ -970,17 +970,17 @@ public class PlayerController : Controller, IActor
 
         // Zoom for from prev
         // Only change cover when swith between two
-        if (CurrentCover != null && cover2 != null && cover2 != CurrentCover && CurrentCover.UnleanMotion != null)
+        if (CurrentCover != null && preCover != null && preCover != CurrentCover && CurrentCover.UnleanMotion != null)
         {
             float unleanMotionTime = CurrentCover.UnleanMotion.MotionTime;
             // The camera unlean time is stretched to match the run. Example: 6 units at Speed 3
             // gives 6 / 3 × 1.2 = 2.4 s. A side change adds 0.6 s. The original time is restored
             // after ZoomOut reads it.
-            CurrentCover.UnleanMotion.MotionTime = Vector3.Distance(cover2.transform.position, CurrentCover.transform.position) / Speed * 1.2f;
+            CurrentCover.UnleanMotion.MotionTime = Vector3.Distance(preCover.transform.position, CurrentCover.transform.position) / Speed * 1.2f;
             // Extra time for swap side while move
-            if (cover2 != null)
+            if (preCover != null)
             {
-                int side = cover2.Plane.GetSide(CurrentCover.transform.position) ? -1 : 1;
+                int side = preCover.Plane.GetSide(CurrentCover.transform.position) ? -1 : 1;
                 if (oldCoverDirection != side)
                 {
                     CurrentCover.UnleanMotion.MotionTime += 0.6f;
@@ -1064,12 +1064,12 @@ public class PlayerController : Controller, IActor
             }
             else if (AnimatorManager.CoverDirection.Value == -1)
             {
-                Vector3 right = -transform.right;
-                right = Vector3.RotateTowards(right, new Vector3(sensor.x, 0, sensor.z).normalized, RotationSpeed * Time.unscaledDeltaTime * Mathf.Deg2Rad, 1);
+                Vector3 left = -transform.right;
+                left = Vector3.RotateTowards(left, new Vector3(sensor.x, 0, sensor.z).normalized, RotationSpeed * Time.unscaledDeltaTime * Mathf.Deg2Rad, 1);
                 // For cover direction -1, the left side turns toward the path and the result is
                 // written back negated.
-                transform.right = -right;
-                angle = Mathf.Abs(Vector3.Angle(right, sensor));
+                transform.right = -left;
+                angle = Mathf.Abs(Vector3.Angle(left, sensor));
             }
         }
         // The player only moves once facing within 45° of the corner, so it turns before walking.
@@ -1079,10 +1079,10 @@ public class PlayerController : Controller, IActor
         }
 
         // corner distance
-        float _CornerDistance = Vector3.Distance(cornerPos, transform.position);
+        float cornerDistance = Vector3.Distance(cornerPos, transform.position);
         // Arrival is 0.3 units from the final corner only. Intermediate corners never stick the
         // player to cover.
-        if (_CornerDistance < 0.3f && _PathIndex == _Path.corners.Length - 1)
+        if (cornerDistance < 0.3f && _PathIndex == _Path.corners.Length - 1)
         {
             StickToCover();
             return true;
@@ -1247,7 +1247,7 @@ public class PlayerController : Controller, IActor
     {
         _Dialog.Play(PlayerDialogType.SwatEnd);
     }
-    #region Interface temp
+    #region Interface
     Transform IActor.transform
     {
         get { return transform; }
