@@ -12,8 +12,8 @@ public class EnemyLean : StateMachineBehaviour {
 		// Only an enabled Controller gets the call, and on exit it must also implement IActor.
 		var character = animator.GetComponent<Controller>();
 		if (character != null && character.enabled) {
-			IActor player = (IActor)character;
-			player.LeanState(Lean, Delay);
+			IActor actor = (IActor)character;
+			actor.LeanState(Lean, Delay);
 		}
 
 	}

@@ -9,8 +9,8 @@ public class ReachedCover : StateMachineBehaviour {
 		var character = animator.GetComponent<Controller>();
 		if (character != null && character.enabled) {
 			// Reports arrival at cover to an enabled Controller, which must implement IActor.
-			IActor enemy = (IActor)character;
-			enemy.ReachedCover();
+			IActor actor = (IActor)character;
+			actor.ReachedCover();
 		}
 
 	}
