@@ -30,8 +30,8 @@ public class EnemyDialog : MonoBehaviour {
 		if (_NameTW.IsEnabledAndOver) {
 			if (_NameSource != null && !_NameSource.GetComponent<Controller>().Health.IsDead) {
 				// Index range 0..3 assumes at least four EnemyDialogPerson children.
-				var p = _Persons[Random.Range(0, 4)];
-				p.Play(_NameSource, EnemyDialogType.Names);
+				var person = _Persons[Random.Range(0, 4)];
+				person.Play(_NameSource, EnemyDialogType.Names);
 			}
 			// Name lines play once, 1.5 s after a request, and only if the speaker is not dead.
 			_NameTW.End();
@@ -51,8 +51,8 @@ public class EnemyDialog : MonoBehaviour {
 			// Dead lines bypass the shared interval so death is always voiced.
 			if (_IntervalTW.IsOver || dialogType == EnemyDialogType.Dead) {
 				SetPitch(source);
-				var per = _Persons[Random.Range(0, 4)];
-				float duration = per.Play(source, dialogType);
+				var person = _Persons[Random.Range(0, 4)];
+				float duration = person.Play(source, dialogType);
 				// Blocks other enemy lines for the played clip's length; 0 if nothing played.
 				_IntervalTW.Begin(duration);
 			}
