@@ -28,15 +28,15 @@ public class EnemyDialogPerson : MonoBehaviour {
 		public float Interval = 5;
 		Skill.Framework.TimeWatch _IntervalTW;
 
-		public float Play(AudioSource item) {
+		public float Play(AudioSource source) {
 			if (_IntervalTW.IsOver) {
 				// The interval restarts even when the source or clips are missing, which mutes the
 				// group.
 				_IntervalTW.Begin(Interval);
-				if (item != null) {
+				if (source != null) {
 					if (Clips != null && Clips.Length > 0) {
 						var clip = Clips[Random.Range(0, Clips.Length)];
-						Skill.Framework.Global.Instance.PlayOneShot(item, clip,
+						Skill.Framework.Global.Instance.PlayOneShot(source, clip,
 							SoundCategory.Voice);
 						return clip.length;
 					}
