@@ -151,13 +151,13 @@ public class EnemySpawnerFeed : SpawnerFeed
             // The flag is inverted when passed: enemies that are not fast movers need locations
             // with 3 or more covers, or any free one when no such location is free.
             var prefab = EnemyHost.GetEnemy(enemy.Type);
-            bool forceMultiCover = prefab.GetComponent<EnemyController>().FastMover;
-            location = GetFreeLocation(!forceMultiCover) ?? GetFreeLocation(false);
+            bool fastMover = prefab.GetComponent<EnemyController>().FastMover;
+            location = GetFreeLocation(!fastMover) ?? GetFreeLocation(false);
 
             spawnData.Prefab = prefab;
-            var b = location.EnemyStarts[Random.Range(0, location.EnemyStarts.Length)];
-            spawnData.Position = b.position;
-            spawnData.Rotation = b.rotation;
+            var start = location.EnemyStarts[Random.Range(0, location.EnemyStarts.Length)];
+            spawnData.Position = start.position;
+            spawnData.Rotation = start.rotation;
             spawnData.UserData = location;
 
             spawner.MaxAlive = _Wave.MaxAlive;
