@@ -95,7 +95,7 @@ public abstract class EnemyController : Controller, IActor, IEnemy
 		
 		if(WeaponPrefabs != null)
 		{
-			GameObject weaponObj = GameObject.Instantiate(WeaponPrefabs[UnityEngine.Random.Range(0,WeaponPrefabs.Length)]) as GameObject;
+			GameObject weaponObj = GameObject.Instantiate(WeaponPrefabs[UnityEngine.Random.Range(0,WeaponPrefabs.Length)]);
 			InventoryItem item = weaponObj.GetComponent<InventoryItem>();			
 			
 			_Inventory.Pickup(item);
