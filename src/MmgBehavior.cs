@@ -69,27 +69,27 @@ public class MmgBehavior : BehaviorTree
 		// create states
 		_Idle = new BehaviorTreeState("Idle");
 		_GoToShlterSq = new SequenceSelector("GoToShlterSq");
-		_EnemyExists = new Condition("EnemyExists", new ConditionHandler(EnemyExists_Condition));
+		_EnemyExists = new Condition("EnemyExists", EnemyExists_Condition);
 		_GoToChangeCover = new ChangeState("GoToChangeCover", StateNames._ChangeCover);
-		_StayIdle = new Action("StayIdle", new ActionHandler(StayIdle_Action));
+		_StayIdle = new Action("StayIdle", StayIdle_Action);
 
 		_ChangeCover = new BehaviorTreeState("ChangeCover");
 		_ChangeCoverSq = new SequenceSelector("ChangeCoverSq");
-		_SelectNewCover = new Action("SelectNewCover", new ActionHandler(SelectNewCover_Action));
-		_GoToCover = new Action("GoToCover", new ActionHandler(GoToCover_Action));
+		_SelectNewCover = new Action("SelectNewCover", SelectNewCover_Action);
+		_GoToCover = new Action("GoToCover", GoToCover_Action);
 		_GoToShoot = new ChangeState("GoToShoot", StateNames._Shoot);
 
 		_Shoot = new BehaviorTreeState("Shoot");
-		_EnemyIsDead = new Decorator("EnemyIsDead", new ConditionHandler(EnemyIsDead_Decoration));
+		_EnemyIsDead = new Decorator("EnemyIsDead", EnemyIsDead_Decoration);
 		_GoToIdle = new ChangeState("GoToIdle", StateNames._Idle);
 		_ChangeCoverLoop = new LoopSelector("ChangeCoverLoop");
-		_LookAtEnemy = new Action("LookAtEnemy", new ActionHandler(LookAtEnemy_Action));
-		_Wait = new Action("Wait", new ActionHandler(Wait_Action));
-		_Wait.Reset += new ActionResetEventHandler(Wait_Reset);
-		_StartFire = new Action("StartFire", new ActionHandler(StartFire_Action));
-		_StartFire.Reset += new ActionResetEventHandler(StartFire_Reset);
-		_StopFire = new Action("StopFire", new ActionHandler(StopFire_Action));
-		_Reload = new Action("Reload", new ActionHandler(Reload_Action));
+		_LookAtEnemy = new Action("LookAtEnemy", LookAtEnemy_Action);
+		_Wait = new Action("Wait", Wait_Action);
+		_Wait.Reset += Wait_Reset;
+		_StartFire = new Action("StartFire", StartFire_Action);
+		_StartFire.Reset += StartFire_Reset;
+		_StopFire = new Action("StopFire", StopFire_Action);
+		_Reload = new Action("Reload", Reload_Action);
 
 		// build tree
 		// Idle
