@@ -71,27 +71,27 @@ public class GrenadeBehavior : BehaviorTree
 		// create states
 		_Idle = new BehaviorTreeState("Idle");
 		_GoToShlterSq = new SequenceSelector("GoToShlterSq");
-		_EnemyExists = new Condition("EnemyExists", new ConditionHandler(EnemyExists_Condition));
+		_EnemyExists = new Condition("EnemyExists", EnemyExists_Condition);
 		_GoToChangeCover = new ChangeState("GoToChangeCover", StateNames._ChangeCover);
-		_StayIdle = new Action("StayIdle", new ActionHandler(StayIdle_Action));
+		_StayIdle = new Action("StayIdle", StayIdle_Action);
 
 		_ChangeCover = new BehaviorTreeState("ChangeCover");
 		_ChangeCoverSq = new SequenceSelector("ChangeCoverSq");
-		_SelectNewCover = new Action("SelectNewCover", new ActionHandler(SelectNewCover_Action));
-		_GoToCover = new Action("GoToCover", new ActionHandler(GoToCover_Action));
+		_SelectNewCover = new Action("SelectNewCover", SelectNewCover_Action);
+		_GoToCover = new Action("GoToCover", GoToCover_Action);
 		_GoToShoot = new ChangeState("GoToShoot", StateNames._Shoot);
 		_WaitSq = new SequenceSelector("WaitSq");
-		_Wait = new Action("Wait", new ActionHandler(Wait_Action));
-		_Wait.Reset += new ActionResetEventHandler(Wait_Reset);
+		_Wait = new Action("Wait", Wait_Action);
+		_Wait.Reset += Wait_Reset;
 
 		_Shoot = new BehaviorTreeState("Shoot");
-		_EnemyIsDead = new Decorator("EnemyIsDead", new ConditionHandler(EnemyIsDead_Decoration));
+		_EnemyIsDead = new Decorator("EnemyIsDead", EnemyIsDead_Decoration);
 		_GoToIdle = new ChangeState("GoToIdle", StateNames._Idle);
 
 		_ShootSq = new SequenceSelector("ShootSq");
-		_AccessThrow = new AccessLimitDecorator("AccessThrow", new ConditionHandler(AccessThrow_Decoration), GrenadeKeys.ThrowG);
-		_ThrowGrenade = new Action("ThrowGrenade", new ActionHandler(ThrowGrenade_Action));
-		_GoIfDamaged = new Decorator("GoIfDamaged", new ConditionHandler(GoIfDamaged_Decoration));
+		_AccessThrow = new AccessLimitDecorator("AccessThrow", AccessThrow_Decoration, GrenadeKeys.ThrowG);
+		_ThrowGrenade = new Action("ThrowGrenade", ThrowGrenade_Action);
+		_GoIfDamaged = new Decorator("GoIfDamaged", GoIfDamaged_Decoration);
 		_GoIfDamaged.NeverFail = true;
 
 
