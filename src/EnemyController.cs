@@ -419,7 +419,7 @@ public abstract class EnemyController : Controller, IActor, IEnemy
 		
 		if(CurrentCover != null)
 		{
-			AnimatorManager.CoverDirection.Value = CurrentCover.Plane.GetSide(cover.transform.position) ? -1 : 1;
+			AnimatorManager.CoverDirection.Value = CurrentCover.Plane.GetSide(cover.transform.position) ? (int)CoverDirection.Left : (int)CoverDirection.Right;
 		}
 
 		if(CurrentCover != null)
@@ -512,7 +512,7 @@ public abstract class EnemyController : Controller, IActor, IEnemy
 		
 		// When running sideways out of cover, the enemy's right or left side is aimed along the
 		// path instead of its front.
-		if(forward || AnimatorManager.CoverDirection.Value == 0)
+		if(forward || AnimatorManager.CoverDirection.Value == (int)CoverDirection.Standing)
 		{
 			
 			//rotation
@@ -521,7 +521,7 @@ public abstract class EnemyController : Controller, IActor, IEnemy
 			angle = Mathf.Abs(Vector3.Angle(transform.forward, direction));
 			
 		}
-		else if(AnimatorManager.CoverDirection.Value == 1)
+		else if(AnimatorManager.CoverDirection.Value == (int)CoverDirection.Right)
 		{
 			
 			transform.right = Vector3.RotateTowards(transform.right, new Vector3(direction.x, 0, direction.z).normalized, RotationSpeed * Time.deltaTime * Mathf.Deg2Rad, 1); 
@@ -529,7 +529,7 @@ public abstract class EnemyController : Controller, IActor, IEnemy
 			angle = Mathf.Abs(Vector3.Angle(transform.right, direction));
 			
 		}
-		else if(AnimatorManager.CoverDirection.Value == -1)
+		else if(AnimatorManager.CoverDirection.Value == (int)CoverDirection.Left)
 		{
 			
 			Vector3 r = -transform.right;
@@ -570,8 +570,8 @@ public abstract class EnemyController : Controller, IActor, IEnemy
 		}
 		else
 		{
-			AnimatorManager.CoverDirection.Value = 1;
-			AnimatorManager.Posture.Value = 1;
+			AnimatorManager.CoverDirection.Value = (int)CoverDirection.Right;
+			AnimatorManager.Posture.Value = (int)Posture.Standing;
 		}
 		
 		AnimatorManager.Run.Value = false;
