@@ -32,7 +32,7 @@ public class GrenadeController : EnemyController {
 	{
 		StopFire();
 		
-		AnimatorManager.CoverDirection.Value = 0;
+		AnimatorManager.CoverDirection.Value = (int)CoverDirection.Standing;
 	}
 	
 	/// <summary>

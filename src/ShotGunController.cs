@@ -159,7 +159,7 @@ public class ShotGunController : EnemyController
     internal void StayIdle()
     {
         StopFire();
-        AnimatorManager.CoverDirection.Value = 0;
+        AnimatorManager.CoverDirection.Value = (int)CoverDirection.Standing;
         _SoldierAnimatorManager.Lean.Value = 0;
     }
 

@@ -160,7 +160,7 @@ public class SoldierController : EnemyController
     internal void StayIdle()
     {
         StopFire();
-        AnimatorManager.CoverDirection.Value = 0;
+        AnimatorManager.CoverDirection.Value = (int)CoverDirection.Standing;
         _SoldierAnimatorManager.Lean.Value = 0;
     }
 
