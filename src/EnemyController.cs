@@ -532,11 +532,11 @@ public abstract class EnemyController : Controller, IActor, IEnemy
 		else if(AnimatorManager.CoverDirection.Value == (int)CoverDirection.Left)
 		{
 			
-			Vector3 r = -transform.right;
-			r = Vector3.RotateTowards(r, new Vector3(direction.x, 0,direction.z).normalized, RotationSpeed * Time.deltaTime  * Mathf.Deg2Rad, 1);
-			transform.right = -r;
+			Vector3 left = -transform.right;
+			left = Vector3.RotateTowards(left, new Vector3(direction.x, 0,direction.z).normalized, RotationSpeed * Time.deltaTime  * Mathf.Deg2Rad, 1);
+			transform.right = -left;
 			
-			angle = Mathf.Abs(Vector3.Angle(r, direction));
+			angle = Mathf.Abs(Vector3.Angle(left, direction));
 		}
 				
 		//if same direction
