@@ -1279,7 +1279,7 @@ public class Database : MonoBehaviour
         {
             ItemData stage = null;
             // Slot 0 of Selected holds the area and slot 4 holds the stage.
-            AreaData area = GetSelectedItem(Database.GetItemArray(ItemType.Area), Database.Profile.Selected[0]) as AreaData;
+            AreaData area = GetSelectedItem(Database.GetItemArray(ItemType.Area), Database.Profile.Selected[(int)ItemType.Area]) as AreaData;
             if (area != null)
             {
                 stage = area.GetStage(Database.GetSelectedItemId(type));
@@ -1289,7 +1289,7 @@ public class Database : MonoBehaviour
                 // When there is no valid stage, the selection falls back to area id 1 and its
                 // first stage.
                 Database.SetSelectedItem(Database.GetSelectedItem(Database.GetItemArray(ItemType.Area), 1));
-                Database.Profile.Selected[4] = ((AreaData)Database.GetSelectedItem(ItemType.Area)).Stages[0].Id;
+                Database.Profile.Selected[(int)ItemType.Stage] = ((AreaData)Database.GetSelectedItem(ItemType.Area)).Stages[0].Id;
                 stage = ((AreaData)Database.GetSelectedItem(ItemType.Area)).Stages[0];
             }
             return stage;
