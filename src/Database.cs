@@ -843,100 +843,100 @@ public class Database : MonoBehaviour
             return;
         try
         {
-            SaveGame.Profile Profile = new SaveGame.Profile();
-            Database.DefaultProfile(Profile);
-            PCSaveGame.LoadFromXmlContent(Profile, loadedData);
-            SaveGame.Profile cloudProfile = Database.Profile;
+            SaveGame.Profile cloudProfile = new SaveGame.Profile();
+            Database.DefaultProfile(cloudProfile);
+            PCSaveGame.LoadFromXmlContent(cloudProfile, loadedData);
+            SaveGame.Profile localProfile = Database.Profile;
             // The cloud copy is merged only when its version is negative, as a freshly defaulted
             // profile's is, or newer than the local one. Every field is then merged by taking the
             // larger value, OR-ing flags, or forming a union of id lists, so a merge never lowers
             // any progress.
-            if (Profile.Version < 0 || Profile.Version > cloudProfile.Version)//Server Profile Is New
+            if (cloudProfile.Version < 0 || cloudProfile.Version > localProfile.Version)//Server Profile Is New
             {
                 // Version 3 locally against 7 from the cloud gives 7. A cloud version of -1 keeps
                 // the local version.
-                cloudProfile.Version = Mathf.Max(cloudProfile.Version, Profile.Version);
-                cloudProfile.Credits = Mathf.Max(Profile.Credits.Value, cloudProfile.Credits.Value);
-                SafeLong cloudXP = new SafeLong(), newXp = new SafeLong();
-                cloudXP.FromDoubleInt(cloudProfile.Xp, cloudProfile.Xp2);
-                newXp.FromDoubleInt(Profile.Xp, Profile.Xp2);
+                localProfile.Version = Mathf.Max(localProfile.Version, cloudProfile.Version);
+                localProfile.Credits = Mathf.Max(cloudProfile.Credits.Value, localProfile.Credits.Value);
+                SafeLong localXp = new SafeLong(), cloudXp = new SafeLong();
+                localXp.FromDoubleInt(localProfile.Xp, localProfile.Xp2);
+                cloudXp.FromDoubleInt(cloudProfile.Xp, cloudProfile.Xp2);
                 int[] xp = null;
                 // XP is held as two ints. Both halves are compared as one long value through
                 // SafeLong so the whole larger total wins, rather than each half being maximised
                 // on its own.
-                if (cloudXP.Value < newXp.Value)
+                if (localXp.Value < cloudXp.Value)
                 {
-                    xp = newXp.ToDoubleInt();
+                    xp = cloudXp.ToDoubleInt();
                 }
                 else
                 {
-                    xp = cloudXP.ToDoubleInt();
+                    xp = localXp.ToDoubleInt();
                 }
-                cloudProfile.Xp = xp[0];
-                cloudProfile.Xp2 = xp[1];
-                Database.Instance._XP.FromDoubleInt(cloudProfile.Xp, cloudProfile.Xp2);
+                localProfile.Xp = xp[0];
+                localProfile.Xp2 = xp[1];
+                Database.Instance._XP.FromDoubleInt(localProfile.Xp, localProfile.Xp2);
 
-                cloudProfile.BestKill = Mathf.Max(cloudProfile.BestKill, Profile.BestKill);
-                cloudProfile.AdDisable |= Profile.AdDisable;
-                cloudProfile.IsCommented |= Profile.IsCommented;
-                cloudProfile.Bought = Combine(cloudProfile.Bought, Profile.Bought);
-                cloudProfile.CompletedLevels = Combine(cloudProfile.CompletedLevels, Profile.CompletedLevels);
-                cloudProfile.Missions = Combine(cloudProfile.Missions, Profile.Missions);
-                cloudProfile.Rewards = Combine(cloudProfile.Rewards, Profile.Rewards);
+                localProfile.BestKill = Mathf.Max(localProfile.BestKill, cloudProfile.BestKill);
+                localProfile.AdDisable |= cloudProfile.AdDisable;
+                localProfile.IsCommented |= cloudProfile.IsCommented;
+                localProfile.Bought = Combine(localProfile.Bought, cloudProfile.Bought);
+                localProfile.CompletedLevels = Combine(localProfile.CompletedLevels, cloudProfile.CompletedLevels);
+                localProfile.Missions = Combine(localProfile.Missions, cloudProfile.Missions);
+                localProfile.Rewards = Combine(localProfile.Rewards, cloudProfile.Rewards);
 
                 //// بروز رسانی شخصیت ها
-                List<SaveGame.Character> _Characters = new List<SaveGame.Character>();
+                List<SaveGame.Character> characters = new List<SaveGame.Character>();
+                if (localProfile.Characters != null)
+                    for (int i = 0; i < localProfile.Characters.Length; i++)
+                        characters.Add(localProfile.Characters[i]);
                 if (cloudProfile.Characters != null)
                     for (int i = 0; i < cloudProfile.Characters.Length; i++)
-                        _Characters.Add(cloudProfile.Characters[i]);
-                if (Profile.Characters != null)
-                    for (int i = 0; i < Profile.Characters.Length; i++)
-                        if (IndexOf(_Characters, Profile.Characters[i].Id) < 0)
-                            _Characters.Add(Profile.Characters[i]);
-                cloudProfile.Characters = _Characters.ToArray();
+                        if (IndexOf(characters, cloudProfile.Characters[i].Id) < 0)
+                            characters.Add(cloudProfile.Characters[i]);
+                localProfile.Characters = characters.ToArray();
 
-                if (Profile.Characters != null && cloudProfile.Characters != null)
-                    for (int i = 0; i < Profile.Characters.Length; i++)
-                        for (int j = 0; j < cloudProfile.Characters.Length; j++)
-                            if (Profile.Characters[i].Id == cloudProfile.Characters[j].Id)
+                if (cloudProfile.Characters != null && localProfile.Characters != null)
+                    for (int i = 0; i < cloudProfile.Characters.Length; i++)
+                        for (int j = 0; j < localProfile.Characters.Length; j++)
+                            if (cloudProfile.Characters[i].Id == localProfile.Characters[j].Id)
                             {
-                                cloudProfile.Characters[j].WPPowerLevel = Mathf.Max(cloudProfile.Characters[j].WPPowerLevel, Profile.Characters[i].WPPowerLevel);
-                                cloudProfile.Characters[j].WPRateOfFireLevel = Mathf.Max(cloudProfile.Characters[j].WPRateOfFireLevel, Profile.Characters[i].WPRateOfFireLevel);
-                                cloudProfile.Characters[j].WPClipSizeLevel = Mathf.Max(cloudProfile.Characters[j].WPClipSizeLevel, Profile.Characters[i].WPClipSizeLevel);
-                                cloudProfile.Characters[j].EnergyLevel = Mathf.Max(cloudProfile.Characters[j].EnergyLevel, Profile.Characters[i].EnergyLevel);
+                                localProfile.Characters[j].WPPowerLevel = Mathf.Max(localProfile.Characters[j].WPPowerLevel, cloudProfile.Characters[i].WPPowerLevel);
+                                localProfile.Characters[j].WPRateOfFireLevel = Mathf.Max(localProfile.Characters[j].WPRateOfFireLevel, cloudProfile.Characters[i].WPRateOfFireLevel);
+                                localProfile.Characters[j].WPClipSizeLevel = Mathf.Max(localProfile.Characters[j].WPClipSizeLevel, cloudProfile.Characters[i].WPClipSizeLevel);
+                                localProfile.Characters[j].EnergyLevel = Mathf.Max(localProfile.Characters[j].EnergyLevel, cloudProfile.Characters[i].EnergyLevel);
                                 // The entries are matched by character id. Each level takes the
                                 // larger of the two, and the energy level is then capped at the
                                 // catalogue MaxEnergy when the character is known.
-                                cloudProfile.Characters[j].Energy = Mathf.Max(cloudProfile.Characters[j].Energy, Profile.Characters[i].Energy);
+                                localProfile.Characters[j].Energy = Mathf.Max(localProfile.Characters[j].Energy, cloudProfile.Characters[i].Energy);
 
-                                CharacterData cd = GetItem(Profile.Characters[i].Id, ItemType.Character) as CharacterData;
+                                CharacterData cd = GetItem(cloudProfile.Characters[i].Id, ItemType.Character) as CharacterData;
                                 if (cd != null)
-                                    cloudProfile.Characters[j].EnergyLevel = Mathf.Min(cloudProfile.Characters[j].EnergyLevel, cd.MaxEnergy);
+                                    localProfile.Characters[j].EnergyLevel = Mathf.Min(localProfile.Characters[j].EnergyLevel, cd.MaxEnergy);
 
                                 break;
                             }
 
-                if (Profile.Boosters != null)
+                if (cloudProfile.Boosters != null)
                 {
-                    if (cloudProfile.Boosters == null)
-                        cloudProfile.Boosters = new SaveGame.BoosterUpgrade[0];
-                    for (int c = 0; c < Profile.Boosters.Length; c++)
+                    if (localProfile.Boosters == null)
+                        localProfile.Boosters = new SaveGame.BoosterUpgrade[0];
+                    for (int c = 0; c < cloudProfile.Boosters.Length; c++)
                     {
                         bool found = false;
-                        for (int i = 0; i < cloudProfile.Boosters.Length; i++)
+                        for (int i = 0; i < localProfile.Boosters.Length; i++)
                         {
-                            if (Profile.Boosters[c].ItemId == cloudProfile.Boosters[i].ItemId)
+                            if (cloudProfile.Boosters[c].ItemId == localProfile.Boosters[i].ItemId)
                             {
-                                cloudProfile.Boosters[i].Level = Mathf.Max(cloudProfile.Boosters[i].Level, Profile.Boosters[c].Level);
+                                localProfile.Boosters[i].Level = Mathf.Max(localProfile.Boosters[i].Level, cloudProfile.Boosters[c].Level);
                                 found = true;
                                 break;
                             }
                         }
                         if (!found)
                         {
-                            SaveGame.BoosterUpgrade[] temp = cloudProfile.Boosters;
-                            Utility.Array.Add(ref temp, Profile.Boosters[c]);
-                            cloudProfile.Boosters = temp;
+                            SaveGame.BoosterUpgrade[] temp = localProfile.Boosters;
+                            Utility.Array.Add(ref temp, cloudProfile.Boosters[c]);
+                            localProfile.Boosters = temp;
                         }
                     }
                 }
@@ -944,37 +944,37 @@ public class Database : MonoBehaviour
                 // A slot is filled from the cloud only when the local slot is -1, meaning nothing
                 // is selected; a local choice is kept. This assumes both Selected arrays are at
                 // least as long as the local one.
-                for (int i = 0; i < cloudProfile.Selected.Length; i++)
-                    if (cloudProfile.Selected[i] == -1 && Profile.Selected[i] >= 0)
-                        cloudProfile.Selected[i] = Profile.Selected[i];
+                for (int i = 0; i < localProfile.Selected.Length; i++)
+                    if (localProfile.Selected[i] == -1 && cloudProfile.Selected[i] >= 0)
+                        localProfile.Selected[i] = cloudProfile.Selected[i];
 
                 // The upgrade values are copied out, changed and written back whole, which
                 // suggests they are value types; changing a copy returned by the property alone
                 // would not store anything.
-                SaveGame.GrenadeUpgrade g = cloudProfile.Grenade;
-                g.Bought |= Profile.Grenade.Bought;
-                g.PowerLevel = Mathf.Max(g.PowerLevel, Profile.Grenade.PowerLevel);
-                g.RechargeLevel = Mathf.Max(g.RechargeLevel, Profile.Grenade.RechargeLevel);
-                cloudProfile.Grenade = g;
+                SaveGame.GrenadeUpgrade g = localProfile.Grenade;
+                g.Bought |= cloudProfile.Grenade.Bought;
+                g.PowerLevel = Mathf.Max(g.PowerLevel, cloudProfile.Grenade.PowerLevel);
+                g.RechargeLevel = Mathf.Max(g.RechargeLevel, cloudProfile.Grenade.RechargeLevel);
+                localProfile.Grenade = g;
 
-                SaveGame.ChangeCharUpgrade c2 = cloudProfile.ChangeCharacter;
-                c2.Bought |= Profile.ChangeCharacter.Bought;
-                c2.RechargeLevel = Mathf.Max(c2.RechargeLevel, Profile.ChangeCharacter.RechargeLevel);
-                cloudProfile.ChangeCharacter = c2;
+                SaveGame.ChangeCharUpgrade c2 = localProfile.ChangeCharacter;
+                c2.Bought |= cloudProfile.ChangeCharacter.Bought;
+                c2.RechargeLevel = Mathf.Max(c2.RechargeLevel, cloudProfile.ChangeCharacter.RechargeLevel);
+                localProfile.ChangeCharacter = c2;
 
-                SaveGame.MortarUpgrade m = cloudProfile.Mortar;
-                m.Bought |= Profile.Mortar.Bought;
-                m.PowerLevel = Mathf.Max(m.PowerLevel, Profile.Mortar.PowerLevel);
-                m.RechargeLevel = Mathf.Max(m.RechargeLevel, Profile.Mortar.RechargeLevel);
-                m.CountLevel = Mathf.Max(m.CountLevel, Profile.Mortar.CountLevel);
-                cloudProfile.Mortar = m;
+                SaveGame.MortarUpgrade m = localProfile.Mortar;
+                m.Bought |= cloudProfile.Mortar.Bought;
+                m.PowerLevel = Mathf.Max(m.PowerLevel, cloudProfile.Mortar.PowerLevel);
+                m.RechargeLevel = Mathf.Max(m.RechargeLevel, cloudProfile.Mortar.RechargeLevel);
+                m.CountLevel = Mathf.Max(m.CountLevel, cloudProfile.Mortar.CountLevel);
+                localProfile.Mortar = m;
 
-                SaveGame.ArmorUpgrade a = cloudProfile.Armor;
-                a.Bought |= Profile.Armor.Bought;
-                a.PowerLevel = Mathf.Max(a.PowerLevel, Profile.Armor.PowerLevel);
-                a.ReloadTimeLevel = Mathf.Max(a.ReloadTimeLevel, Profile.Armor.ReloadTimeLevel);
-                a.ScoreFactorLevel = Mathf.Max(a.ScoreFactorLevel, Profile.Armor.ScoreFactorLevel);
-                cloudProfile.Armor = a;
+                SaveGame.ArmorUpgrade a = localProfile.Armor;
+                a.Bought |= cloudProfile.Armor.Bought;
+                a.PowerLevel = Mathf.Max(a.PowerLevel, cloudProfile.Armor.PowerLevel);
+                a.ReloadTimeLevel = Mathf.Max(a.ReloadTimeLevel, cloudProfile.Armor.ReloadTimeLevel);
+                a.ScoreFactorLevel = Mathf.Max(a.ScoreFactorLevel, cloudProfile.Armor.ScoreFactorLevel);
+                localProfile.Armor = a;
             }
         }
         catch (System.Exception E)
