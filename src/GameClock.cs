@@ -75,18 +75,18 @@ public class GameClock : MonoBehaviour
         if (!_EnteredGames.Contains(characterId))
         {
             _EnteredGames.Add(characterId);
-            var characterData = Database.GetCharacter(characterId);
+            var savedCharacter = Database.GetCharacter(characterId);
             var stageData = (StageData)Database
                 .GetSelectedItem(ItemType.Stage);
 
-            characterData.Energy -= stageData.RequiredEnergy;
+            savedCharacter.Energy -= stageData.RequiredEnergy;
             // Energy is clamped at zero rather than going negative when the cost exceeds it.
-            if (characterData.Energy < 0)
+            if (savedCharacter.Energy < 0)
             {
-                characterData.Energy = 0;
+                savedCharacter.Energy = 0;
             }
 
-            Database.SetCharacter(characterData);
+            Database.SetCharacter(savedCharacter);
             Database.SaveGame();
         }
     }
