@@ -34,12 +34,12 @@ public class Statics {
             return 0;
         }
 
-        long temp = 0;
+        long nextLevelXp = 0;
 
         for (int i = 0; i < 900000; i++) {
-            temp += (i + 2) * 500;
+            nextLevelXp += (i + 2) * 500;
 
-            if (xp < temp) {
+            if (xp < nextLevelXp) {
                 return i;
             }
         }
@@ -55,11 +55,11 @@ public class Statics {
         if (currentLevel == 0) {
             return 1000;
         }
-        long temp = 0;
+        long nextLevelXp = 0;
         for (int i = 0; i < currentLevel + 1; i++) {
-            temp += (i + 2) * 500;
+            nextLevelXp += (i + 2) * 500;
         }
-        return temp;
+        return nextLevelXp;
     }
 
     /// <summary>
