@@ -92,23 +92,23 @@ public class TextManager : Localization
     {
         // Digits are grouped first and then each digit is replaced by its Persian form. For
         // example, 12500 becomes "12,500" before replacement.
-        string val = price.ToString("#,##0");
+        string formatted = price.ToString("#,##0");
 
         if(MyInstance.Persian)
         {
-			val = val.Replace ("0", GetText (0));
-			val = val.Replace ("1", GetText (1));
-			val = val.Replace ("2", GetText (2));
-			val = val.Replace ("3", GetText (3));
-			val = val.Replace ("4", GetText (4));
-			val = val.Replace ("5", GetText (5));
-			val = val.Replace ("6", GetText (6));
-			val = val.Replace ("7", GetText (7));
-			val = val.Replace ("8", GetText (8));
-			val = val.Replace ("9", GetText (9));
+			formatted = formatted.Replace ("0", GetText (0));
+			formatted = formatted.Replace ("1", GetText (1));
+			formatted = formatted.Replace ("2", GetText (2));
+			formatted = formatted.Replace ("3", GetText (3));
+			formatted = formatted.Replace ("4", GetText (4));
+			formatted = formatted.Replace ("5", GetText (5));
+			formatted = formatted.Replace ("6", GetText (6));
+			formatted = formatted.Replace ("7", GetText (7));
+			formatted = formatted.Replace ("8", GetText (8));
+			formatted = formatted.Replace ("9", GetText (9));
         }
 
-        return val;
+        return formatted;
     }
 
     public static string GetTimeFormat(int time)
