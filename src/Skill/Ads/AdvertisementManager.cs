@@ -273,16 +273,16 @@ namespace Skill.Ads
 						var local = FindGame(_LocalGameList, g.PackageName);
 						if (local != null && local.Version < g.Version && IsPlainFileName(local.ImageName))
 						{
-							string imgPath1 = Utility.GetPortraitImageFile(local.ImageName);
-							string imgPath2 = Utility.GetLandscapeImageFile(local.ImageName);
-							string imgPath3 = Utility.GetSmallBannerImageFile(local.ImageName);
+							string portraitPath = Utility.GetPortraitImageFile(local.ImageName);
+							string landscapePath = Utility.GetLandscapeImageFile(local.ImageName);
+							string bannerPath = Utility.GetSmallBannerImageFile(local.ImageName);
 							string moivePath = Utility.GetMovieFile(local.ImageName);
-							if (File.Exists(imgPath1))
-								File.Delete(imgPath1);
-							if (File.Exists(imgPath2))
-								File.Delete(imgPath2);
-							if (File.Exists(imgPath3))
-								File.Delete(imgPath3);
+							if (File.Exists(portraitPath))
+								File.Delete(portraitPath);
+							if (File.Exists(landscapePath))
+								File.Delete(landscapePath);
+							if (File.Exists(bannerPath))
+								File.Delete(bannerPath);
 							if (File.Exists(moivePath))
 								File.Delete(moivePath);
 						}
