@@ -623,24 +623,24 @@ namespace Skill.Ads
 		{
 			if (_ShowingGame != null)
 			{
-				Texture2D text = null;
+				Texture2D texture = null;
 				if (Utility.IsLandscape)
 				{
-					text = Utility.LoadTexture(Utility.GetLandscapeImageFile(_ShowingGame.ImageName));
-					if (text == null && Portrait)
-						text = Utility.LoadTexture(Utility.GetPortraitImageFile(_ShowingGame.ImageName));
+					texture = Utility.LoadTexture(Utility.GetLandscapeImageFile(_ShowingGame.ImageName));
+					if (texture == null && Portrait)
+						texture = Utility.LoadTexture(Utility.GetPortraitImageFile(_ShowingGame.ImageName));
 				}
 				else
 				{
-					text = Utility.LoadTexture(Utility.GetPortraitImageFile(_ShowingGame.ImageName));
-					if (text == null && Landscape)
-						text = Utility.LoadTexture(Utility.GetLandscapeImageFile(_ShowingGame.ImageName));
+					texture = Utility.LoadTexture(Utility.GetPortraitImageFile(_ShowingGame.ImageName));
+					if (texture == null && Landscape)
+						texture = Utility.LoadTexture(Utility.GetLandscapeImageFile(_ShowingGame.ImageName));
 				}
 
-				if (text == null)
-					text = GetSmallBannerImage();
+				if (texture == null)
+					texture = GetSmallBannerImage();
 
-				return text;
+				return texture;
 			}
 			else
 				return null;
