@@ -476,14 +476,12 @@ namespace Skill.Ads
 						return false;
 				}
 			}
-			ViewedGames.Game e = FindGame(packageName);
-			return e != null;
+			return FindGame(packageName) != null;
 		}
 		//-----------------------------------------------
 		bool IsGameViewed(string packageName)
 		{
-			ViewedGames.Game e = FindGame(packageName);
-			return e != null;
+			return FindGame(packageName) != null;
 		}
 		//-----------------------------------------------
 		void SetAsViewed()
