@@ -273,16 +273,16 @@ namespace Skill.Ads
 						var local = FindGame(_LocalGameList, g.PackageName);
 						if (local != null && local.Version < g.Version && IsPlainFileName(local.ImageName))
 						{
-							string imgPath1 = Utility.GetPortraitImageFile(local.ImageName);
-							string imgPath2 = Utility.GetLandscapeImageFile(local.ImageName);
-							string imgPath3 = Utility.GetSmallBannerImageFile(local.ImageName);
+							string portraitPath = Utility.GetPortraitImageFile(local.ImageName);
+							string landscapePath = Utility.GetLandscapeImageFile(local.ImageName);
+							string bannerPath = Utility.GetSmallBannerImageFile(local.ImageName);
 							string moivePath = Utility.GetMovieFile(local.ImageName);
-							if (File.Exists(imgPath1))
-								File.Delete(imgPath1);
-							if (File.Exists(imgPath2))
-								File.Delete(imgPath2);
-							if (File.Exists(imgPath3))
-								File.Delete(imgPath3);
+							if (File.Exists(portraitPath))
+								File.Delete(portraitPath);
+							if (File.Exists(landscapePath))
+								File.Delete(landscapePath);
+							if (File.Exists(bannerPath))
+								File.Delete(bannerPath);
 							if (File.Exists(moivePath))
 								File.Delete(moivePath);
 						}
@@ -476,14 +476,12 @@ namespace Skill.Ads
 						return false;
 				}
 			}
-			ViewedGames.Game e = FindGame(packageName);
-			return e != null;
+			return FindGame(packageName) != null;
 		}
 		//-----------------------------------------------
 		bool IsGameViewed(string packageName)
 		{
-			ViewedGames.Game e = FindGame(packageName);
-			return e != null;
+			return FindGame(packageName) != null;
 		}
 		//-----------------------------------------------
 		void SetAsViewed()
@@ -623,24 +621,24 @@ namespace Skill.Ads
 		{
 			if (_ShowingGame != null)
 			{
-				Texture2D text = null;
+				Texture2D texture = null;
 				if (Utility.IsLandscape)
 				{
-					text = Utility.LoadTexture(Utility.GetLandscapeImageFile(_ShowingGame.ImageName));
-					if (text == null && Portrait)
-						text = Utility.LoadTexture(Utility.GetPortraitImageFile(_ShowingGame.ImageName));
+					texture = Utility.LoadTexture(Utility.GetLandscapeImageFile(_ShowingGame.ImageName));
+					if (texture == null && Portrait)
+						texture = Utility.LoadTexture(Utility.GetPortraitImageFile(_ShowingGame.ImageName));
 				}
 				else
 				{
-					text = Utility.LoadTexture(Utility.GetPortraitImageFile(_ShowingGame.ImageName));
-					if (text == null && Landscape)
-						text = Utility.LoadTexture(Utility.GetLandscapeImageFile(_ShowingGame.ImageName));
+					texture = Utility.LoadTexture(Utility.GetPortraitImageFile(_ShowingGame.ImageName));
+					if (texture == null && Landscape)
+						texture = Utility.LoadTexture(Utility.GetLandscapeImageFile(_ShowingGame.ImageName));
 				}
 
-				if (text == null)
-					text = GetSmallBannerImage();
+				if (texture == null)
+					texture = GetSmallBannerImage();
 
-				return text;
+				return texture;
 			}
 			else
 				return null;
