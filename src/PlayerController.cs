@@ -924,7 +924,7 @@ public class PlayerController : Controller, IActor
         {
             // CoverDirection becomes -1 or 1 from the side of the current cover's plane the new
             // cover lies on.
-            AnimatorManager.CoverDirection.Value = CurrentCover.Plane.GetSide(cover.transform.position) ? -1 : 1;
+            AnimatorManager.CoverDirection.Value = CurrentCover.Plane.GetSide(cover.transform.position) ? (int)CoverDirection.Left : (int)CoverDirection.Right;
             if (cover.transform.parent == CurrentCover.transform.parent)
             {
                 // A swat move is only considered between covers under the same parent.
@@ -937,7 +937,7 @@ public class PlayerController : Controller, IActor
         }
         else
         {
-            AnimatorManager.CoverDirection.Value = 1;
+            AnimatorManager.CoverDirection.Value = (int)CoverDirection.Right;
             _Swat = false;
         }
 
@@ -1057,12 +1057,12 @@ public class PlayerController : Controller, IActor
                 transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(sensor), RotationSpeed * Time.unscaledDeltaTime);
                 angle = Mathf.Abs(Vector3.Angle(transform.forward, sensor));
             }
-            else if (AnimatorManager.CoverDirection.Value == 1)
+            else if (AnimatorManager.CoverDirection.Value == (int)CoverDirection.Right)
             {
                 transform.right = Vector3.RotateTowards(transform.right, new Vector3(sensor.x, 0, sensor.z).normalized, RotationSpeed * Time.unscaledDeltaTime * Mathf.Deg2Rad, 1);
                 angle = Mathf.Abs(Vector3.Angle(transform.right, sensor));
             }
-            else if (AnimatorManager.CoverDirection.Value == -1)
+            else if (AnimatorManager.CoverDirection.Value == (int)CoverDirection.Left)
             {
                 Vector3 left = -transform.right;
                 left = Vector3.RotateTowards(left, new Vector3(sensor.x, 0, sensor.z).normalized, RotationSpeed * Time.unscaledDeltaTime * Mathf.Deg2Rad, 1);
