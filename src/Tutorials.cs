@@ -84,7 +84,7 @@ public class Tutorials : MenuManager
 
         float delay = 1;
 
-        var flag = GlobalSettings.MyInstance.ViewTutorial;
+        var viewed = GlobalSettings.MyInstance.ViewTutorial;
 
         if (basic)
         {
@@ -94,19 +94,19 @@ public class Tutorials : MenuManager
         }
         else
         {
-            if ((flag & 4) != 4 && Database.IsGrenadeUnlocked())
+            if ((viewed & 4) != 4 && Database.IsGrenadeUnlocked())
             {
                 _SaveValue = 4;
                 _PageIndex = MaxPage;
                 _DelayShow.Begin(delay);
             }
-            else if ((flag & 8) != 8 && Database.IsMortarUnlocked())
+            else if ((viewed & 8) != 8 && Database.IsMortarUnlocked())
             {
                 _SaveValue = 8;
                 _PageIndex = MaxPage + 1;
                 _DelayShow.Begin(delay);
             }
-            else if ((flag & 16) != 16 && Database.IsChangeCharacterUnlocked())
+            else if ((viewed & 16) != 16 && Database.IsChangeCharacterUnlocked())
             {
                 _SaveValue = 16;
                 _PageIndex = MaxPage + 2;
