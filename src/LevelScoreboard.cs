@@ -218,15 +218,15 @@ public class LevelScoreboard : MonoBehaviour
     /// <summary>
     /// Persian puts the number first, so the two format strings swap placeholder order.
     /// </summary>
-    private string GetXpText(int xp)
+    private string GetXpText(int level)
     {
         if (((TextManager)Localization.Instance).Persian)
         {
-            return string.Format("{0} : {1}", TextManager.GetText(xp), TextManager.GetText("XpLevel"));
+            return string.Format("{0} : {1}", TextManager.GetText(level), TextManager.GetText("XpLevel"));
         }
         else
         {
-            return string.Format("{1} : {0}", TextManager.GetText(xp), TextManager.GetText("XpLevel"));
+            return string.Format("{1} : {0}", TextManager.GetText(level), TextManager.GetText("XpLevel"));
         }
     }
 
