@@ -12,10 +12,10 @@ public class BoosterRewardText : MonoBehaviour {
         if (GameController.Instance.BoosterItem != null) {
             var text = GetComponent<Text>();
             if (text != null) {
-                var m = Localization.Instance.GetText("BoosterReward");
-                var b = Database.GetBooster(GameController.Instance.BoosterItem.BoosterType);
-                var msg = string.Format(m, TextManager.GetText(b.KeyName));
-                text.text = msg + "\n\n«" + Localization.Instance.GetText(b.KeyDesc) + "»";
+                var format = Localization.Instance.GetText("BoosterReward");
+                var booster = Database.GetBooster(GameController.Instance.BoosterItem.BoosterType);
+                var msg = string.Format(format, TextManager.GetText(booster.KeyName));
+                text.text = msg + "\n\n«" + Localization.Instance.GetText(booster.KeyDesc) + "»";
             }
         }
     }
