@@ -257,7 +257,7 @@ public class MainMenuManager : MenuManager
         if (area != null)
         {
             if (GoogleAnalytics.Analytics != null)
-                GoogleAnalytics.Analytics.LogEvent("FavoriteCharacter", "Play By", Database.GetSelectedItem(ItemType.Character).name);
+                GoogleAnalytics.Analytics.LogEvent("FavoriteCharacter", "Play By", Database.GetSelectedItem(ItemType.Character).name, 0);
 
             LevelLoadManager.Instance.LoadLevel(((AreaData)area).LevelName, true);
         }

@@ -31,10 +31,6 @@ public class GoogleAnalyticsV4 : MonoBehaviour
     {
     }
 
-    public void LogEvent(string eventCategory, string eventAction, string eventLabel)
-    {
-    }
-
     public void LogEvent(string eventCategory, string eventAction, string eventLabel, long value)
     {
     }
