@@ -30,24 +30,24 @@ public class AreaSelectPage : MenuPage {
         // the next slot, so Slots must have at least as many entries as there are areas.
         if (_Items == null) {
             _Items = new List<AreaSelectButton>();
-            int s = 0;
+            int slot = 0;
             foreach (var item in Database.GetItems(ItemType.Area)) {
-                var level1 = (AreaData)item;
+                var area = (AreaData)item;
                 var g = Instantiate(SelectPrefab);
-                var s1 = g.GetComponent<AreaSelectButton>();
-                s1.Page = this;
-                s1.IsSelected = false;
+                var button = g.GetComponent<AreaSelectButton>();
+                button.Page = this;
+                button.IsSelected = false;
                 // The last argument is the highest stage index, one less than the stage count.
-                s1.SetId(level1, level1.CompletedStages, level1.Stages.Length - 1);
-                s1.transform.SetParent(Slots[s++], false);
+                button.SetId(area, area.CompletedStages, area.Stages.Length - 1);
+                button.transform.SetParent(Slots[slot++], false);
                 // Stretch the button to fill its slot exactly by pinning all anchors and offsets
                 // to the slot edges.
-                var trans = s1.GetComponent<RectTransform>();
+                var trans = button.GetComponent<RectTransform>();
                 trans.anchorMin = Vector2.zero;
                 trans.anchorMax = Vector2.one;
                 trans.offsetMin = Vector2.zero;
                 trans.offsetMax = Vector2.zero;
-                _Items.Add(s1);
+                _Items.Add(button);
             }
         }
 
@@ -204,13 +204,13 @@ public class AreaSelectPage : MenuPage {
     /// </summary>
     protected override void Update() {
         if (Menu.TopPage == this) {
-            var i = GameInput.GetDirection(true);
-            if(i==GameInput.InputDirection.Left)
+            var dir = GameInput.GetDirection(true);
+            if(dir==GameInput.InputDirection.Left)
             {
                 Previous();
                 GameInput.UseDirection();
             }
-            else if (i == GameInput.InputDirection.Right) {
+            else if (dir == GameInput.InputDirection.Right) {
                 Next();
                 GameInput.UseDirection();
             }
