@@ -104,14 +104,14 @@ public class BoosterUpgradeItem : MonoBehaviour {
                         if (((TextManager)Localization.Instance).Persian) {
                             // Mathf.Min with a single argument returns that argument, so this is
                             // the next level number.
-                            var l = string.Format("{0} {1}", Mathf.Min(_BU.Level + 1), Localization.Instance.GetText("Level", 0));
-                            Owner.Page.Menu.DefaultDialog.Show(ConfirmBuy, TextManager.GetText("AYS"), string.Format("{0} : {1}    {2}\n", TextManager.GetText(p), TextManager.GetText("Price"), l) 
+                            var levelText = string.Format("{0} {1}", Mathf.Min(_BU.Level + 1), Localization.Instance.GetText("Level", 0));
+                            Owner.Page.Menu.DefaultDialog.Show(ConfirmBuy, TextManager.GetText("AYS"), string.Format("{0} : {1}    {2}\n", TextManager.GetText(p), TextManager.GetText("Price"), levelText) 
                                 + Localization.Instance.GetText(_Data.UpgradeDesc)
                                 );
                         }
                         else {
-                            var l = string.Format("{1} {0}", Mathf.Min(_BU.Level + 1), Localization.Instance.GetText("Level", 0));
-                            Owner.Page.Menu.DefaultDialog.Show(ConfirmBuy, TextManager.GetText("AYS"), string.Format("{2}     {1} : {0}\n", TextManager.GetText(p), TextManager.GetText("Price"), l) 
+                            var levelText = string.Format("{1} {0}", Mathf.Min(_BU.Level + 1), Localization.Instance.GetText("Level", 0));
+                            Owner.Page.Menu.DefaultDialog.Show(ConfirmBuy, TextManager.GetText("AYS"), string.Format("{2}     {1} : {0}\n", TextManager.GetText(p), TextManager.GetText("Price"), levelText) 
                                 + Localization.Instance.GetText(_Data.UpgradeDesc)
                                 );
                         }
