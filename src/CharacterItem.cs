@@ -51,7 +51,7 @@ public class CharacterItem : MonoBehaviour
         {
             Image.sprite = _Data.Image;
             Name.text = Localization.Instance.GetText(_Data.KeyName, 2);
-            Price.text = TextManager.GetText(_Data.SafePrice.Value).ToString();
+            Price.text = TextManager.GetText(_Data.SafePrice.Value);
             // The price is hidden for free and already-owned characters.
             PriceObject.SetActive(_Data.SafePrice > 0 && !Database.IsBougth(_Data));
             Energy.SetValue(Database.GetCharacter(_Data.Id).Energy, _Data.MaxEnergy);
