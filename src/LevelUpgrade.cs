@@ -82,12 +82,12 @@ public class LevelUpgrade : MonoBehaviour
                     if (((TextManager)Localization.Instance).Persian)
                     {
                         string levelText = string.Format("{0} {1}", Mathf.Min(_Prices.Length, (Level + 1)), Localization.Instance.GetText("Level"));
-                        ConfirmDialog.Show(new Dialog.AcceptDialogHandler(ConfirmBuy), TextManager.GetText("AYS"), string.Format("{0} : {1}    {2}\n", TextManager.GetText(price), TextManager.GetText("Price"), levelText) + Localization.Instance.GetText(DescKey, 2));
+                        ConfirmDialog.Show(ConfirmBuy, TextManager.GetText("AYS"), string.Format("{0} : {1}    {2}\n", TextManager.GetText(price), TextManager.GetText("Price"), levelText) + Localization.Instance.GetText(DescKey, 2));
                     }
                     else
                     {
                         string levelText = string.Format("{1} {0}", Mathf.Min(_Prices.Length, (Level + 1)), Localization.Instance.GetText("Level"));
-                        ConfirmDialog.Show(new Dialog.AcceptDialogHandler(ConfirmBuy), TextManager.GetText("AYS"), string.Format("{2}    {1} : {0}\n", TextManager.GetText(price), TextManager.GetText("Price"), levelText) + Localization.Instance.GetText(DescKey, 2));
+                        ConfirmDialog.Show(ConfirmBuy, TextManager.GetText("AYS"), string.Format("{2}    {1} : {0}\n", TextManager.GetText(price), TextManager.GetText("Price"), levelText) + Localization.Instance.GetText(DescKey, 2));
                     }
                 }
                 else
