@@ -478,12 +478,12 @@ public class SelectCharacterPage : MenuPage
     {
         if (_CurrentCharacter != null)
         {
-            var ch = Database.GetSelectedItem(ItemType.Stage) as StageData;
-            if (ch != null)
+            var stage = Database.GetSelectedItem(ItemType.Stage) as StageData;
+            if (stage != null)
             {
                 // Starting a stage needs the character's current energy to be at least the stage's
                 // RequiredEnergy; otherwise the no-energy dialog is shown.
-                if (Database.GetCharacter(_CurrentCharacter.Id).Energy < ch.RequiredEnergy)
+                if (Database.GetCharacter(_CurrentCharacter.Id).Energy < stage.RequiredEnergy)
                 {
                     Menu.ShowDialog(NoEnergyDialog);
                     return;
