@@ -25,10 +25,10 @@ public class SelectEquipmentPage : MenuPage
 
         // Arena stages go on to another page, other stages start directly; with no selected stage
         // both buttons stay hidden.
-        var ch = Database.GetSelectedItem(ItemType.Stage) as StageData;
-        if (ch != null)
+        var stage = Database.GetSelectedItem(ItemType.Stage) as StageData;
+        if (stage != null)
         {
-            if (ch.CombatType == CombatType.Arena)
+            if (stage.CombatType == CombatType.Arena)
             {
                 NextButton.SetActive(true);
             }
