@@ -182,7 +182,7 @@ public class StageSelectPage : MenuPage
 
             foreach (var data in _CurrentArea.Stages)
             {
-                var obj = (GameObject)Instantiate(ItemPrefab);
+                var obj = Instantiate(ItemPrefab);
 
                 var item = obj.GetComponent<StageItem>();
                 item.Data = data;
