@@ -81,9 +81,10 @@ public class AreaSelectPage : MenuPage {
             LevelName.text = Localization.Instance.GetText(_CurrentArea.KeyName);
             Description.text = Localization.Instance.GetText(_CurrentArea.KeyDesc);
             Xp.text = TextManager.GetText(_CurrentArea.UnlockXpLevel);
+            var p = _CurrentArea.SafePrice;
             // The price is truncated to an int once, and that same value is used for both the
             // label and the affordability colour.
-            var price = (int)_CurrentArea.SafePrice;
+            var priceText = (int)p;
 
             if (Database.IsUnlocked(_CurrentArea)) {
                 BuyObject.SetActive(false);
@@ -95,8 +96,8 @@ public class AreaSelectPage : MenuPage {
                 BuyObject.SetActive(true);
                 BuyInfo.gameObject.SetActive(true);
                 BuyInfo2.gameObject.SetActive(true);
-                Price.text = TextManager.GetFormatedPrice(price);
-                Price.color = Database.CanBuy(price) ? Color.white : Color.red;
+                Price.text = TextManager.GetFormatedPrice(priceText);
+                Price.color = Database.CanBuy(priceText) ? Color.white : Color.red;
                 NextButton.interactable = false;
             }
 

@@ -73,7 +73,7 @@ public class BuyEnergyPage : MenuPage
         }
         // Each whole point above the stored level costs 300; for example moving from 40 to 55
         // costs 15 * 300 = 4500.
-        _Price = Mathf.Max(0, (int)Slider.value - (int)_MinValue) * Statics.EnergyUnitPrice;
+        _Price = Mathf.Max(0, (int)Slider.value - (int)_MinValue) * 300;
         Price.text = _Price.ToString();
         BuyButton.interactable = _Price > 0;
         Energy.text = EnergyBar.GetText((int)_MinValue, (int)_MaxValue);
